@@ -1,0 +1,14 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+namespace Zalvevex
+{
+    /// <summary>
+    /// A ui entity holding a daily rewards panel.
+    /// </summary>
+    [Ui]
+    public class DailyRewardsPanelComponent : IComponent
+    {
+        public IDailyRewardsPanel instance;
+    }
+}

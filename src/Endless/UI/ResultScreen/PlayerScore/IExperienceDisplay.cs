@@ -1,0 +1,10 @@
+namespace Zalvevex.Endless.UI.ResultScreen.PlayerScore
+{
+    public interface IExperienceDisplay
+    {
+        /// <summary>
+        /// Receives the experience value as a plain int.
+        /// </summary>
+        void SetExperienceElement(int value);
+    }
+}

@@ -1,0 +1,10 @@
+using Entitas.CodeGeneration.Attributes;
+
+namespace Zalvevex
+{
+    //Endless Result Screen marker
+    [Ui]
+    public class EndlessResultFrameComponent : Entitas.IComponent
+    {
+    }
+}

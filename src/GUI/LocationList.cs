@@ -1,0 +1,13 @@
+using Locations = Zalvevex.LocationManager;
+using Zalvevex.Common.GUI;
+
+namespace Zalvevex.GUI
+{
+    public class LocationList : ScrolledList<Location, LocationUIElement>
+    {
+        protected override void Start()
+        {
+            LoadView(Locations.Locations);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Zalvevex
+{
+  /// <summary>
+  /// Player level at which the social panel unlocks.
+  /// </summary>
+  [Serializable]
+  public class LockSocialPanelConfig
+  {
+    public int unlockLevel;
+  }
+}

@@ -1,0 +1,10 @@
+using Entitas;
+
+namespace Zalvevex.Network
+{
+	[Meta]
+	public class NetworkStatusListenerComponent : IComponent
+	{
+		public INetworkStatusListener listener;
+	}
+}

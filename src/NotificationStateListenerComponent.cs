@@ -1,0 +1,10 @@
+using Entitas;
+
+namespace Zalvevex
+{
+    [Meta]
+    public class NotificationStateListenerComponent : IComponent
+    {
+        public INotificationStateListener listener;
+    }
+}
