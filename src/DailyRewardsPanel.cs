@@ -33,7 +33,7 @@ namespace Zalvevex {
       entity.AddDailyRewardsPanel(this);
     }
 
-    public override void Initialize(GUI.PanelManager manager) {
+    public override void Initialize(Common.GUI.PanelManager manager) {
       base.Initialize(manager);
       CreateClaimButtonTween();
       // Replaces the 7-slot array with the children found; Refresh indexes 0..6, so exactly seven

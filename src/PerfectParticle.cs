@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Zalvevex;
 
 /// <summary>
 /// Shows a ring of particles and plays a sound whenever a trick scores Perfect.

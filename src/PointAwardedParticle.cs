@@ -1,3 +1,4 @@
+using Zalvevex;
 using Zalvevex.Common;
 using UnityEngine;
 

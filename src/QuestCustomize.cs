@@ -1,5 +1,6 @@
 using Zenject;
 using System.Text;
+using Zalvevex;
 using Zalvevex.Common;
 using System.Linq;
 

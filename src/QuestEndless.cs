@@ -1,4 +1,5 @@
 using Zenject;
+using Zalvevex;
 using Zalvevex.Common;
 
 /// <summary>

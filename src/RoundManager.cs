@@ -151,7 +151,7 @@ namespace Zalvevex
 		{
 			IsLastTrickMissed = false;
 
-			TrickScore trickScore = Mathf.Abs(timing) < perfectTiming ? TrickScore.Perfect : TrickScore.Good;
+			TrickScore trickScore = Mathf.Abs(timing) < perfectTiming ? TrickScore.Perfect : TrickScore.Normal;
 
 			int trickPoints = TrickManager.CurrentState.Definition.Points;
 

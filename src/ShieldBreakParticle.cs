@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zalvevex;
 using Zalvevex.Common;
 
 /// <summary>

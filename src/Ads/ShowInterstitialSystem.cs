@@ -62,7 +62,7 @@ namespace Zalvevex.Ads
         /// </summary>
         protected AdCloseAction GetAction(RequestsEntity e)
         {
-            return e.isRoundStartRequest ? AdCloseAction.Round : AdCloseAction.GameState;
+            return e.isRoundStartRequest ? AdCloseAction.StartRound : AdCloseAction.MainMenu;
         }
     }
 }

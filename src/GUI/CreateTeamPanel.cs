@@ -30,7 +30,7 @@ namespace Zalvevex.GUI
 		protected SetUsernamePanel _setUsernamePanel;
 
 
-		ButtonSetUp _modalButton = null;
+		ButtonSetUp _modalButton;
 
 		/// <summary>
 		/// Reads the price from config each time. The validator and currency subscriptions are

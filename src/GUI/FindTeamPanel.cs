@@ -19,7 +19,7 @@ namespace Zalvevex.GUI
 		protected FindResultsPanel _findResultPanel;
 
 
-		ButtonSetUp _modalButton = null;
+		ButtonSetUp _modalButton;
 
 		/// <summary>
 		/// The button stays disabled until the validator reports a valid name. The handler is added

@@ -1,4 +1,4 @@
-using Locations = Zalvevex.LocationManager;
+using Locations = Zalvevex.Common.LocationManager;
 using Zalvevex.Common.GUI;
 
 namespace Zalvevex.GUI

@@ -3,6 +3,7 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Zalvevex.Common;
 
 namespace Zalvevex.GUI {
 	/// <summary>

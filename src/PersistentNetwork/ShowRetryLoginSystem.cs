@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Entitas;
 using Zenject;
+using Zalvevex.Common;
 
 namespace Zalvevex.PersistentNetwork
 {

@@ -20,6 +20,12 @@ namespace Zalvevex.Onboarding.PowerupTutorial
             _contexts = contexts;
         }
 
+        protected override ICollector<MetaEntity> GetTrigger(IContext<MetaEntity> context)
+        {
+            return context.CreateCollector(MetaMatcher.AnyOf(MetaMatcher.GameState, MetaMatcher.OnboardingState,
+                MetaMatcher.RoundState));
+        }
+
         protected override void Execute(List<MetaEntity> entities)
         {
             // Any one of the three triggers can fire on its own, so all three conditions are

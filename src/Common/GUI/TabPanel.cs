@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Zalvevex.Common.GUI
+{
+	/// <summary>
+	/// One page of a TabPanelsContainer.
+	/// </summary>
+	public class TabPanel : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Zalvevex.Http
+{
+    [Serializable]
+    public class FindTeamsResult
+    {
+        public Team[] Results { get; set; }
+    }
+}

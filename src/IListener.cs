@@ -1,0 +1,9 @@
+namespace Zalvevex
+{
+    /// <summary>
+    /// Marks a listener that meta entities can hold.
+    /// </summary>
+    public interface IListener
+    {
+    }
+}

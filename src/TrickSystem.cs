@@ -1,0 +1,18 @@
+namespace Zalvevex
+{
+    /// <summary>
+    /// Order matters: the unlocked tricks are restored before the trick manager starts, since
+    /// its first state asks which tricks can run.
+    /// </summary>
+    public class TrickSystem : InjectableFeature
+    {
+        public TrickSystem(Contexts contexts, GameConfig config) : base("Trick System")
+        {
+            Add(new InitUnlockedTricksSystem(contexts, config));
+            Add(new InitTrickManagerSystem());
+            Add(new SaveUnlockedTricksSystem(contexts));
+            Add(new NotifyUnlockedTrickListenersSystem(contexts));
+            Add(new TricksUISystem(contexts, config));
+        }
+    }
+}
