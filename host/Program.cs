@@ -1,8 +1,38 @@
-// The start: does the Unity player's part (see README); the boot is GameHost.Boot, which tests call too.
+// The start: boots the game as the Unity player would (GameHost.Boot), then answers typed lines.
+using System;
+using System.IO;
+
 public static class Program
 {
     public static int Main(string[] args)
     {
+        var settings = HostSettings.Read(Path.Combine(AppContext.BaseDirectory, "settings.json"));
+        GameHost.StartServer(settings.serverPort);
+        try
+        {
+            GameHost.Boot(settings);
+            Console.WriteLine(GameHost.Describe());
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                if (line == "quit")
+                {
+                    break;
+                }
+                Console.WriteLine("> " + line);
+                Console.WriteLine(GameHost.Command(line));
+            }
+            GameHost.Quit();
+        }
+        finally
+        {
+            GameHost.StopServer();
+        }
         return 0;
     }
 }

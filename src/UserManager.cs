@@ -34,9 +34,15 @@ namespace Zalvevex
         /// <summary>
         /// The device token that identifies the player on the server.
         /// </summary>
-        public string Token { get; private set; }
+        public string Token
+        {
+            get { return SystemInfo.deviceUniqueIdentifier; }
+        }
 
-        public SecureInt HighScore { get; private set; }
+        /// <summary>
+        /// Made before waking, as other objects may read it first.
+        /// </summary>
+        public SecureInt HighScore { get; private set; } = new SecureInt();
         public bool HasBeatenHighscoreInLastRound { get; private set; }
         public string UserFbID { get; private set; }
         public string UserRealName { get; private set; }
@@ -71,8 +77,6 @@ namespace Zalvevex
         protected override void Initialize()
         {
             base.Initialize();
-            Token = SystemInfo.deviceUniqueIdentifier;
-            HighScore = new SecureInt();
             LoadData();
             PersistentStorage.Loaded.Add(LoadData);
         }
@@ -93,7 +97,7 @@ namespace Zalvevex
 
         private void LoadData()
         {
-            HighScore.Value = Math.Max(HighScore.Value, PersistentStorage.GetInt(HIGHSCORE));
+            HighScore.Value = PersistentStorage.GetInt(HIGHSCORE);
             UserFbID = PersistentStorage.GetString(FACEBOOK_ID);
             UserRealName = PersistentStorage.GetString(FACEBOOK_NAME);
         }

@@ -15,8 +15,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
     {
         Success = 1,
         BadInputError = -4,
-        AuthenticationError = -3,
-        InternalError = -2
+        AuthenticationError = -3
     }
 
     public interface ISavedGameMetadata

@@ -52,8 +52,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(string productId);
-        void InitiatePurchase(Product product);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IExtensionProvider
@@ -87,8 +85,6 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedPriceString { get; internal set; }
-        public decimal localizedPrice { get; internal set; }
-        public string isoCurrencyCode { get; internal set; }
     }
 
     public class Product
@@ -99,34 +95,26 @@ namespace UnityEngine.Purchasing
             availableToPurchase = available;
             decimal price;
             StandInStore.Prices.TryGetValue(definition.id, out price);
-            metadata = new ProductMetadata
-            {
-                localizedPrice = price,
-                isoCurrencyCode = StandInStore.CurrencyCode,
-                localizedPriceString = price.ToString("0.00", CultureInfo.InvariantCulture) + " " + StandInStore.CurrencyCode
-            };
+            metadata = new ProductMetadata { localizedPriceString = price.ToString("0.00", CultureInfo.InvariantCulture) + " " + StandInStore.CurrencyCode };
         }
 
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
         public bool availableToPurchase { get; private set; }
-        public bool hasReceipt { get { return receipt != null; } }
-        public string receipt { get; internal set; }
-        public string transactionID { get; internal set; }
     }
 
     public class ProductCollection
     {
+        internal readonly Product[] All;
+
         internal ProductCollection(Product[] products)
         {
-            all = products;
+            All = products;
         }
-
-        public Product[] all { get; private set; }
 
         public Product WithID(string id)
         {
-            return all.FirstOrDefault(p => p.definition.id == id);
+            return All.FirstOrDefault(p => p.definition.id == id);
         }
     }
 
@@ -161,7 +149,7 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var controller = new StandInStore.Controller(listener, builder.Products.Select(d => new Product(d, true)).ToArray());
-            if (controller.products.all.Length == 0)
+            if (controller.products.All.Length == 0)
             {
                 listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
                 return;
@@ -178,7 +166,6 @@ namespace UnityEngine.Purchasing
         public static PurchaseFailureReason FailureReason = PurchaseFailureReason.PaymentDeclined;
 
         static readonly List<string> _toComplete = new List<string>();
-        static int _transactions;
 
         // Tests only: the next purchase of productId is paid.
         public static void CompleteNextPurchaseForTest(string productId)
@@ -207,7 +194,7 @@ namespace UnityEngine.Purchasing
                 InitiatePurchase(products.WithID(productId) ?? new Product(new ProductDefinition(productId, ProductType.Consumable), false));
             }
 
-            public void InitiatePurchase(Product product)
+            void InitiatePurchase(Product product)
             {
                 if (!product.availableToPurchase)
                 {
@@ -215,8 +202,6 @@ namespace UnityEngine.Purchasing
                 }
                 else if (_toComplete.Remove(product.definition.id))
                 {
-                    product.transactionID = "standin-" + (++_transactions);
-                    product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\"}";
                     _listener.ProcessPurchase(new PurchaseEventArgs(product));
                 }
                 else
@@ -224,10 +209,6 @@ namespace UnityEngine.Purchasing
                     Debug.Log("Purchase of " + product.definition.id + " failed: " + FailureReason);
                     _listener.OnPurchaseFailed(product, FailureReason);
                 }
-            }
-
-            public void ConfirmPendingPurchase(Product product)
-            {
             }
         }
     }
