@@ -8,4 +8,5 @@ public class NetworkConfig
 {
     public float timeout;
     public int retryCount;
+    public string pingAddress;
 }

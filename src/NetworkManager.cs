@@ -17,6 +17,8 @@ namespace Zalvevex {
 
     [Inject]
     private Contexts _contexts;
+    [Inject]
+    private GameConfig _config;
     private int _retriesConsumed = 0;
 
     public static BetterEvent<bool> OnConnectionStatusChanged = new BetterEvent<bool>(10);
@@ -77,7 +79,7 @@ namespace Zalvevex {
     }
 
     public void CheckConnection() {
-      StartCoroutine(CheckConnectionRoutine());
+      StartCoroutine(CheckConnectionRoutine(_config.networkConfig.pingAddress));
     }
 
     protected override void Initialize() {

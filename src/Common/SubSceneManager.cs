@@ -26,7 +26,7 @@ namespace Zalvevex.Common
             for (int i = 0; i < SceneManager.sceneCount; i++)
             {
                 var scene = SceneManager.GetSceneAt(i);
-                if (scene.isLoaded && scene != active)
+                if (scene.isLoaded)
                     subScenes.Add(new SubScene(scene));
             }
             return subScenes;

@@ -37,7 +37,7 @@ namespace Zalvevex.Network
 
 		public void PingAndCheckConnection(string ip = null)
 		{
-			Manager<AsyncHelper>.Instance.StartCoroutine(CheckRoutine(ip));
+			Manager<AsyncHelper>.Instance.StartCoroutine(CheckRoutine(ip ?? _networkConfig.pingAddress));
 		}
 
 		public IEnumerator CheckRoutine(string ip = null)

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Ping (the Unity engine is not available here): a real ICMP echo, sent
-// asynchronously, but only to this machine: the address is replaced by Ping.RedirectTo (a setting,
-// default 127.0.0.1), and an address that is not a loopback one is never sent to (time stays -1).
+// asynchronously, but only to this machine: an address that is not a loopback one is never sent to
+// and stays unanswered (time -1). The game's setting (GameConfig networkConfig.pingAddress) names it.
 using System.Net;
 using System.Threading.Tasks;
 
@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public sealed class Ping
     {
-        public static string RedirectTo = "127.0.0.1";
         public static int TimeoutMilliseconds = 2000;
 
         volatile bool _isDone;
@@ -17,11 +16,10 @@ namespace UnityEngine
         public Ping(string address)
         {
             ip = address;
-            var target = string.IsNullOrEmpty(RedirectTo) ? address : RedirectTo;
             IPAddress parsed;
-            if (!IPAddress.TryParse(target, out parsed) || !IPAddress.IsLoopback(parsed))
+            if (!IPAddress.TryParse(address, out parsed) || !IPAddress.IsLoopback(parsed))
             {
-                Debug.LogWarning("Ping to " + target + " not sent: only this machine may be reached");
+                Debug.LogWarning("Ping to " + address + " not sent: only this machine may be reached");
                 _isDone = true;
                 return;
             }
