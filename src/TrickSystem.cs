@@ -12,6 +12,8 @@ namespace Zalvevex
             Add(new InitTrickManagerSystem());
             Add(new SaveUnlockedTricksSystem(contexts));
             Add(new NotifyUnlockedTrickListenersSystem(contexts));
+            Add(new NotifyCurrentTrickTimingsListenersSystem(contexts));
+            Add(new NotifyShowTrickTimingsIndicatorListenersSystem(contexts));
             Add(new TricksUISystem(contexts, config));
         }
     }

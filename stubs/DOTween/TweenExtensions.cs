@@ -91,15 +91,16 @@ namespace DG.Tweening
 
         public static void PlayBackwards(this Tween t)
         {
-            if (!t.active) return;
+            if (t == null || !t.active) return;
             t.backwards = true;
             if (t.position > 0f) t.playing = true;
         }
 
+        // A null or killed tween is ignored, as DOTween's safe mode does.
         // Back to the start values, then plays forward.
         public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1f)
         {
-            if (!t.active) return;
+            if (t == null || !t.active) return;
             if (changeDelayTo >= 0f) t.delay = changeDelayTo;
             t.Reset(includeDelay);
             t.playing = true;
@@ -108,14 +109,14 @@ namespace DG.Tweening
         // Back to the start values, paused.
         public static void Rewind(this Tween t, bool includeDelay = true)
         {
-            if (!t.active) return;
+            if (t == null || !t.active) return;
             t.playing = false;
             if (t.started) t.Reset(includeDelay);
         }
 
         public static void Goto(this Tween t, float to, bool andPlay = false)
         {
-            if (!t.active) return;
+            if (t == null || !t.active) return;
             t.SkipDelay();
             t.backwards = false;
             t.GotoPosition(to);
@@ -124,14 +125,14 @@ namespace DG.Tweening
 
         public static void Kill(this Tween t, bool complete = false)
         {
-            if (!t.active) return;
+            if (t == null || !t.active) return;
             if (complete && t.loops >= 0) t.GotoPosition(t.FullDuration);
             t.DoKill();
         }
 
         public static bool IsPlaying(this Tween t)
         {
-            return t.active && t.playing;
+            return t != null && t.active && t.playing;
         }
 
         public static float Duration(this Tween t, bool includeLoops = true)

@@ -23,7 +23,7 @@ namespace UnityEngine
     {
         public static string deviceModel => "Stand-in Device";
         public static string deviceName => "stand-in";
-        public static string deviceUniqueIdentifier => "00000000-0000-0000-0000-000000000001";
+        public static string deviceUniqueIdentifier => Engine.DeviceId;
         public static string operatingSystem => "Android OS 9 / API-28";
         public static int processorCount => 4;
         public static int processorFrequency => 2000;

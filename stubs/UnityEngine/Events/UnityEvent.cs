@@ -29,6 +29,13 @@ namespace UnityEngine.Events
             return _listeners.ToArray();
         }
 
+        // As in Unity, a listener that throws is logged and the others still run.
+        protected static void Call(Action call)
+        {
+            try { call(); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
+
         public void RemoveAllListeners()
         {
             _listeners.Clear();
@@ -43,7 +50,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            foreach (var d in Calls()) ((UnityAction)d)();
+            foreach (var d in Calls()) Call(() => ((UnityAction)d)());
         }
     }
 
@@ -55,7 +62,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            foreach (var d in Calls()) ((UnityAction<T0>)d)(arg0);
+            foreach (var d in Calls()) Call(() => ((UnityAction<T0>)d)(arg0));
         }
     }
 
@@ -67,7 +74,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1)
         {
-            foreach (var d in Calls()) ((UnityAction<T0, T1>)d)(arg0, arg1);
+            foreach (var d in Calls()) Call(() => ((UnityAction<T0, T1>)d)(arg0, arg1));
         }
     }
 }

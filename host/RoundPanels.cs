@@ -1,0 +1,182 @@
+// The round's interface: the gameplay HUD with the powerup buttons, the revive panels and the endless
+// result screen, built under the PanelManager of their game mode (the scene's panels); art is blank.
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Zalvevex;
+using Zalvevex.Common;
+using Zalvevex.Common.GUI;
+using Zalvevex.Endless.UI.ResultScreen.PlayerScore;
+using Zalvevex.GUI;
+using Zalvevex.GUI.Awards;
+
+public static partial class GameHost
+{
+    // The interface sounds that the powerup buttons and the life indicator play, and the popup that
+    // offers powerups to buy when a powerup button is clicked with none owned.
+    static partial void BuildRoundScene(Transform game)
+    {
+        Obj("UISound", game, typeof(AudioSource), typeof(SoundPlayer), typeof(UISound));
+        Obj("PurchaseBoosterPopupManager", game, typeof(PurchaseBoosterPopupManager));
+    }
+
+    static partial void BuildRoundPanels(GameState state, PanelManager manager)
+    {
+        if (state != GameState.Endless && state != GameState.GamePlayTutorial)
+        {
+            return;
+        }
+        var play = BuildGamePlayPanel(manager.transform, state == GameState.Endless);
+        if (manager.FirstOpen == null)
+        {
+            Set(manager, "_firstOpen", play);
+        }
+        if (state == GameState.Endless)
+        {
+            BuildRevivePanels(manager.transform);
+            BuildResultPanel(manager.transform);
+        }
+    }
+
+    // The HUD; the tutorial's round has no focus meter, lives, multiplier or powerups. Left active,
+    // so its parts wake with the scene and are ready before the panel first opens.
+    static GamePlayPanel BuildGamePlayPanel(Transform parent, bool endless)
+    {
+        var panel = UI("GamePlayPanel", parent, typeof(CanvasGroup), typeof(GamePlayPanel));
+        var hud = panel.transform;
+
+        UI("ScoreLabel", hud, typeof(TextMeshProUGUI), typeof(ScoreLabel)).GetComponent<ScoreLabel>().frenzyColor = new Color(1f, 0.8f, 0.2f);
+
+        var tap = UI("TapIndicator", hud, typeof(TapIndicator)).GetComponent<TapIndicator>();
+        tap.leftTap = RoundImage("LeftTap", tap.transform);
+        tap.rightTap = RoundImage("RightTap", tap.transform);
+        tap.leftCircle = RoundImage("LeftCircle", tap.transform);
+        tap.rightCircle = RoundImage("RightCircle", tap.transform);
+        tap.handUp = Resources.Load<Sprite>("UI/HandUp");
+        tap.handDown = Resources.Load<Sprite>("UI/HandDown");
+
+        // The indicator comes before its controller, so it wakes before the controller hides it.
+        var indicator = UI("TrickTimingsIndicator", hud, typeof(Image), typeof(CurrentTrickTimingsIndicator));
+        var timings = UI("TrickTimings", hud, typeof(CurrentTrickTimingsIndicatorsController));
+        Set(timings.GetComponent<CurrentTrickTimingsIndicatorsController>(), "_indicator", indicator);
+
+        var perfect = UI("PerfectLabel", hud, typeof(PerfectLabel));
+        UI("Label", perfect.transform, typeof(Text)).GetComponent<Text>().text = "Perfect!";
+
+        var stall = UI("StallTimer", hud, typeof(Image), typeof(StallTimer)).GetComponent<StallTimer>();
+        Set(stall, "_image", stall.GetComponent<Image>());
+        Set(stall, "_activeSprite", Resources.Load<Sprite>("UI/StallTimer"));
+
+        if (endless)
+        {
+            BuildFocus(hud);
+            BuildPowerupIndicators(hud);
+            BuildPowerups(hud);
+        }
+        return panel.GetComponent<GamePlayPanel>();
+    }
+
+    static void BuildFocus(Transform hud)
+    {
+        var focus = UI("FocusGUI", hud, typeof(CanvasGroup), typeof(FocusGUI)).GetComponent<FocusGUI>();
+        focus.frenzyGroup = UI("Frenzy", focus.transform, typeof(CanvasGroup)).GetComponent<CanvasGroup>();
+        focus.frenzyLevelLabel = RoundLabel("FrenzyLevel", focus.frenzyGroup.transform, "x2");
+        focus.frenzyTimers = new[] { RoundImage("FrenzyTimer", focus.frenzyGroup.transform) };
+        focus.focusFill = new[] { (RectTransform)UI("FocusFill", focus.transform, typeof(Image)).transform };
+        focus.burstParticles = Obj("BurstParticles", focus.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+    }
+
+    static void BuildPowerupIndicators(Transform hud)
+    {
+        var lives = UI("LifeIndicator", hud, typeof(HorizontalLayoutGroup), typeof(LifeIndicator)).GetComponent<LifeIndicator>();
+        Set(lives, "_consumableId", "life");
+        Set(lives, "_iconGo", UI("LifeIcon", lives.transform, typeof(Image)));
+        Set(lives, "_clip", Resources.Load<AudioClip>("Sounds/LifeLost"));
+        Set(lives, "_volume", 1f);
+
+        var multiplier = UI("MultiplierIndicator", hud, typeof(MultiplierIndicator)).GetComponent<MultiplierIndicator>();
+        multiplier.itemId = "multiplier";
+        multiplier.starIcons = new System.Collections.Generic.List<GameObject>();
+        for (int i = 0; i < 3; i++)
+        {
+            multiplier.starIcons.Add(RoundImage("Star" + i, multiplier.transform).gameObject);
+        }
+        multiplier.text = RoundLabel("Label", multiplier.transform, "x{0}");
+    }
+
+    // The powerup list shown while the round is Idle: one button per powerup with its owned count.
+    static void BuildPowerups(Transform hud)
+    {
+        var list = UI("Powerups", hud, typeof(CanvasGroup), typeof(HorizontalLayoutGroup), typeof(ConsumableConsumeList));
+        foreach (var id in new[] { "life", "multiplier", "focus" })
+        {
+            var name = "Powerup" + char.ToUpper(id[0]) + id.Substring(1) + "Button";
+            var button = UI(name, list.transform, typeof(Image), typeof(Button), typeof(ConsumableConsumeButton)).GetComponent<ConsumableConsumeButton>();
+            button.consumableId = id;
+            button.clip = Resources.Load<AudioClip>("Sounds/Powerup");
+            button.inactiveMaterial = Resources.Load<Material>("UI/Inactive");
+            RoundLabel("Count", button.transform, "0").gameObject.AddComponent<ConsumableCountLabel>().consumableId = id;
+        }
+    }
+
+    // The revive offer (gems, ad or no), the countdown and the "tap to continue" panel; closed until the game opens them.
+    static void BuildRevivePanels(Transform parent)
+    {
+        var revive = UI("RevivePanel", parent, typeof(CanvasGroup), typeof(RevivePanel)).GetComponent<RevivePanel>();
+        revive.gameObject.SetActive(false);
+        revive.canvasGroup = revive.GetComponent<CanvasGroup>();
+        revive.timerImage = RoundImage("Timer", revive.transform);
+        revive.gemsButton = RoundButton("ReviveGemsButton", revive.transform, "Revive");
+        var price = RoundLabel("Price", revive.gemsButton.transform, "").gameObject.AddComponent<PriceLabel>();
+        Set(price, "_label", price.GetComponent<TextMeshProUGUI>());
+        revive.gemPriceLabel = price;
+        revive.adButton = RoundButton("ReviveAdButton", revive.transform, "Watch ad");
+        revive.adInfo = RoundLabel("AdInfo", revive.transform, "").gameObject;
+        revive.rejectButton = RoundButton("ReviveNoButton", revive.transform, "No thanks");
+
+        var countdown = UI("ReviveCountdownPanel", parent, typeof(ReviveCountdownPanel)).GetComponent<ReviveCountdownPanel>();
+        countdown.gameObject.SetActive(false);
+        countdown.countdownLabel = RoundLabel("Countdown", countdown.transform, "3");
+
+        var wait = UI("ReviveWaitForUserInputPanel", parent, typeof(ReviveWaitForUserInputPanel));
+        wait.SetActive(false);
+        RoundLabel("TapToContinue", wait.transform, "Tap to continue");
+    }
+
+    // The result of an endless run: score, coins, experience, best score, double coins, replay and menu.
+    static void BuildResultPanel(Transform parent)
+    {
+        var result = UI("EndlessResultPanel", parent, typeof(EndlessResultPanel));
+        result.SetActive(false);
+        var frame = UI("PlayerScoreFrame", result.transform, typeof(PlayerScoreFrame)).GetComponent<PlayerScoreFrame>();
+        frame._scoreLabel = RoundLabel("Score", frame.transform, "0");
+        frame._coinsLabel = RoundLabel("Coins", frame.transform, "+0");
+        frame._expLabel = RoundLabel("Experience", frame.transform, "+0");
+        frame._doubleCoinsIcon = RoundImage("DoubleCoinsIcon", frame.transform).transform;
+        RoundLabel("BestScoreLabel", result.transform, "New best score!").gameObject.AddComponent<BestScoreLabel>();
+        var doubleCoins = RoundButton("DoubleCoinsButton", result.transform, "Double coins");
+        doubleCoins.gameObject.AddComponent<DoubleCoinsButton>();
+        doubleCoins.gameObject.SetActive(false);
+        RoundButton("ReplayButton", result.transform, "Replay").gameObject.AddComponent<StartRoundButton>();
+        RoundButton("MenuButton", result.transform, "Menu").gameObject.AddComponent<PlayButton>().state = GameState.MainMenu;
+    }
+
+    static Image RoundImage(string name, Transform parent)
+    {
+        return UI(name, parent, typeof(Image)).GetComponent<Image>();
+    }
+
+    static TextMeshProUGUI RoundLabel(string name, Transform parent, string text)
+    {
+        var label = UI(name, parent, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        label.text = text;
+        return label;
+    }
+
+    static Button RoundButton(string name, Transform parent, string text)
+    {
+        var button = UI(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
+        RoundLabel("Label", button.transform, text);
+        return button;
+    }
+}

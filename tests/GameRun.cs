@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Zalvevex;
+using Zalvevex.Common;
+
+namespace Tests
+{
+    // Boots the game as the program does (GameHost.Boot) and plays it through the host's typed lines.
+    public static class GameRun
+    {
+        public static string Boot(string dataFolder = null)
+        {
+            if (GameHost.Server == null)
+            {
+                GameHost.StartServer(GameServer.GameServerStandIn.FreePort());
+            }
+            var settings = new HostSettings
+            {
+                dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")),
+                remoteSettingsFile = Path.Combine(AppContext.BaseDirectory, "remote-settings.json"),
+            };
+            // A new device for a new save folder: a new user on the server.
+            Engine.DeviceId = Path.GetFileName(settings.dataFolder);
+            GameHost.Boot(settings);
+            return settings.dataFolder;
+        }
+
+        public static MetaContext Meta
+        {
+            get { return Contexts.sharedInstance.meta; }
+        }
+
+        public static string Do(string line)
+        {
+            return GameHost.Command(line);
+        }
+
+        public static void EnterEndlessAndStartRound()
+        {
+            Do("click PlayButton");
+            Do("wait 60");
+            Do("tap left");
+            Xunit.Assert.True(Round == RoundState.Running, GameHost.Describe() + " " + RoundManager.LastFailReason);
+        }
+
+        // Plays the current trick: taps (or holds and releases a stall) `offset` frames after its perfect moment.
+        public static void PlayTrick(int offset = 0)
+        {
+            var state = TrickManager.CurrentState;
+            var side = state.Parameters.side == TrickSide.Left ? "left" : state.Parameters.side == TrickSide.Right ? "right" : "both";
+            if (state is StallTrickState)
+            {
+                Do("wait " + (FramesToPerfect() - 1 + offset));
+                Do("hold " + side);
+                Do("wait " + (FramesToPerfect() - 1));
+                Do("release " + side);
+            }
+            else
+            {
+                Do("wait " + (FramesToPerfect() - 1 + offset));
+                Do("tap " + side);
+            }
+        }
+
+        // Frames to the next contact's perfect moment: a bounce trick's next bounce, else the timing window's middle.
+        public static int FramesToPerfect()
+        {
+            for (int i = 0; i < 600 && PerfectTime() <= Time.time; i++)
+            {
+                Engine.Step();
+            }
+            return Mathf.Max(1, Mathf.RoundToInt((PerfectTime() - Time.time) / Engine.FrameLength));
+        }
+
+        static float PerfectTime()
+        {
+            var bounce = TrickManager.CurrentState as BounceTrickState;
+            if (bounce != null)
+            {
+                return bounce.NextBounceTime;
+            }
+            var t = Meta.hasCurrentTrickTimings ? Meta.currentTrickTimings : null;
+            return t == null ? 0 : (t.minPerfect + t.maxPerfect) / 2;
+        }
+
+        public static RoundState Round
+        {
+            get { return Meta.roundState.value; }
+        }
+    }
+}

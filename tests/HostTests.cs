@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Zalvevex;
+using Zalvevex.Common;
+using Xunit;
+using static Tests.GameRun;
+
+namespace Tests
+{
+    // The start and a round of play, through the host's boot and typed lines (J01-J13, J16-J18).
+    [Collection("Engine")]
+    public class HostTests : System.IDisposable
+    {
+        public void Dispose()
+        {
+            GameHost.ShutDown();
+        }
+
+        [Fact]
+        public void BootReachesTheStartStateLoggedInWithTheFirstLocation()
+        {
+            Boot();
+
+            Assert.Null(Object.FindObjectOfType<BootStrapper>());
+            Assert.Equal(GameState.CharacterSelection, Meta.gameState.current);
+            Assert.True(Manager<UserManager>.Instance.IsLoggedIn);
+            Assert.Equal("Park", Meta.currentLocation.value.id);
+            Assert.True(Meta.currentNetworkStatus.status.InternetConnectionAvailable);
+        }
+
+        [Fact]
+        public void ARoundStartsScoresPerfectOverGoodAndEndsOnAMissWithCoinsExperienceAndHighscore()
+        {
+            Boot();
+            var made = new List<RoundManager.TrickMadeData>();
+            var focus = new List<float>();
+            RoundManager.TrickMade.Add(m => { made.Add(m); focus.Add(FocusManager.Focus); });
+            EnterEndlessAndStartRound();
+            Assert.Equal(GameState.Endless, Meta.gameState.current);
+            Assert.Equal(RoundState.Running, Round);
+
+            PlayTrick();
+            PlayTrick(-4);
+            Assert.Equal(new[] { TrickScore.Perfect, TrickScore.Normal }, made.Select(m => m.score));
+            Assert.Equal(1, RoundManager.PerfectCount.Value);
+            Assert.True(focus[0] >= 1 && focus[1] <= focus[0]);
+            var score = RoundManager.Score.Value;
+            Assert.Equal(made.Sum(m => m.points), score);
+
+            var coins = CurrencyManager.Coins;
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+            Do("wait 200");
+
+            Assert.Equal(RoundState.Finished, Round);
+            Assert.True(CurrencyManager.Coins > coins);
+            Assert.True(Meta.playerExperience.value.Value > 0);
+            Assert.Equal(score, Manager<UserManager>.Instance.HighScore.Value);
+
+            Do("click StartRoundButton");
+            Do("wait 60");
+            Do("tap left");
+            Assert.Equal(RoundState.Running, Round);
+        }
+
+        [Fact]
+        public void ALevelUpUnlocksTricksAndStallTricksAreHeldAndReleased()
+        {
+            Boot();
+            Do("LevelUpTo 7");
+            Do("AddExperience 100000");
+            EnterEndlessAndStartRound();
+            Do("tap both");
+            Do("wait 300");
+            Assert.Equal(8, Meta.playerLevel.value);
+            Do("click StartRoundButton");
+            Do("wait 60");
+            Do("tap left");
+            var stalls = 0;
+            var seen = new List<string>();
+            RoundManager.TrickMade.Add(m => { stalls += m.state is StallTrickState ? 1 : 0; seen.Add(m.state.Definition.Id); });
+            for (int i = 0; i < 200 && stalls == 0 && Round == RoundState.Running; i++)
+            {
+                PlayTrick();
+            }
+            Assert.True(Round == RoundState.Running, string.Join(",", seen) + " " + RoundManager.LastFailReason + " " + TrickManager.CurrentState.Definition.Id);
+            Assert.True(stalls > 0, string.Join(",", seen));
+        }
+
+        [Fact]
+        public void AMissAfterEnoughTricksOffersARevive()
+        {
+            Boot();
+            EnterEndlessAndStartRound();
+            for (int i = 0; i < 11; i++)
+            {
+                PlayTrick();
+            }
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+            Do("wait 30");
+
+            Assert.Equal(RoundState.Stopped, Round);
+            Assert.True(Meta.hasReviveState);
+        }
+
+        [Fact]
+        public void SavedProgressSurvivesQuitAndAFreshBoot()
+        {
+            var folder = Boot();
+            Do("AddCoins 100");
+            Do("LevelUpTo 3");
+            EnterEndlessAndStartRound();
+            PlayTrick();
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+            Do("wait 200");
+            var coins = CurrencyManager.Coins;
+            var highscore = Manager<UserManager>.Instance.HighScore.Value;
+            Do("Save");
+            GameHost.Quit();
+
+            Boot(folder);
+
+            Assert.Equal(coins, CurrencyManager.Coins);
+            Assert.Equal(3, Meta.playerLevel.value);
+            Assert.Equal(highscore, Manager<UserManager>.Instance.HighScore.Value);
+        }
+
+        [Fact]
+        public void ARestartReloadsMainSceneWithNewContexts()
+        {
+            Boot();
+            var before = Contexts.sharedInstance;
+            GameHost.Command("click PlayButton");
+            Do("SimulateCloudSaveSyncCompleted");
+            for (int i = 0; i < 300 && (Contexts.sharedInstance == before || Object.FindObjectOfType<BootStrapper>() != null || !Meta.hasGameState); i++)
+            {
+                Engine.Step();
+            }
+            Do("wait 10");
+
+            Assert.NotSame(before, Contexts.sharedInstance);
+            Assert.Null(Object.FindObjectOfType<BootStrapper>());
+            Assert.Single(Object.FindObjectsOfType<GameController>());
+            Assert.Equal(GameState.CharacterSelection, Meta.gameState.current);
+        }
+    }
+}

@@ -1,0 +1,150 @@
+using UnityEngine;
+using Zalvevex;
+using Zalvevex.Common;
+using Zalvevex.Common.GUI;
+using Zalvevex.Endless.UI.ResultScreen.PlayerScore;
+using Zalvevex.GUI;
+using Xunit;
+using static Tests.GameRun;
+
+namespace Tests
+{
+    // The round's interface as a player meets it: HUD, powerups, revive and the result screen (J11, J14-J17).
+    [Collection("Engine")]
+    public class RoundUiTests : System.IDisposable
+    {
+        // The server goes too: these runs set the local user's server highscore, which later boots would log in with.
+        public void Dispose()
+        {
+            GameHost.ShutDown();
+            GameHost.StopServer();
+        }
+
+        static void Miss()
+        {
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+        }
+
+        static void PlayTricks(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                PlayTrick();
+            }
+        }
+
+        [Fact]
+        public void TheHudShowsTheScoreAfterEachTrickAndFlashesPerfect()
+        {
+            Boot();
+            EnterEndlessAndStartRound();
+            var score = Object.FindObjectOfType<ScoreLabel>().GetComponent<TMPro.TextMeshProUGUI>();
+            var perfect = Object.FindObjectOfType<PerfectLabel>().GetComponentInChildren<UnityEngine.UI.Text>();
+
+            PlayTrick();
+            Do("wait 10");
+            Assert.Equal(RoundManager.Score.Value.ToString(), score.text);
+            Assert.True(perfect.color.a > 0);
+            PlayTrick(-4);
+
+            Assert.True(RoundManager.Score.Value > 0);
+            Assert.Equal(RoundManager.Score.Value.ToString(), score.text);
+            Assert.IsType<GamePlayPanel>(PanelManager.Current.CurrentPanel);
+        }
+
+        [Fact]
+        public void AnOwnedLifeSpentBeforeTheRunAbsorbsAMissAndNoneOwnedOffersToBuyOne()
+        {
+            Boot();
+            Do("click PlayButton");
+            Do("wait 60");
+            Assert.Null(Object.FindObjectOfType<ModalWindow>());
+            Do("click PowerupLifeButton");
+            Assert.Equal(0, ConsumableManager.GetItemById("life").Level);
+            Assert.NotNull(Object.FindObjectOfType<ModalWindow>());
+
+            Do("BuyItem life");
+            Do("click PowerupLifeButton");
+            Assert.Equal(0, ConsumableManager.ItemCount("life"));
+            Assert.Equal(1, ConsumableManager.GetItemById("life").Level);
+            Do("tap left");
+            PlayTrick();
+            Miss();
+            Do("wait 30");
+
+            Assert.Equal(RoundState.Running, Round);
+            Assert.Equal(0, ConsumableManager.GetItemById("life").Level);
+        }
+
+        [Fact]
+        public void ReviveWithGemsContinuesTheRunWithItsScoreAndTakesTheGems()
+        {
+            Boot();
+            EnterEndlessAndStartRound();
+            PlayTricks(11);
+            var score = RoundManager.Score.Value;
+            var gems = CurrencyManager.Gems;
+            Miss();
+            Do("wait 120");
+            Assert.Equal(RoundState.Stopped, Round);
+
+            Do("click ReviveGemsButton");
+            Assert.Equal(gems - 10, CurrencyManager.Gems);
+            Assert.Equal(ReviveState.Countdown, Meta.reviveState.current);
+            Do("tap left");
+            Assert.Equal(RoundState.Running, Round);
+            Assert.Equal(score, RoundManager.Score.Value);
+            Assert.IsType<GamePlayPanel>(PanelManager.Current.CurrentPanel);
+            PlayTrick();
+            Assert.True(RoundManager.Score.Value > score);
+        }
+
+        [Fact]
+        public void WithoutEnoughGemsTheReviveOfferLeadsToTheGemShopPopupAndNoRevive()
+        {
+            Boot();
+            Do("AddGems " + (5 - CurrencyManager.Gems));
+            EnterEndlessAndStartRound();
+            PlayTricks(11);
+            Miss();
+            Do("wait 120");
+            Assert.Null(Object.FindObjectOfType<ModalWindow>());
+
+            Do("click ReviveGemsButton");
+
+            Assert.Equal(5, CurrencyManager.Gems);
+            Assert.Equal(ReviveState.ModalDisplayed, Meta.reviveState.current);
+            Assert.NotNull(Object.FindObjectOfType<ModalWindow>());
+        }
+
+        [Fact]
+        public void TheResultScreenShowsTheRunsCoinsAndTheDoubleCoinsAdPaysThemAgain()
+        {
+            Boot();
+            EnterEndlessAndStartRound();
+            PlayTricks(7);
+            Miss();
+            Do("wait 200");
+            Assert.Equal(RoundState.Finished, Round);
+            var frame = Object.FindObjectOfType<PlayerScoreFrame>();
+            var gained = Meta.coinsGainedInRound.value;
+            Assert.True(gained > 0);
+            Assert.Equal("+" + gained, frame._coinsLabel.text);
+            Assert.Equal(RoundManager.Score.Value.ToString(), frame._scoreLabel.text);
+            Assert.Equal("+" + Meta.playerExperience.value.Value, frame._expLabel.text);
+            Assert.IsType<EndlessResultPanel>(PanelManager.Current.CurrentPanel);
+
+            var coins = CurrencyManager.Coins;
+            Do("click DoubleCoinsButton");
+            Do("wait 120");
+            Assert.Equal(coins + gained, CurrencyManager.Coins);
+            Assert.Equal("+" + gained * 2, frame._coinsLabel.text);
+            Assert.StartsWith("no active button", Do("click DoubleCoinsButton"));
+
+            Do("click ReplayButton");
+            Assert.Equal(RoundState.Idle, Round);
+            Assert.IsType<GamePlayPanel>(PanelManager.Current.CurrentPanel);
+        }
+    }
+}
