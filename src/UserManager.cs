@@ -130,6 +130,9 @@ namespace Zalvevex
             {
                 LoggedUser = result;
                 SyncWithServer();
+                // Until Facebook friends arrive, the friends list holds the player alone.
+                if (FriendsManager.HasInstance && Manager<FriendsManager>.Instance.FriendsCache == null)
+                    Manager<FriendsManager>.Instance.FriendsCacheInit();
                 UserUpdated();
             }
             else

@@ -64,6 +64,34 @@ namespace Tests
             Assert.Equal(RoundState.Running, Round);
         }
 
+        // Coins: tricks x scPerTrick + score x scPerScore; experience: tricks x expPerEndlessTrick +
+        // perfects x expBonusPerPerfectTrick + a bonus every expLenghtBonusEveryTricks tricks.
+        [Fact]
+        public void CoinsAndExperienceOfARoundFollowTheirFormulas()
+        {
+            Boot();
+            var config = Resources.Load<GameConfig>("GameConfig");
+            EnterEndlessAndStartRound();
+            for (int i = 0; i < 6; i++)
+            {
+                PlayTrick(i % 2 == 0 ? 0 : -4);
+            }
+            var coins = CurrencyManager.Coins;
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+            Do("wait 200");
+            var tricks = RoundManager.TrickStatesDone.Value;
+            var perfects = RoundManager.PerfectCount.Value;
+            var score = RoundManager.Score.Value;
+
+            var sc = config.awardsConfig.endlessSc;
+            var xp = config.experienceConfig;
+            Assert.True(perfects > 0 && perfects < tricks);
+            Assert.Equal(Mathf.RoundToInt(tricks * sc.scPerTrick + score * sc.scPerScore), CurrencyManager.Coins - coins);
+            Assert.Equal(Mathf.RoundToInt(tricks * xp.expPerEndlessTrick + perfects * xp.expBonusPerPerfectTrick
+                + tricks / xp.expLenghtBonusEveryTricks * xp.expLenghtBonusAmount), Meta.playerExperience.value.Value);
+        }
+
         [Fact]
         public void ALevelUpUnlocksTricksAndStallTricksAreHeldAndReleased()
         {

@@ -98,6 +98,18 @@ namespace Tests
             Assert.IsType<GamePlayPanel>(PanelManager.Current.CurrentPanel);
             PlayTrick();
             Assert.True(RoundManager.Score.Value > score);
+
+            // The second revive costs priceMultiplier times more; revivesPerRound (2) are all there are.
+            Miss();
+            Do("wait 120");
+            Do("click ReviveGemsButton");
+            Assert.Equal(gems - 10 - 20, CurrencyManager.Gems);
+            Do("tap left");
+            Assert.Equal(RoundState.Running, Round);
+            Miss();
+            Do("wait 240");
+            Assert.Equal(RoundState.Finished, Round);
+            Assert.Equal(gems - 30, CurrencyManager.Gems);
         }
 
         [Fact]
