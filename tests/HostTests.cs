@@ -64,6 +64,27 @@ namespace Tests
             Assert.Equal(RoundState.Running, Round);
         }
 
+        [Fact]
+        public void PerfectTricksFillFocusIntoAFrenzyThatDoublesPoints()
+        {
+            Boot();
+            var made = new List<RoundManager.TrickMadeData>();
+            RoundManager.TrickMade.Add(made.Add);
+            EnterEndlessAndStartRound();
+            for (int i = 0; i < 12 && !FocusManager.IsFrenzy; i++)
+            {
+                PlayTrick();
+            }
+            Assert.True(FocusManager.IsFrenzy);
+            var before = made.Count;
+            PlayTrick();
+
+            var last = made[made.Count - 1];
+            Assert.Equal(before + 1, made.Count);
+            Assert.Equal(last.state.Definition.Points * FocusManager.FrenzyMultiplier, last.points);
+            Assert.Equal(2, FocusManager.FrenzyMultiplier);
+        }
+
         // Coins: tricks x scPerTrick + score x scPerScore; experience: tricks x expPerEndlessTrick +
         // perfects x expBonusPerPerfectTrick + a bonus every expLenghtBonusEveryTricks tricks.
         [Fact]
