@@ -152,7 +152,7 @@ namespace Tests
             Do("wait 120");
             Assert.Equal(coins + gained, CurrencyManager.Coins);
             Assert.Equal("+" + gained * 2, frame._coinsLabel.text);
-            Assert.StartsWith("no active button", Do("click DoubleCoinsButton"));
+            Assert.StartsWith("no button named", Do("click DoubleCoinsButton"));
 
             Do("click ReplayButton");
             Assert.Equal(RoundState.Idle, Round);

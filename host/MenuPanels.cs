@@ -1,0 +1,378 @@
+// The main menu's interface: the main panel with its five pages (Shop, Tricks, Play, Social, Missions) and
+// their tab buttons, the social lock, the daily rewards calendar and its popups, the gift, exchange, powerup,
+// ball, world and gem shop parts, the quest and trick lists, and the customization screen. Art is blank.
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Zalvevex;
+using Zalvevex.Common;
+using Zalvevex.Common.GUI;
+using Zalvevex.GUI;
+using Zalvevex.Socials.GUI;
+using Zenject;
+
+public static partial class GameHost
+{
+    static partial void BuildMenuPanels(GameState state, PanelManager manager)
+    {
+        if (state == GameState.MainMenu)
+        {
+            BuildMainMenu(manager);
+        }
+        else if (state == GameState.Customization)
+        {
+            BuildCustomization(manager);
+        }
+    }
+
+    static void BuildMainMenu(PanelManager manager)
+    {
+        var main = UI("MainPanel", manager.transform, typeof(CanvasGroup), typeof(Panel)).GetComponent<Panel>();
+        Set(main, "_tags", new List<string> { "TopMenu" });
+        Set(manager, "_firstOpen", main);
+        Obj("BackButton", main.transform, typeof(HardwareMenuTabButton)).GetComponent<HardwareMenuTabButton>().basePanel = MainMenuPanels.Play;
+        Obj("GrayScaleMaterialLocator", manager.transform, typeof(GrayScaleMaterialLocator)).GetComponent<GrayScaleMaterialLocator>().grayScaleMaterial =
+            Resources.Load<Material>("UI/GrayScale");
+
+        // The pages scroll sideways in one ScrollRect, in the order of MainMenuPanels.
+        var pages = UI("Pages", main.transform, typeof(ScrollRect));
+        var content = UI("Content", pages.transform, typeof(HorizontalLayoutGroup));
+        pages.GetComponent<ScrollRect>().content = (RectTransform)content.transform;
+        var shop = UI("ShopPage", content.transform, typeof(TabPanel));
+        var tricks = UI("TricksPage", content.transform, typeof(TabPanel));
+        var play = UI("PlayPage", content.transform, typeof(TabPanel));
+        var social = UI("SocialPage", content.transform, typeof(CanvasGroup), typeof(SocialTabPanel));
+        var missions = UI("MissionsPage", content.transform, typeof(TabPanel));
+        var container = pages.AddComponent<TabPanelsContainer>();
+
+        var tabs = UI("Tabs", main.transform, typeof(HorizontalLayoutGroup));
+        foreach (MainMenuPanels page in Enum.GetValues(typeof(MainMenuPanels)))
+        {
+            var tab = MenuButton(page + "TabButton", tabs.transform, page.ToString());
+            tab.gameObject.AddComponent<MenuTabCall>().panel = page;
+        }
+        MenuButton("GemsShopButton", main.transform, "+").gameObject.AddComponent<InAppMenuButton>();
+
+        var daily = BuildDailyRewards(manager, main);
+        BuildPlayPage(play.transform, daily);
+        BuildShop(shop.transform, manager);
+        BuildTricks(tricks.transform, manager, container);
+        BuildSocialLock(social.transform);
+        BuildQuests(missions.transform);
+    }
+
+    // The Play page: customization, the daily calendar and the initial offer's reminder (Play itself is CoreLayer's).
+    static void BuildPlayPage(Transform play, Panel daily)
+    {
+        MenuButton("CustomizeButton", play, "Customize").gameObject.AddComponent<PlayButton>().state = GameState.Customization;
+        MenuCall(MenuButton("DailyRewardsButton", play, "Daily"), daily, "Open");
+        var gift = BuildFreeGift(play);
+        var reminder = MenuButton("InitialOfferReminderButton", play, "Offer");
+        reminder.gameObject.AddComponent<Zalvevex.GUI.InitialOffer.InitialOfferReminderButton>()._freeAwards = gift;
+        UI("Counter", reminder.transform, typeof(Counter));
+        MenuLabel("Label", reminder.transform.Find("Counter"), "");
+        reminder.gameObject.SetActive(false);
+    }
+
+    // The free gift: a countdown while none is waiting, gift icons and a claim label when one is.
+    static GameObject BuildFreeGift(Transform parent)
+    {
+        var gift = UI("FreeGiftButton", parent, typeof(CanvasGroup), typeof(Image), typeof(Button), typeof(RewardedVideoAward)).GetComponent<RewardedVideoAward>();
+        gift._backgroundNotActive = UI("BackgroundNotActive", gift.transform, typeof(Image));
+        gift._backgroundActive = UI("BackgroundActive", gift.transform, typeof(Image));
+        gift._giftIcon1 = UI("GiftIcon1", gift.transform, typeof(Image));
+        gift._giftIcon2 = UI("GiftIcon2", gift.transform, typeof(Image));
+        gift._counterGroup = UI("CounterGroup", gift.transform);
+        gift._timeLeft = MenuLabel("TimeLeft", gift._counterGroup.transform, "");
+        gift._claimButton = MenuLabel("Claim", gift.transform, "Claim").gameObject;
+        return gift.gameObject;
+    }
+
+    // The 7-day calendar opened on entering the menu, with the popups for an item reward and a missed day.
+    static Panel BuildDailyRewards(PanelManager manager, Panel main)
+    {
+        // Its first refresh names the balls of its cells, which are set up at BootDone: it joins the manager then.
+        var panel = UI("DailyRewardsPanel", manager.transform.parent, typeof(CanvasGroup), typeof(DailyRewardsPanel), typeof(JoinsAfterBoot)).GetComponent<DailyRewardsPanel>();
+        panel.GetComponent<JoinsAfterBoot>().manager = manager;
+        var days = UI("Days", panel.transform, typeof(HorizontalLayoutGroup)).transform;
+        for (int i = 1; i <= 7; i++)
+        {
+            var day = UI("Day" + i, days, typeof(DailyRewardsListElement)).GetComponent<DailyRewardsListElement>();
+            Set(day, "_rewardDescription", MenuLabel("Description", day.transform, ""));
+            Set(day, "_rewardImage", UI("Image", day.transform, typeof(Image)).GetComponent<Image>());
+            Set(day, "_background", UI("Background", day.transform, typeof(Image)).GetComponent<Image>());
+            Set(day, "_taken", UI("Taken", day.transform, typeof(Image)));
+            Set(day, "_timer", MenuLabel("Timer", day.transform, ""));
+            Set(day, "_backgroundInactive", Resources.Load<Sprite>("UI/DailyInactive"));
+            Set(day, "_backgroundActive", Resources.Load<Sprite>("UI/DailyActive"));
+        }
+        Set(panel, "_buttonContainer", days);
+        var claim = MenuButton("DailyRewardsClaimButton", panel.transform, "Claim");
+        Set(panel, "_claimButton", claim);
+        Set(panel, "_claimButtonText", claim.GetComponentInChildren<TextMeshProUGUI>(true));
+        var home = MenuButton("DailyRewardsHomeButton", panel.transform, "Home");
+        MenuCall(home, main, "Open");
+        Set(panel, "_homeButton", home.gameObject);
+
+        var item = UI("DailyRewardsItemPopup", manager.transform, typeof(CanvasGroup), typeof(DailyRewardsPopup)).GetComponent<DailyRewardsPopup>();
+        item.gameObject.SetActive(false);
+        var yes = MenuButton("DailyRewardsEquipButton", item.transform, "Yes");
+        Set(item, "_buttonPositive", yes);
+        Set(item, "_positiveText", yes.GetComponentInChildren<TextMeshProUGUI>(true));
+        var no = MenuButton("DailyRewardsNoButton", item.transform, "No");
+        MenuCall(no, item, "ClosePopup");
+        Set(item, "_negativeText", no.GetComponentInChildren<TextMeshProUGUI>(true));
+        Set(item, "_headerText", MenuLabel("Header", item.transform, ""));
+        Set(item, "_contentText", MenuLabel("Content", item.transform, ""));
+        Set(item, "_contentImage", UI("Image", item.transform, typeof(Image)).GetComponent<Image>());
+        Set(item, "_mainPanel", main);
+        Set(item, "_dailyRewardsPanel", panel);
+        Set(panel, "_dailyRewardsPopup", item);
+
+        var streak = UI("DailyRewardsContinueStreakPopup", manager.transform, typeof(CanvasGroup), typeof(DailyRewardsContinueStreakPopup)).GetComponent<DailyRewardsContinueStreakPopup>();
+        streak.gameObject.SetActive(false);
+        Set(streak, "_buttonAd", MenuButton("ContinueStreakAdButton", streak.transform, "Watch ad"));
+        var gems = MenuButton("ContinueStreakGemsButton", streak.transform, "");
+        Set(streak, "_buttonHC", gems);
+        var price = gems.GetComponentInChildren<TextMeshProUGUI>(true).gameObject.AddComponent<PriceLabel>();
+        Set(price, "_label", price.GetComponent<TextMeshProUGUI>());
+        Set(streak, "_priceLabel", price);
+        Set(streak, "_buttonClose", MenuButton("ContinueStreakCloseButton", streak.transform, "X"));
+        Set(streak, "_headerText", MenuLabel("Header", streak.transform, ""));
+        Set(streak, "_contentText", MenuLabel("Content", streak.transform, ""));
+        Set(streak, "_contentImage", UI("Image", streak.transform, typeof(Image)).GetComponent<Image>());
+        Set(streak, "_mainPanel", main);
+        Set(streak, "_dailyRewardsPanel", panel);
+        Set(panel, "_dailyRewardsContinueStreakPopup", streak);
+        return panel;
+    }
+
+    // The Shop page: gem packs and remove ads (store purchases), gem-to-coin packs, powerups and worlds.
+    static void BuildShop(Transform shop, PanelManager manager)
+    {
+        var inApp = UI("InAppPanel", manager.transform, typeof(RawImage), typeof(CanvasGroup), typeof(InAppPanel)).GetComponent<InAppPanel>();
+        inApp.gameObject.SetActive(false);
+        Set(inApp, "_alertPrefab", Engine.Prefab(() => UI("FloatingAlert", null, typeof(TextMeshProUGUI), typeof(FloatingAlert))).GetComponent<FloatingAlert>());
+        MenuCall(MenuButton("InAppCloseButton", inApp.transform, "X"), inApp, "Pop");
+
+        var scroll = UI("ShopScroll", shop, typeof(ScrollRect), typeof(AnchorContainer), typeof(ShopPanelScroller));
+        var sections = UI("Sections", scroll.transform, typeof(VerticalLayoutGroup));
+        scroll.GetComponent<ScrollRect>().content = (RectTransform)sections.transform;
+        var anchors = new List<AnchorContainer.Anchor>();
+        Set(scroll.GetComponent<AnchorContainer>(), "_scrollRect", scroll.GetComponent<ScrollRect>());
+        Set(scroll.GetComponent<AnchorContainer>(), "_anchors", anchors);
+        Func<ShopSections, Transform> section = s =>
+        {
+            var t = UI(s + "Section", sections.transform).transform;
+            anchors.Add(new AnchorContainer.Anchor { section = s, target = (RectTransform)t });
+            return t;
+        };
+
+        var powerups = section(ShopSections.powerups);
+        foreach (var id in new[] { "life", "multiplier", "focus" })
+        {
+            var button = MenuButton("Buy" + char.ToUpper(id[0]) + id.Substring(1) + "Button", powerups, "");
+            button.gameObject.SetActive(false);
+            var purchase = button.gameObject.AddComponent<ConsumablePurchaseButton>();
+            purchase.consumableId = id;
+            purchase.button = button;
+            purchase.price = button.GetComponentInChildren<TextMeshProUGUI>(true);
+            purchase.image = button.GetComponent<Image>();
+            button.gameObject.SetActive(true);
+        }
+
+        var ads = section(ShopSections.ads);
+        var removeAds = MenuButton("RemoveAdsButton", ads, "Remove ads");
+        MenuCall(removeAds, null, "BuyInApp", "com.zalvevexinteractive.kickerinhoworld.disableads");
+        Set(removeAds.gameObject.AddComponent<DisableAdsShopStub>(), "_parentFrame", sections);
+
+        var gems = section(ShopSections.gems);
+        foreach (var pack in GameConfig.Instance.inAppConfig.hcInApps)
+        {
+            MenuCall(MenuButton("GemPack" + pack.amount + "Button", gems, pack.amount.ToString()), null, "BuyInApp", pack.productId);
+        }
+
+        var coins = section(ShopSections.coins);
+        foreach (var pack in GameConfig.Instance.currencyConfig.scPacks)
+        {
+            var button = UI("ConvertCoinsButton" + pack.id, coins, typeof(Image), typeof(Button), typeof(ConvertCoinsButton)).GetComponent<ConvertCoinsButton>();
+            button.packId = pack.id;
+            button.gemLabel = MenuLabel("Gems", button.transform, "");
+            button.coinLabel = MenuLabel("Coins", button.transform, "");
+            button.image = button.GetComponent<Image>();
+        }
+
+        var worlds = UI("LocationList", sections.transform, typeof(VerticalLayoutGroup), typeof(LocationList)).GetComponent<LocationList>();
+        Set(worlds, "_content", worlds.transform);
+        Set(worlds, "_elementPrefab", Engine.Prefab(() =>
+        {
+            var element = UI("LocationElement", null, typeof(Image), typeof(Button), typeof(LocationUIElement)).GetComponent<LocationUIElement>();
+            Set(element, "_label", MenuLabel("Name", element.transform, ""));
+            var price = UI("Price", element.transform);
+            Set(element, "_priceGo", price);
+            Set(element, "_priceLabel", MenuLabel("Label", price.transform, ""));
+            Set(element, "_locationImage", UI("Image", element.transform, typeof(Image)).GetComponent<Image>());
+            Set(element, "_frame", UI("Frame", element.transform, typeof(Image)).GetComponent<Image>());
+            Set(element, "_button", element.GetComponent<Button>());
+            Set(element, "_inactiveMaterial", Resources.Load<Material>("UI/Inactive"));
+            return element.gameObject;
+        }).GetComponent<LocationUIElement>());
+    }
+
+    // The Tricks page: every trick by level, locked or not; an unlocked one opens its stats popup.
+    static void BuildTricks(Transform tricks, PanelManager manager, TabPanelsContainer container)
+    {
+        var popup = UI("TrickPopup", manager.transform, typeof(CanvasGroup), typeof(TrickPopup)).GetComponent<TrickPopup>();
+        popup.gameObject.SetActive(false);
+        popup._tabPanels = container;
+        popup._trickName = MenuLabel("Name", popup.transform, "");
+        popup._trickImage = UI("Image", popup.transform, typeof(RawImage)).GetComponent<RawImage>();
+        popup._trickPoints = MenuLabel("Points", popup.transform, "");
+        popup._trickMade = MenuLabel("Made", popup.transform, "");
+        popup._trickEffectiveness = MenuProgress("Accuracy", popup.transform);
+        popup._trickPerfects = MenuProgress("Perfects", popup.transform);
+        MenuCall(MenuButton("TrickPopupCloseButton", popup.transform, "X"), popup, "Pop");
+
+        var list = UI("TrickList", tricks, typeof(GridLayoutGroup), typeof(TrickList)).GetComponent<TrickList>();
+        list._trickPopup = popup;
+        Set(list, "_content", list.transform);
+        Set(list, "_elementPrefab", Engine.Prefab(() =>
+        {
+            var element = UI("TrickElement", null, typeof(Image), typeof(Button), typeof(TrickListElement)).GetComponent<TrickListElement>();
+            Set(element, "_pointsLabel", MenuLabel("Points", element.transform, ""));
+            Set(element, "_levelLabel", MenuLabel("Level", element.transform, ""));
+            Set(element, "_image", UI("Card", element.transform, typeof(RawImage)).GetComponent<RawImage>());
+            Set(element, "_locked", UI("Locked", element.transform, typeof(Image)));
+            Set(element, "_unlocked", UI("Unlocked", element.transform, typeof(Image)));
+            return element.gameObject;
+        }).GetComponent<TrickListElement>());
+    }
+
+    static ProgressBar MenuProgress(string name, Transform parent)
+    {
+        var bar = UI(name, parent, typeof(ProgressBar)).GetComponent<ProgressBar>();
+        bar._text = MenuLabel("Label", bar.transform, "");
+        bar._fillMask = UI("Fill", bar.transform, typeof(Image)).GetComponent<Image>();
+        return bar;
+    }
+
+    // The customization screen's way back to the menu. Its item and ball cycle lists are not built: at BootDone
+    // their Init needs their Panel through GetComponentInParent, which the closed (inactive) mode canvas hides.
+    static void BuildCustomization(PanelManager manager)
+    {
+        var panel = UI("CustomizationPanel", manager.transform, typeof(CanvasGroup), typeof(Panel)).GetComponent<Panel>();
+        Set(manager, "_firstOpen", panel);
+        MenuButton("CustomizationDoneButton", panel.transform, "Done").gameObject.AddComponent<PlayButton>().state = GameState.MainMenu;
+    }
+
+    // The overlay over the Social page until the unlock level; a tap on it shakes the lock.
+    static void BuildSocialLock(Transform social)
+    {
+        var lockPanel = UI("LockSocialPanel", social.parent, typeof(CanvasGroup), typeof(Image), typeof(Button), typeof(LockSocialPanel)).GetComponent<LockSocialPanel>();
+        lockPanel._socialPanel = social.gameObject;
+        lockPanel._icon = UI("LockIcon", lockPanel.transform, typeof(Image)).transform;
+        lockPanel._levelValue = MenuLabel("LevelValue", lockPanel.transform, "");
+        lockPanel._levelDescription = MenuLabel("LevelDescription", lockPanel.transform, "");
+    }
+
+    // The quests of the Missions page: the list of active quests and the countdown to the next one.
+    static void BuildQuests(Transform missions)
+    {
+        var quests = UI("QuestsPanel", missions, typeof(QuestsPanel));
+        var list = UI("QuestList", quests.transform, typeof(VerticalLayoutGroup), typeof(QuestList)).GetComponent<QuestList>();
+        Set(list, "_content", list.transform);
+        Set(list, "_elementPrefab", Engine.Prefab(() =>
+        {
+            var row = UI("QuestRow", null, typeof(QuestUIElement)).GetComponent<QuestUIElement>();
+            row.Description = MenuLabel("Description", row.transform, "");
+            row.ProgressLabel = MenuLabel("Progress", row.transform, "");
+            row.ProgressSlider = UI("ProgressBar", row.transform, typeof(Image)).GetComponent<Image>();
+            var skip = MenuButton("SkipQuestButton", row.transform, "Skip");
+            MenuCall(skip, row, "RemoveQuest");
+            return row.gameObject;
+        }).GetComponent<QuestUIElement>());
+        var counter = UI("NextQuestCounter", quests.transform, typeof(Counter));
+        MenuLabel("Label", counter.transform, "");
+    }
+
+    static TextMeshProUGUI MenuLabel(string name, Transform parent, string text)
+    {
+        var label = UI(name, parent, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        label.text = text;
+        return label;
+    }
+
+    static Button MenuButton(string name, Transform parent, string text)
+    {
+        var button = UI(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
+        MenuLabel("Label", button.transform, text);
+        return button;
+    }
+
+    // What the inspector wires on a button: a tap calls a public method of a target (none: the scene's InAppManager),
+    // with a string argument where one is given.
+    static void MenuCall(Button button, Component target, string method, string argument = null)
+    {
+        var call = button.gameObject.AddComponent<MenuButtonCall>();
+        call.target = target;
+        call.method = method;
+        call.argument = argument;
+    }
+
+    class MenuButtonCall : MonoBehaviour
+    {
+        public Component target;
+        public string method;
+        public string argument;
+
+        void Awake()
+        {
+            GetComponent<Button>().onClick.AddListener(() =>
+            {
+                var to = target != null ? target : Manager<InAppManager>.Instance;
+                to.GetType().GetMethod(method).Invoke(to, argument == null ? null : new object[] { argument });
+            });
+        }
+    }
+
+    class JoinsAfterBoot : MonoBehaviour
+    {
+        public PanelManager manager;
+
+        void Awake()
+        {
+            BootStrapper.BootDone += Join;
+        }
+
+        void OnDestroy()
+        {
+            BootStrapper.BootDone -= Join;
+        }
+
+        // Initialized while still open (its cells are found only then), then moved under its manager, closed.
+        void Join()
+        {
+            BootStrapper.BootDone -= Join;
+            var panel = GetComponent<Panel>();
+            panel.Initialize(manager);
+            transform.SetParent(manager.transform, false);
+            panel.Close();
+        }
+    }
+
+    // What the inspector wires on a main-menu tab button: a tap asks the menu switcher for its page.
+    class MenuTabCall : MonoBehaviour
+    {
+        public MainMenuPanels panel;
+
+        [Inject]
+        MenuSwitcherService _menuSwitcher;
+
+        void Start()
+        {
+            GetComponent<Button>().onClick.AddListener(() => _menuSwitcher.MenuSwitchRequest(panel));
+        }
+    }
+}

@@ -1,0 +1,359 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Zalvevex;
+using Zalvevex.Common;
+using Zalvevex.Common.GUI;
+using Zenject;
+using Xunit;
+using static Tests.GameRun;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    // The main menu's economy, shop, monetization and retention jobs through the host's menu panels.
+    [Collection("Engine")]
+    public class EconomyTests : IDisposable
+    {
+        public void Dispose()
+        {
+            GameHost.ShutDown();
+            UnbiasedTime.Offset = TimeSpan.Zero;
+        }
+
+        static T Resolve<T>()
+        {
+            return Object.FindObjectOfType<SceneContext>().Container.Resolve<T>();
+        }
+
+        // A returning player (onboarding done) with this wallet enters the main menu as the menu button does.
+        static void EnterMenu(int coins, int gems, bool onboarded = true)
+        {
+            Boot();
+            if (onboarded)
+            {
+                Meta.ReplaceOnboardingState(OnboardingState.Done);
+            }
+            Do("AddCoins " + (coins - CurrencyManager.Coins));
+            Do("AddGems " + (gems - CurrencyManager.Gems));
+            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 30");
+            Assert.Equal(GameState.MainMenu, Meta.gameState.current);
+        }
+
+        static bool Active(string name)
+        {
+            return Object.FindObjectsOfType<Button>().Any(b => b.gameObject.name == name);
+        }
+
+        static void Click(string name)
+        {
+            var result = Do("click " + name);
+            Assert.False(result.StartsWith("no active button"), result);
+        }
+
+        // The buttons of the top modal window, in order; a click on one of them.
+        static Button[] ModalButtons()
+        {
+            return Object.FindObjectsOfType<ModalLayout>().Last()._buttonsPanelTransform.GetComponentsInChildren<Button>();
+        }
+
+        static string ModalHeader()
+        {
+            var layouts = Object.FindObjectsOfType<ModalLayout>();
+            return layouts.Length == 0 ? null : layouts.Last()._header.text;
+        }
+
+        static void ModalClick(int index)
+        {
+            ModalButtons()[index].onClick.Invoke();
+            Do("wait 2");
+        }
+
+        static void CloseAlerts()
+        {
+            Do("wait 60");
+            for (int i = 0; i < 10 && !ShrekinhioAlertManager.Instance.IsEmpty; i++)
+            {
+                foreach (var name in new[] { "AlertOpenPackButton", "AlertContinueButton" })
+                {
+                    Do("click " + name);
+                }
+                Do("wait 60");
+            }
+            Assert.True(ShrekinhioAlertManager.Instance.IsEmpty);
+        }
+
+        static void CloseModals()
+        {
+            ModalManager.CloseAllModals();
+            Do("wait 2");
+        }
+
+        [Fact]
+        public void TabsSwitchTheMenuPagesBackReturnsToPlayAndSocialIsLockedBelowItsLevel()
+        {
+            EnterMenu(0, 0, false);
+            CloseModals();
+            Assert.Equal((int)MainMenuPanels.Play, TabPanelsContainer.currentlyFocusedPanel);
+            Click("ShopTabButton");
+            Assert.Equal((int)MainMenuPanels.Shop, TabPanelsContainer.currentlyFocusedPanel);
+            Meta.flagBlockInterstitialAd = true;
+            Click("SocialTabButton");
+            Assert.Equal((int)MainMenuPanels.Social, TabPanelsContainer.currentlyFocusedPanel);
+            Assert.False(Meta.flagBlockInterstitialAd);
+            var lockGroup = Object.FindObjectOfType<LockSocialPanel>().GetComponent<CanvasGroup>();
+            Assert.Equal(1f, lockGroup.alpha);
+
+            // The device's back key returns to the Play page, and on Play asks to quit.
+            Engine.SetKey(KeyCode.Escape, true);
+            Do("wait 1");
+            Engine.SetKey(KeyCode.Escape, false);
+            Do("wait 1");
+            Assert.Equal((int)MainMenuPanels.Play, TabPanelsContainer.currentlyFocusedPanel);
+            Engine.SetKey(KeyCode.Escape, true);
+            Do("wait 1");
+            Engine.SetKey(KeyCode.Escape, false);
+            Do("wait 1");
+            Assert.Equal(2, ModalButtons().Length);
+            CloseModals();
+
+            Do("LevelUpTo 3");
+            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
+            Do("wait 10");
+            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 10");
+            Assert.Equal(0f, lockGroup.alpha);
+        }
+
+        [Fact]
+        public void GemsBuyCoinPacksAfterConfirmingAndTooFewGemsShowTheNoGemsAlert()
+        {
+            EnterMenu(0, 60, false);
+            CloseModals();
+            Click("ConvertCoinsButton2");
+            ModalClick(0);
+            Assert.Equal(1500, CurrencyManager.Coins);
+            Assert.Equal(10, CurrencyManager.Gems);
+
+            Click("ConvertCoinsButton1");
+            Assert.Null(ModalHeader());
+            Assert.NotNull(Object.FindObjectOfType<Zalvevex.GUI.FloatingAlert>());
+            Assert.Equal(1500, CurrencyManager.Coins);
+            Assert.Equal(10, CurrencyManager.Gems);
+        }
+
+        [Fact]
+        public void PowerupPacksAreBoughtForCoinsAndAnUnaffordablePackOffersTheShop()
+        {
+            EnterMenu(150, 0, false);
+            CloseModals();
+            var lives = ConsumableManager.ItemCount("life");
+            Click("BuyLifeButton");
+            Assert.Equal(3, ModalButtons().Length);
+            ModalClick(0);
+            Assert.Equal(lives + 1, ConsumableManager.ItemCount("life"));
+            Assert.Equal(110, CurrencyManager.Coins);
+
+            CloseModals();
+            Click("BuyFocusButton");
+            ModalClick(2);
+            Assert.Equal(110, CurrencyManager.Coins);
+            Assert.Equal(0, ConsumableManager.ItemCount("focus"));
+            Assert.Equal(LocalizationManager.GetLocalizedText("store_no_coins"), ModalHeader());
+        }
+
+        // Day 1 opens on entering the menu and is claimed once; the next day gives day 2; after a missed day the
+        // streak is bought back with gems (too few offers gems), or given up back to the week's first day.
+        [Fact]
+        public void DailyRewardsOpenOnTheMenuClaimOncePerDayAndAMissedDayIsBoughtBackOrReset()
+        {
+            EnterMenu(0, 0);
+            var daily = Manager<DailyRewardsManager>.Instance;
+            CloseModals();
+            Assert.False(Active("DailyRewardsHomeButton"));
+            Click("DailyRewardsClaimButton");
+            Assert.Equal(100, CurrencyManager.Coins);
+            Assert.Equal(2, daily.RewardNum);
+            Assert.False(Active("DailyRewardsClaimButton"));
+            Click("DailyRewardsHomeButton");
+            Assert.True(Active("ShopTabButton"));
+
+            UnbiasedTime.Offset = TimeSpan.FromDays(1);
+            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
+            Do("wait 5");
+            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 5");
+            var experience = Meta.playerExperience.value.Value;
+            Click("DailyRewardsClaimButton");
+            Assert.Equal(experience + 50, Meta.playerExperience.value.Value);
+            Assert.Equal(3, daily.RewardNum);
+
+            UnbiasedTime.Offset = TimeSpan.FromDays(4);
+            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
+            Do("wait 5");
+            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 5");
+            Assert.True(daily.IsRewardMissed());
+            Click("ContinueStreakGemsButton");
+            Assert.Equal(3, daily.RewardNum);
+            Assert.NotNull(ModalHeader());
+            CloseModals();
+            Do("AddGems 25");
+            Click("ContinueStreakGemsButton");
+            Assert.Equal(5, CurrencyManager.Gems);
+            Assert.True(daily.IsRewardReady && !daily.IsRewardMissed());
+            Click("DailyRewardsClaimButton");
+            Assert.Equal(100 + 250, CurrencyManager.Coins);
+
+            UnbiasedTime.Offset = TimeSpan.FromDays(8);
+            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
+            Do("wait 5");
+            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 5");
+            Click("ContinueStreakCloseButton");
+            Assert.Equal(1, daily.RewardNum);
+        }
+
+        // A gift is added every period up to the cap; a click with none waiting does nothing, one with a gift opens a pack.
+        [Fact]
+        public void FreeGiftsRefillOverTimeAndAClaimOpensAnAwardsPack()
+        {
+            EnterMenu(0, 0, false);
+            ModalClick(0);
+            CloseAlerts();
+            var gifts = Resolve<FreeAwardsService>();
+            var period = GameConfig.Instance.freeAwardsConfig.periodRequiredToAddOneAward;
+            Assert.Equal(1, gifts.FreeAwardsCount);
+            Click("FreeGiftButton");
+            Do("wait 30");
+            Assert.Equal(0, gifts.FreeAwardsCount);
+            Click("AlertOpenPackButton");
+            CloseAlerts();
+
+            Click("FreeGiftButton");
+            Do("wait 30");
+            Assert.Equal(0, gifts.FreeAwardsCount);
+            Assert.True(ShrekinhioAlertManager.Instance.IsEmpty);
+
+            UnbiasedTime.Offset = TimeSpan.FromSeconds(2 * period + 5);
+            Do("wait 70");
+            Assert.Equal(2, gifts.FreeAwardsCount);
+            UnbiasedTime.Offset = TimeSpan.FromSeconds(10 * period);
+            Do("wait 70");
+            Assert.Equal(GameConfig.Instance.freeAwardsConfig.maxNumberOfAwards, gifts.FreeAwardsCount);
+        }
+
+        // A world is bought with gems after confirming, too few gems offer the gem shop, and an owned world loads.
+        [Fact]
+        public void WorldsAreBoughtWithGemsAndAnOwnedWorldLoads()
+        {
+            EnterMenu(0, 200, false);
+            CloseModals();
+            var elements = Object.FindObjectsOfType<Zalvevex.GUI.LocationUIElement>();
+            Assert.Equal(3, elements.Length);
+            Func<string, Button> world = id => elements.First(e => e.DataCache.id == id).GetComponent<Button>();
+            world("Rooftop").onClick.Invoke();
+            ModalClick(0);
+            Assert.Equal(200, CurrencyManager.Gems);
+            Assert.Equal(LocalizationManager.GetLocalizedText("store_no_gems"), ModalHeader());
+            CloseModals();
+
+            world("Beach").onClick.Invoke();
+            ModalClick(0);
+            Assert.Equal(50, CurrencyManager.Gems);
+            world("Beach").onClick.Invoke();
+            Do("wait 120");
+            Assert.Equal("Beach", Meta.currentLocation.value.id);
+        }
+
+        // Every trick shows by level, locked below the player's level; an unlocked one opens its stats.
+        [Fact]
+        public void TheTrickListShowsLockedAndUnlockedTricksAndOpensAnUnlockedTricksStats()
+        {
+            EnterMenu(0, 0, false);
+            CloseModals();
+            Click("TricksTabButton");
+            var tricks = Resolve<TricksService>();
+            var elements = Object.FindObjectsOfType<Zalvevex.GUI.TrickListElement>();
+            Assert.True(elements.Length > 3);
+            var unlocked = elements.Where(e => tricks.IsTrickUnlocked(e.DataCache.TrickHash, false)).ToArray();
+            Assert.NotEmpty(unlocked);
+            Assert.True(unlocked.Length < elements.Length);
+            Assert.All(elements, e => Assert.Equal(unlocked.Contains(e), e.transform.Find("Unlocked").gameObject.activeSelf));
+
+            elements.First(e => !unlocked.Contains(e)).GetComponent<Button>().onClick.Invoke();
+            Assert.False(Object.FindObjectOfType<TrickPopup>() != null);
+            unlocked[0].GetComponent<Button>().onClick.Invoke();
+            Do("wait 2");
+            Assert.Equal(unlocked[0].DataCache.LocalizedName, Object.FindObjectOfType<TrickPopup>()._trickName.text);
+        }
+
+        // The store stand-in declines: gems and remove-ads stay unbought; the remove-ads purchase hides its stub.
+        [Fact]
+        public void GemPacksAndRemoveAdsGoToTheStoreWhichDeclinesAndABoughtRemoveAdsHidesItsOffer()
+        {
+            EnterMenu(0, 0, false);
+            CloseModals();
+            var failed = new System.Collections.Generic.List<string>();
+            InAppManager.OnPurchaseFailed.Add(failed.Add);
+            Click("GemPack550Button");
+            Click("RemoveAdsButton");
+            Assert.Equal(0, CurrencyManager.Gems);
+            Assert.False(Manager<RemoveAdsManager>.Instance.MicropaymentPurchased);
+            Assert.Equal(2, failed.Count);
+            Assert.True(Active("RemoveAdsButton"));
+            Do("BuyDisableAds");
+            Assert.False(Active("RemoveAdsButton"));
+        }
+
+        // Offered once on the menu; refused, a reminder replaces the gift button and offers it again; watched, the ball is given.
+        [Fact]
+        public void TheInitialOfferGivesItsBallForAnAdAndItsReminderOffersItAgain()
+        {
+            EnterMenu(0, 0, false);
+            Assert.Equal(LocalizationManager.GetLocalizedText("INITIAL_OFFER_HEADER"), ModalHeader());
+            CloseModals();
+            Assert.False(Active("FreeGiftButton"));
+            Click("InitialOfferReminderButton");
+            var ball = BallController.Instance.GetBallByName(GameConfig.Instance.initialOfferConfig.rewardBallName);
+            Assert.False(ball.IsOwned);
+            ModalClick(0);
+            CloseAlerts();
+            Assert.True(ball.IsOwned);
+            Assert.Same(ball, BallController.Instance.EquippedBall);
+            Assert.False(Active("InitialOfferReminderButton"));
+            Assert.True(Active("FreeGiftButton"));
+        }
+
+        // The Missions page lists the active quests; a skip is confirmed first (No keeps it); endless tricks advance a quest.
+        [Fact]
+        public void QuestsAreListedAndASkippedQuestIsRemovedAfterConfirming()
+        {
+            EnterMenu(0, 0, false);
+            CloseModals();
+            Click("MissionsTabButton");
+            var quests = Manager<QuestManager>.Instance;
+            var rows = Object.FindObjectsOfType<Zalvevex.GUI.QuestUIElement>();
+            Assert.Equal(quests.ActiveQuests.Count, rows.Length);
+            Assert.True(rows.Length > 1);
+            var skipped = rows[0].DataCache;
+            Click("SkipQuestButton");
+            ModalClick(1);
+            Assert.Contains(skipped, quests.ActiveQuests);
+            Click("SkipQuestButton");
+            ModalClick(0);
+            Assert.DoesNotContain(skipped, quests.ActiveQuests);
+            Assert.Equal(quests.ActiveQuests.Count, Object.FindObjectsOfType<Zalvevex.GUI.QuestUIElement>().Length);
+
+            // Tricks made in an endless run count towards the endless quest.
+            var endless = quests.ActiveQuests.OfType<QuestEndless>().First();
+            var progress = endless.CurrentProgress;
+            EnterEndlessAndStartRound();
+            PlayTrick();
+            PlayTrick();
+            Assert.True(endless.CurrentProgress >= progress + 2 || !quests.ActiveQuests.Contains(endless), endless.CurrentProgress + "/" + endless.GoalProgress);
+        }
+    }
+}
