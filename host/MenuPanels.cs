@@ -258,13 +258,97 @@ public static partial class GameHost
         return bar;
     }
 
-    // The customization screen's way back to the menu. Its item and ball cycle lists are not built: at BootDone
-    // their Init needs their Panel through GetComponentInParent, which the closed (inactive) mode canvas hides.
+    // The customization screen: category tabs (a radio group; the ball tab swaps the item list for the ball list),
+    // the arrows and name label both lists share, their buy buttons, the ball's buff icons and their details.
+    // Built inactive so every field is set before the scripts wake; both lists start disabled: the tabs enable one.
     static void BuildCustomization(PanelManager manager)
     {
         var panel = UI("CustomizationPanel", manager.transform, typeof(CanvasGroup), typeof(Panel)).GetComponent<Panel>();
         Set(manager, "_firstOpen", panel);
         MenuButton("CustomizationDoneButton", panel.transform, "Done").gameObject.AddComponent<PlayButton>().state = GameState.MainMenu;
+        var shop = UI("Customizer", panel.transform);
+        shop.SetActive(false);
+        UI("CameraRotateArea", shop.transform, typeof(Image), typeof(CameraRotateButton));
+        var next = MenuButton("CustomizationNextButton", shop.transform, ">");
+        var prev = MenuButton("CustomizationPrevButton", shop.transform, "<");
+        var label = MenuLabel("ItemName", shop.transform, "");
+        var background = UI("Background", shop.transform, typeof(Image)).GetComponent<Image>();
+        Action<Component> cycle = list =>
+        {
+            ((Behaviour)list).enabled = false;
+            Set(list, "_nextButton", next);
+            Set(list, "_prevButton", prev);
+            Set(list, "_elementLabel", label);
+            Set(list, "_looping", true);
+            Set(list, "background", background);
+            Set(list, "activeColor", Color.white);
+            Set(list, "inactiveColor", Color.gray);
+        };
+        var items = UI("ItemList", shop.transform, typeof(AppearanceCylceList)).GetComponent<AppearanceCylceList>();
+        cycle(items);
+        Set(items, "_buyButton", ShopBuyButton("CustomizationBuyButton", shop.transform));
+        var balls = UI("BallList", shop.transform, typeof(BallCycleList)).GetComponent<BallCycleList>();
+        cycle(balls);
+        Set(balls, "_gemButton", ShopBuyButton("BallGemsButton", shop.transform));
+        Set(balls, "_coinButton", ShopBuyButton("BallCoinsButton", shop.transform));
+        Set(balls, "_levelReqLabel", MenuLabel("LevelRequired", shop.transform, ""));
+        Set(balls, "_buffWindow", BuffWindow("BuffWindow", shop.transform, false));
+        var details = BuffWindow("BuffDetailsPanel", manager.transform, true);
+        MenuCall(MenuButton("BuffDetailsCloseButton", details.transform, "X"), details.GetComponent<Panel>(), "Pop");
+        Set(balls, "_buffDetailed", details);
+        MenuCall(MenuButton("BallDetailsButton", shop.transform, "?"), balls, "ShowDetails");
+
+        var tabs = UI("CategoryTabs", shop.transform, typeof(HorizontalLayoutGroup), typeof(RadioGroup)).GetComponent<RadioGroup>();
+        foreach (AppearanceAsset.AssetCategory category in Enum.GetValues(typeof(AppearanceAsset.AssetCategory)))
+        {
+            var tab = TabRadio(category + "TabButton", tabs.transform, typeof(RadioButton));
+            var call = tab.gameObject.AddComponent<AppearanceCategoryButton>();
+            call.list = items;
+            call.category = category;
+            if (category == AppearanceAsset.AssetCategory.Body)
+            {
+                Set(tabs, "_startsSelected", tab);
+            }
+        }
+        var ballTab = (BallRadioButton)TabRadio("BallTabButton", tabs.transform, typeof(BallRadioButton));
+        ballTab.ballList = balls;
+        ballTab.appearanceList = items;
+        shop.SetActive(true);
+    }
+
+    static RadioButton TabRadio(string name, Transform parent, Type type)
+    {
+        var tab = MenuButton(name, parent, name.Replace("TabButton", ""));
+        var radio = (RadioButton)tab.gameObject.AddComponent(type);
+        Set(radio, "_selectionImage", UI("Selection", tab.transform, typeof(Image)).GetComponent<Image>());
+        return radio;
+    }
+
+    static BuyButton ShopBuyButton(string name, Transform parent)
+    {
+        var button = MenuButton(name, parent, "").gameObject.AddComponent<CanvasGroup>().gameObject.AddComponent<BuyButton>();
+        Set(button, "_background", button.GetComponent<Image>());
+        Set(button, "_inactiveMaterial", Resources.Load<Material>("UI/Inactive"));
+        return button;
+    }
+
+    // A ball's buffs: one icon (cloned for more); the detailed one is a panel with the ball's name and descriptions.
+    static BuffDetailWindow BuffWindow(string name, Transform parent, bool detailed)
+    {
+        var window = UI(name, parent, typeof(CanvasGroup), typeof(VerticalLayoutGroup));
+        if (detailed)
+        {
+            window.SetActive(false);
+            window.AddComponent<Panel>();
+        }
+        var icon = UI("BuffIcon", window.transform, typeof(BuffIcon)).GetComponent<BuffIcon>();
+        Set(icon, "_image", UI("Image", icon.transform, typeof(Image)).GetComponent<Image>());
+        Set(icon, "_label", MenuLabel("Label", icon.transform, ""));
+        var buffs = window.AddComponent<BuffDetailWindow>();
+        Set(buffs, "_buffIconPrototype", icon);
+        Set(buffs, "_header", MenuLabel("Header", window.transform, ""));
+        Set(buffs, "_detailed", detailed);
+        return buffs;
     }
 
     // The overlay over the Social page until the unlock level; a tap on it shakes the lock.

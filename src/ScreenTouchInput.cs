@@ -10,6 +10,12 @@ namespace Zalvevex
 	{
 		void Update()
 		{
+			// A modal message's blank control catches the touches while it is shown.
+			var message = FindObjectOfType<TalkingHeadDisplay>();
+			if (message != null && message.IsDisplayed && message.GetComponent<CanvasGroup>().blocksRaycasts)
+			{
+				return;
+			}
 			for (int i = 0; i < Input.touchCount; i++)
 			{
 				Touch touch = Input.GetTouch(i);

@@ -10,6 +10,7 @@ namespace Zalvevex
         {
             Add(new InitUnlockedTricksSystem(contexts, config));
             Add(new InitTrickManagerSystem());
+            Add(new ApplyTrickStrategyOverrideSystem(contexts));
             Add(new SaveUnlockedTricksSystem(contexts));
             Add(new NotifyUnlockedTrickListenersSystem(contexts));
             Add(new NotifyCurrentTrickTimingsListenersSystem(contexts));

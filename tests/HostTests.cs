@@ -125,6 +125,9 @@ namespace Tests
             Assert.Equal(8, Meta.playerLevel.value);
             Do("click StartRoundButton");
             Do("wait 60");
+            // The new-trick tutorial's message: closed by a tap on it, then the round starts.
+            Assert.True(TalkingHeadManager.IsDisplayed);
+            Do("click TalkingHeadButton");
             Do("tap left");
             var stalls = 0;
             var seen = new List<string>();
