@@ -63,11 +63,13 @@ public static partial class GameHost
         BuildQuests(missions.transform);
     }
 
-    // The Play page: customization, the daily calendar and the initial offer's reminder (Play itself is CoreLayer's).
+    // The Play page: customization, the daily calendar, the notifications question and the initial offer's reminder (Play itself is CoreLayer's).
     static void BuildPlayPage(Transform play, Panel daily)
     {
         MenuButton("CustomizeButton", play, "Customize").gameObject.AddComponent<PlayButton>().state = GameState.Customization;
         MenuCall(MenuButton("DailyRewardsButton", play, "Daily"), daily, "Open");
+        var notifications = MenuButton("NotificationsButton", play, "Notifications");
+        MenuCall(notifications, notifications.gameObject.AddComponent<RegisterForNotificationButton>(), "RegisterForNotifications");
         var gift = BuildFreeGift(play);
         var reminder = MenuButton("InitialOfferReminderButton", play, "Offer");
         reminder.gameObject.AddComponent<Zalvevex.GUI.InitialOffer.InitialOfferReminderButton>()._freeAwards = gift;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Area730.Notifications;
 using UnityEngine;
 using UnityEngine.UI;
 using Zalvevex;
@@ -22,13 +24,10 @@ namespace Tests
             UnbiasedTime.Offset = TimeSpan.Zero;
         }
 
-        static T Resolve<T>()
-        {
-            return Object.FindObjectOfType<SceneContext>().Container.Resolve<T>();
-        }
+        static T Resolve<T>() => Object.FindObjectOfType<SceneContext>().Container.Resolve<T>();
 
-        // A returning player (onboarding done) with this wallet enters the main menu as the menu button does.
-        static void EnterMenu(int coins, int gems, bool onboarded = true)
+        // A player (a returning one: onboarding done) with this wallet enters the main menu, its popups closed if asked.
+        static void EnterMenu(int coins, int gems, bool onboarded = true, bool closeModals = false)
         {
             Boot();
             if (onboarded)
@@ -40,24 +39,35 @@ namespace Tests
             Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
             Do("wait 30");
             Assert.Equal(GameState.MainMenu, Meta.gameState.current);
+            if (closeModals)
+            {
+                CloseModals();
+            }
         }
 
-        static bool Active(string name)
+        // Out to an endless run and back to the menu, as a day's return does.
+        static void Reenter(int frames)
         {
-            return Object.FindObjectsOfType<Button>().Any(b => b.gameObject.name == name);
+            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
+            Do("wait " + frames);
+            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait " + frames);
         }
 
-        static void Click(string name)
+        static bool Active(string name) => Object.FindObjectsOfType<Button>().Any(b => b.gameObject.name == name);
+
+        // Clicks on these buttons in turn; each must be on the screen.
+        static void Click(params string[] names)
         {
-            var result = Do("click " + name);
-            Assert.False(result.StartsWith("no active button"), result);
+            foreach (var name in names)
+            {
+                var result = Do("click " + name);
+                Assert.False(result.StartsWith("no button named"), result);
+            }
         }
 
         // The buttons of the top modal window, in order; a click on one of them.
-        static Button[] ModalButtons()
-        {
-            return Object.FindObjectsOfType<ModalLayout>().Last()._buttonsPanelTransform.GetComponentsInChildren<Button>();
-        }
+        static Button[] ModalButtons() => Object.FindObjectsOfType<ModalLayout>().Last()._buttonsPanelTransform.GetComponentsInChildren<Button>();
 
         static string ModalHeader()
         {
@@ -91,11 +101,19 @@ namespace Tests
             Do("wait 2");
         }
 
+        // The device's back key, pressed and lifted.
+        static void Back()
+        {
+            Engine.SetKey(KeyCode.Escape, true);
+            Do("wait 1");
+            Engine.SetKey(KeyCode.Escape, false);
+            Do("wait 1");
+        }
+
         [Fact]
         public void TabsSwitchTheMenuPagesBackReturnsToPlayAndSocialIsLockedBelowItsLevel()
         {
-            EnterMenu(0, 0, false);
-            CloseModals();
+            EnterMenu(0, 0, false, true);
             Assert.Equal((int)MainMenuPanels.Play, TabPanelsContainer.currentlyFocusedPanel);
             Click("ShopTabButton");
             Assert.Equal((int)MainMenuPanels.Shop, TabPanelsContainer.currentlyFocusedPanel);
@@ -107,36 +125,24 @@ namespace Tests
             Assert.Equal(1f, lockGroup.alpha);
 
             // The device's back key returns to the Play page, and on Play asks to quit.
-            Engine.SetKey(KeyCode.Escape, true);
-            Do("wait 1");
-            Engine.SetKey(KeyCode.Escape, false);
-            Do("wait 1");
+            Back();
             Assert.Equal((int)MainMenuPanels.Play, TabPanelsContainer.currentlyFocusedPanel);
-            Engine.SetKey(KeyCode.Escape, true);
-            Do("wait 1");
-            Engine.SetKey(KeyCode.Escape, false);
-            Do("wait 1");
+            Back();
             Assert.Equal(2, ModalButtons().Length);
             CloseModals();
-
             Do("LevelUpTo 3");
-            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
-            Do("wait 10");
-            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
-            Do("wait 10");
+            Reenter(10);
             Assert.Equal(0f, lockGroup.alpha);
         }
 
         [Fact]
         public void GemsBuyCoinPacksAfterConfirmingAndTooFewGemsShowTheNoGemsAlert()
         {
-            EnterMenu(0, 60, false);
-            CloseModals();
+            EnterMenu(0, 60, false, true);
             Click("ConvertCoinsButton2");
             ModalClick(0);
             Assert.Equal(1500, CurrencyManager.Coins);
             Assert.Equal(10, CurrencyManager.Gems);
-
             Click("ConvertCoinsButton1");
             Assert.Null(ModalHeader());
             Assert.NotNull(Object.FindObjectOfType<Zalvevex.GUI.FloatingAlert>());
@@ -147,15 +153,13 @@ namespace Tests
         [Fact]
         public void PowerupPacksAreBoughtForCoinsAndAnUnaffordablePackOffersTheShop()
         {
-            EnterMenu(150, 0, false);
-            CloseModals();
+            EnterMenu(150, 0, false, true);
             var lives = ConsumableManager.ItemCount("life");
             Click("BuyLifeButton");
             Assert.Equal(3, ModalButtons().Length);
             ModalClick(0);
             Assert.Equal(lives + 1, ConsumableManager.ItemCount("life"));
             Assert.Equal(110, CurrencyManager.Coins);
-
             CloseModals();
             Click("BuyFocusButton");
             ModalClick(2);
@@ -179,22 +183,14 @@ namespace Tests
             Assert.False(Active("DailyRewardsClaimButton"));
             Click("DailyRewardsHomeButton");
             Assert.True(Active("ShopTabButton"));
-
             UnbiasedTime.Offset = TimeSpan.FromDays(1);
-            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
-            Do("wait 5");
-            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
-            Do("wait 5");
+            Reenter(5);
             var experience = Meta.playerExperience.value.Value;
             Click("DailyRewardsClaimButton");
             Assert.Equal(experience + 50, Meta.playerExperience.value.Value);
             Assert.Equal(3, daily.RewardNum);
-
             UnbiasedTime.Offset = TimeSpan.FromDays(4);
-            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
-            Do("wait 5");
-            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
-            Do("wait 5");
+            Reenter(5);
             Assert.True(daily.IsRewardMissed());
             Click("ContinueStreakGemsButton");
             Assert.Equal(3, daily.RewardNum);
@@ -206,17 +202,13 @@ namespace Tests
             Assert.True(daily.IsRewardReady && !daily.IsRewardMissed());
             Click("DailyRewardsClaimButton");
             Assert.Equal(100 + 250, CurrencyManager.Coins);
-
             UnbiasedTime.Offset = TimeSpan.FromDays(8);
-            Resolve<GameStateService>().RequestStateChange(GameState.Endless);
-            Do("wait 5");
-            Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
-            Do("wait 5");
+            Reenter(5);
             Click("ContinueStreakCloseButton");
             Assert.Equal(1, daily.RewardNum);
         }
 
-        // A gift is added every period up to the cap; a click with none waiting does nothing, one with a gift opens a pack.
+        // A gift is added every period up to the cap; with none waiting it cannot be clicked, one with a gift opens a pack.
         [Fact]
         public void FreeGiftsRefillOverTimeAndAClaimOpensAnAwardsPack()
         {
@@ -231,12 +223,8 @@ namespace Tests
             Assert.Equal(0, gifts.FreeAwardsCount);
             Click("AlertOpenPackButton");
             CloseAlerts();
-
-            Click("FreeGiftButton");
-            Do("wait 30");
+            Assert.StartsWith("no button named", Do("click FreeGiftButton"));
             Assert.Equal(0, gifts.FreeAwardsCount);
-            Assert.True(ShrekinhioAlertManager.Instance.IsEmpty);
-
             UnbiasedTime.Offset = TimeSpan.FromSeconds(2 * period + 5);
             Do("wait 70");
             Assert.Equal(2, gifts.FreeAwardsCount);
@@ -249,8 +237,7 @@ namespace Tests
         [Fact]
         public void WorldsAreBoughtWithGemsAndAnOwnedWorldLoads()
         {
-            EnterMenu(0, 200, false);
-            CloseModals();
+            EnterMenu(0, 200, false, true);
             var elements = Object.FindObjectsOfType<Zalvevex.GUI.LocationUIElement>();
             Assert.Equal(3, elements.Length);
             Func<string, Button> world = id => elements.First(e => e.DataCache.id == id).GetComponent<Button>();
@@ -259,7 +246,6 @@ namespace Tests
             Assert.Equal(200, CurrencyManager.Gems);
             Assert.Equal(LocalizationManager.GetLocalizedText("store_no_gems"), ModalHeader());
             CloseModals();
-
             world("Beach").onClick.Invoke();
             ModalClick(0);
             Assert.Equal(50, CurrencyManager.Gems);
@@ -272,8 +258,7 @@ namespace Tests
         [Fact]
         public void TheTrickListShowsLockedAndUnlockedTricksAndOpensAnUnlockedTricksStats()
         {
-            EnterMenu(0, 0, false);
-            CloseModals();
+            EnterMenu(0, 0, false, true);
             Click("TricksTabButton");
             var tricks = Resolve<TricksService>();
             var elements = Object.FindObjectsOfType<Zalvevex.GUI.TrickListElement>();
@@ -282,7 +267,6 @@ namespace Tests
             Assert.NotEmpty(unlocked);
             Assert.True(unlocked.Length < elements.Length);
             Assert.All(elements, e => Assert.Equal(unlocked.Contains(e), e.transform.Find("Unlocked").gameObject.activeSelf));
-
             elements.First(e => !unlocked.Contains(e)).GetComponent<Button>().onClick.Invoke();
             Assert.False(Object.FindObjectOfType<TrickPopup>() != null);
             unlocked[0].GetComponent<Button>().onClick.Invoke();
@@ -294,12 +278,10 @@ namespace Tests
         [Fact]
         public void GemPacksAndRemoveAdsGoToTheStoreWhichDeclinesAndABoughtRemoveAdsHidesItsOffer()
         {
-            EnterMenu(0, 0, false);
-            CloseModals();
+            EnterMenu(0, 0, false, true);
             var failed = new System.Collections.Generic.List<string>();
             InAppManager.OnPurchaseFailed.Add(failed.Add);
-            Click("GemPack550Button");
-            Click("RemoveAdsButton");
+            Click("GemPack550Button", "RemoveAdsButton");
             Assert.Equal(0, CurrencyManager.Gems);
             Assert.False(Manager<RemoveAdsManager>.Instance.MicropaymentPurchased);
             Assert.Equal(2, failed.Count);
@@ -331,8 +313,7 @@ namespace Tests
         [Fact]
         public void QuestsAreListedAndASkippedQuestIsRemovedAfterConfirming()
         {
-            EnterMenu(0, 0, false);
-            CloseModals();
+            EnterMenu(0, 0, false, true);
             Click("MissionsTabButton");
             var quests = Manager<QuestManager>.Instance;
             var rows = Object.FindObjectsOfType<Zalvevex.GUI.QuestUIElement>();
@@ -354,6 +335,138 @@ namespace Tests
             PlayTrick();
             PlayTrick();
             Assert.True(endless.CurrentProgress >= progress + 2 || !quests.ActiveQuests.Contains(endless), endless.CurrentProgress + "/" + endless.GoalProgress);
+        }
+
+        // Items are previewed by category; bought with coins or gems they stay on, too few coins are refused and the preview reverts.
+        [Fact]
+        public void CustomizationItemsAreBoughtForCoinsOrGemsAndTooFewCoinsAreRefused()
+        {
+            EnterMenu(500, 40, false, true);
+            Click("CustomizeButton");
+            Func<AppearanceAsset.AssetCategory, AppearanceAsset> worn = AppearanceManager.Instance.EquippedItem;
+            Click("HairTabButton", "CustomizationNextButton");
+            var mohawk = worn(AppearanceAsset.AssetCategory.Hair);
+            Click("CustomizationBuyButton");
+            Assert.True(mohawk.IsOwned && CurrencyManager.Coins == 100);
+            Click("TorsoTabButton", "CustomizationNextButton", "CustomizationBuyButton");
+            Assert.Equal(LocalizationManager.GetLocalizedText("store_no_coins"), ModalHeader());
+            Assert.False(worn(AppearanceAsset.AssetCategory.Torso).IsOwned);
+            CloseModals();
+            Click("CustomizationNextButton");
+            var hoodie = worn(AppearanceAsset.AssetCategory.Torso);
+            Click("CustomizationBuyButton");
+            Assert.True(hoodie.IsOwned && CurrencyManager.Gems == 0 && CurrencyManager.Coins == 100);
+            Click("CustomizationNextButton", "CustomizationDoneButton");
+            Assert.Same(mohawk, worn(AppearanceAsset.AssetCategory.Hair));
+            Assert.Same(hoodie, worn(AppearanceAsset.AssetCategory.Torso));
+            Do("Save");
+            Assert.Contains("Torso.Hoodie", PersistentStorage.GetStringList("tbs.appearance.equipped"));
+        }
+
+        // Below a ball's level its coin price only explains the level, gems buy it; equipped, its buff works.
+        [Fact]
+        public void BallsAreBoughtWithGemsBelowTheirLevelAndTheEquippedBallsBuffIsActive()
+        {
+            EnterMenu(500, 50, false, true);
+            Click("CustomizeButton", "BallTabButton", "CustomizationNextButton", "BallCoinsButton");
+            Assert.Equal(LocalizationManager.GetLocalizedText("higher_level_required_header"), ModalHeader());
+            CloseModals();
+            Click("CustomizationNextButton");
+            var fire = BallController.Instance.EquippedBall;
+            Assert.Equal("10%", Object.FindObjectOfType<Zalvevex.GUI.BuffIcon>().GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+            Click("BallGemsButton");
+            Assert.True(fire.IsOwned && CurrencyManager.Gems == 0 && CurrencyManager.Coins == 500);
+            Click("CustomizationDoneButton");
+            Assert.Same(fire, BallController.Instance.EquippedBall);
+            Assert.Contains(Meta.GetEntities(MetaMatcher.GameStateListener), e => e.gameStateListener.listener is PointBuff);
+        }
+
+        // From the endless idle screen: a run of this many tricks, a miss, and back to idle by Replay.
+        static void Run(int tricks)
+        {
+            Do("tap left");
+            Do("wait 30");
+            for (int i = 0; i < tricks; i++)
+            {
+                PlayTrick();
+            }
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+            Do("wait 200");
+            Do("click ReviveNoButton");
+            Do("wait 200");
+            Do("click ReplayButton");
+            Do("wait 30");
+        }
+
+        // An interstitial comes at a replay after 2 proper runs (5+ tricks) and 60 s since the last; remove-ads stops them.
+        [Fact]
+        public void InterstitialsArePacedByRunsAndSecondsAndRemoveAdsStopsThem()
+        {
+            Boot();
+            Meta.ReplaceOnboardingState(OnboardingState.Done);
+            var ads = new List<AdProvider.AdType>();
+            Meta.GetGroup(MetaMatcher.AdStart).OnEntityAdded += (g, e, i, c) => ads.Add(e.adStart.adType);
+            Do("click PlayButton");
+            Do("wait 60");
+            Run(5);
+            Run(2);
+            Run(5);
+            Assert.Empty(ads);
+            Do("wait 1800");
+            Run(5);
+            Assert.Equal(new[] { AdProvider.AdType.Interstitial }, ads);
+            Assert.Equal(RoundState.Idle, Round);
+            Do("BuyDisableAds");
+            Do("wait 3600");
+            Run(5);
+            Run(5);
+            Assert.Single(ads);
+        }
+
+        // Asked once on a tap; agreed, a scheduled reminder is posted (out of the quiet hours) while paused and cancelled on resume.
+        [Fact]
+        public void NotificationsAreAskedOnceAndRemindersArePostedOnPauseOutsideTheQuietHours()
+        {
+            EnterMenu(0, 0, false, true);
+            AndroidNotifications.Scheduled.Clear();
+            Click("NotificationsButton");
+            Assert.Equal(LocalizationManager.GetLocalizedText("Notifications"), ModalHeader());
+            ModalClick(0);
+            Click("NotificationsButton");
+            Assert.Null(ModalHeader());
+            Do("ScheduleQuests 60");
+            var service = Resolve<NotificationService>();
+            Engine.SendApplicationPause(true);
+            Assert.Contains(AndroidNotifications.Scheduled, n => n.Id == GameConfig.Instance.notificationConfig.GetByName("Quests").id);
+            Engine.SendApplicationPause(false);
+            Assert.Empty(AndroidNotifications.Scheduled);
+            var night = new DateTime(2030, 1, 1, 23, 0, 0);
+            service.ScheduleNotification(night, "Match");
+            service.ScheduleNotification(night, "NearMatchEnd", night.AddHours(8));
+            Assert.Equal(new DateTime(2030, 1, 2, 9, 0, 0), service.scheduledNotifications["Match"]);
+            Assert.Equal(new DateTime(2030, 1, 1, 22, 0, 0), service.scheduledNotifications["NearMatchEnd"]);
+        }
+
+        // At level 3, three runs of 15+ tricks in a row (a short one does not count) bring the popup at the next idle; Rate opens the store.
+        [Fact]
+        public void RateUsIsAskedAfterThreeGoodRunsInARowAndRateOpensTheStoreOnce()
+        {
+            Boot();
+            Meta.ReplaceOnboardingState(OnboardingState.Done);
+            Do("LevelUpTo 3");
+            Do("click PlayButton");
+            Do("wait 60");
+            foreach (var tricks in new[] { 2, 15, 15 })
+            {
+                Run(tricks);
+            }
+            Assert.Null(ModalHeader());
+            Run(15);
+            Assert.Equal(LocalizationManager.GetLocalizedText("Rate_Header"), ModalHeader());
+            ModalClick(0);
+            Assert.Contains(Engine.OpenedUrls, u => u.Contains(Application.identifier));
+            Assert.True(PersistentStorage.GetBool("tbs.rateUs.ratedUs", false));
         }
     }
 }
