@@ -85,6 +85,27 @@ namespace Tests
             Assert.Equal(2, FocusManager.FrenzyMultiplier);
         }
 
+        // J40: achievements go to the signed-in platform under their platform ids.
+        [Fact]
+        public void LevelAndFrenzyAchievementsAreReportedToTheSignedInPlatform()
+        {
+            UnityEngine.SocialPlatforms.Local.ReportedProgress.Clear();
+            Boot();
+            Assert.True(Social.localUser.authenticated);
+            Do("LevelUpTo 5");
+            EnterEndlessAndStartRound();
+            for (int i = 0; i < 12 && !FocusManager.IsFrenzy; i++)
+            {
+                PlayTrick();
+            }
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+            Do("wait 200");
+
+            Assert.Contains("android.level5", UnityEngine.SocialPlatforms.Local.ReportedProgress.Keys);
+            Assert.Contains("android.frenzy2", UnityEngine.SocialPlatforms.Local.ReportedProgress.Keys);
+        }
+
         // Coins: tricks x scPerTrick + score x scPerScore; experience: tricks x expPerEndlessTrick +
         // perfects x expBonusPerPerfectTrick + a bonus every expLenghtBonusEveryTricks tricks.
         [Fact]
