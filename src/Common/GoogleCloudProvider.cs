@@ -340,6 +340,7 @@ namespace Zalvevex.Common {
 
 				Debug.Log("SaveGameLoaded, success=" + status);
 				ResolveData(data);
+				IsDataLoaded = true;
 				if (OnDataLoaded != null) {
 					OnDataLoaded();
 				}

@@ -1,0 +1,338 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Analytics.Experimental;
+using UnityEngine.UI;
+using Xunit;
+using Zalvevex;
+using Zalvevex.Common;
+using Zalvevex.Common.GUI;
+using Zenject;
+using static Tests.GameRun;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    // The platform jobs (J49-J58) as a player meets them, through the host's boot and typed lines;
+    // objects the host's scene lacks (named in each test) are made here as the scene would hold them.
+    [Collection("Engine")]
+    public class PlatformTests : IDisposable
+    {
+        const BindingFlags Private = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
+        readonly string _pingAddress = Resources.Load<GameConfig>("GameConfig").networkConfig.pingAddress;
+
+        public PlatformTests() => NativePopup.Shown.Clear();
+
+        public void Dispose()
+        {
+            if (GameConfig.Instance != null) GameConfig.Instance.networkConfig.pingAddress = _pingAddress;
+            (Engine.Version, Engine.Platform, Engine.ScreenWidth, Engine.ScreenHeight) = ("1.0.0", RuntimePlatform.Android, 1080, 1920);
+            if (GameHost.Server == null) GameHost.StartServer(GameServer.GameServerStandIn.FreePort());
+            GameHost.ShutDown();
+            typeof(CloudSaveManager).GetField("_cloud", Private).SetValue(null, null);
+        }
+
+        static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
+        static bool Booting => Object.FindObjectOfType<BootStrapper>() != null;
+        static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"))).FullName;
+        static void StepUntil(Func<bool> done, int frames = 600) { for (int i = 0; i < frames && !done(); i++) Engine.Step(); }
+
+        // A game restart (J02) has run its new boot to the end.
+        static void WaitForRestart(Contexts before)
+        {
+            StepUntil(() => Contexts.sharedInstance != before && !Booting && Meta.hasGameState);
+            Do("wait 10");
+            Assert.NotSame(before, Contexts.sharedInstance);
+        }
+
+        // J50 (and J49's one path with AR off: the arEnabled column): a round end with a level-up.
+        [Fact]
+        public void ARoundEndIsLoggedWithItsValuesAndUploadedOnPause()
+        {
+            Boot();
+            Do("AddExperience 100000");
+            AnalyticsEvent.Sent.Clear();
+            var coins = CurrencyManager.Coins;
+            EnterEndlessAndStartRound();
+            PlayTrick();
+            PlayTrick();
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+            Do("wait 200");
+            var wrapper = Meta.treasureDataWrapper.wrapper;
+            var round = wrapper.PendingEvents.Single(e => (string)e["eventName"] == "roundEnd");
+            // tricksCount: the round's trick history, the tricks made and the missed one.
+            Assert.Equal((RoundManager.Score.Value, RoundManager.TrickStatesDone.Value + 1, CurrencyManager.Coins - coins), (round["score"], round["tricksCount"], round["rewardSc"]));
+            Assert.Equal(("endless", "Park", false), (round["gameType"], round["worldId"], round["arEnabled"]));
+            Assert.Contains(Manager<AnalyticsManager>.Instance.Events, e => e.name == SpecificEvents.CURRENCY_GAIN && Equals(e.parameters["Coins"], CurrencyManager.Coins - coins));
+            Assert.Contains(AnalyticsEvent.Sent, r => r.Name == "level_up");
+            Engine.SendApplicationPause(true);
+            Do("wait 2");
+            Assert.Empty(wrapper.PendingEvents);
+            Assert.Contains(round, wrapper.UploadedEvents);
+        }
+
+        // The "sync this device" button (signed in to Play Games at boot), tapped: choice, then Ok.
+        static Button SyncThisDevice(string choice)
+        {
+            // Shown again, as when its settings panel opens after the sign-in, it refreshes.
+            var go = GameObject.Find("SyncDeviceButton");
+            go.SetActive(false);
+            go.SetActive(true);
+            Do("wait 2");
+            Assert.True(go.GetComponent<Button>().interactable);
+            go.GetComponent<Button>().onClick.Invoke();
+            Do("wait 2");
+            ModalClick(choice);
+            ModalClick("Ok");
+            return go.GetComponent<Button>();
+        }
+
+        // Taps the button of the top modal window whose label is the text of key.
+        static void ModalClick(string key)
+        {
+            Object.FindObjectsOfType<ModalLayout>().Last()._buttonsPanelTransform.GetComponentsInChildren<Button>()
+                .First(b => b.GetComponentInChildren<TMPro.TextMeshProUGUI>().text == LocalizationManager.GetLocalizedText(key)).onClick.Invoke();
+            Do("wait 2");
+        }
+
+        // J51: device A syncs its progress to its saved game (a later local Save stays local); device B, a
+        // new install on the same account, takes the cloud copy: Facebook logs out, the game restarts with it.
+        [Fact]
+        public void SyncingADeviceUploadsItsSaveAndASecondDeviceTakingTheCloudCopyRestartsWithIt()
+        {
+            var a = Boot();
+            Do("AddCoins 500");
+            Do("LevelUpTo 3");
+            var coins = CurrencyManager.Coins;
+            var sync = SyncThisDevice("CloudSync_btn_local");
+            Assert.True(CloudSaveManager.IsDeviceSynced);
+            Assert.False(sync.interactable);
+            Do("AddCoins 7");
+            Do("Save");
+            GameHost.Quit();
+
+            // Device B: a data folder holding only the account's saved game, and a new process.
+            var b = Directory.CreateDirectory(Path.Combine(NewFolder(), "SavedGames")).Parent.FullName;
+            foreach (var file in Directory.GetFiles(Path.Combine(a, "SavedGames"))) File.Copy(file, Path.Combine(b, "SavedGames", Path.GetFileName(file)));
+            typeof(CloudSaveManager).GetField("_cloud", Private).SetValue(null, null);
+            Boot(b);
+            Assert.NotEqual(coins, CurrencyManager.Coins);
+            Assert.False(CloudSaveManager.IsDeviceSynced);
+            Do("FbLogin");
+            Assert.True(Facebook.Unity.FB.IsLoggedIn);
+            var before = Contexts.sharedInstance;
+            SyncThisDevice("CloudSync_btn_cloud");
+            WaitForRestart(before);
+
+            Assert.True(CloudSaveManager.IsDeviceSynced);
+            Assert.False(Facebook.Unity.FB.IsLoggedIn);
+            Assert.Equal((coins, 3), (CurrencyManager.Coins, Meta.playerLevel.value));
+        }
+
+        // The merge rules of cloud and local values: numbers rise to the larger (MaxMerger), else the
+        // copy of the higher version wins (DefaultMerger; text always) and a tie keeps the local one.
+        [Theory]
+        [InlineData(true, 5, 9, 2, 1, 9, "local")]
+        [InlineData(false, 5, 9, 2, 1, 5, "local")]
+        [InlineData(false, 5, 9, 1, 2, 9, "remote")]
+        [InlineData(false, 5, 9, 1, 1, 5, "local")]
+        public void CloudAndLocalValuesMergeByMaximumOrVersion(bool max, int local, int remote, int localVersion, int remoteVersion, int merged, string text)
+        {
+            IMerger merger = max ? (IMerger)new MaxMerger() : new DefaultMerger();
+            Assert.Equal(merged, merger.MergeInt(local, remote, localVersion, remoteVersion));
+            Assert.Equal(merged, merger.MergeFloat(local, remote, localVersion, remoteVersion));
+            Assert.Equal(text, merger.MergeString("local", "remote", localVersion, remoteVersion));
+        }
+
+        // J52: a save older than the migrations' version 1.3.28 (its tricks by item key, level 3 with no
+        // experience) is upgraded at boot; a save of that version is left as it is. Both get this version.
+        [Theory]
+        [InlineData(10327, true)]
+        [InlineData(10328, false)]
+        public void AnOldSaveIsMigratedAtBootAndTheSaveVersionWritten(int saveVersion, bool migrated)
+        {
+            GameHost.ShutDown();
+            var folder = NewFolder();
+            Engine.PersistentDataPath = folder;
+            PersistentStorage.Load(false);
+            foreach (var (key, value) in new[] { ("tbs.isPayingUser", 0), ("tbs.experience.level", 3), ("tbs.item.KneeHead.Base", 1),
+                ("tbs.item.BasicHead.Base", 1), ("tbs.saveVersion.local", saveVersion) }) PersistentStorage.SetInt(key, value);
+            PersistentStorage.Save(false);
+            Engine.Version = "1.4.0";
+
+            Boot(folder);
+
+            var tricks = Container.Resolve<TricksService>();
+            var config = GameConfig.Instance.trickConfig;
+            Assert.Equal(3, Meta.playerLevel.value);
+            Assert.Equal(migrated ? ExperienceManager.PointsForLevel(3) + 1 : 0, Meta.playerExperience.value.Value);
+            Assert.Equal(migrated, tricks.IsTrickUnlocked(config.TrickIdToHash("KneeHead"), true));
+            Assert.Equal(migrated, tricks.IsTrickUnlocked(config.TrickIdToHash("DoubleKick"), true));
+            Assert.Equal(migrated ? GameState.MainMenu : GameState.CharacterSelection, Meta.gameState.current);
+            Assert.Equal(10400, PersistentStorage.GetInt("tbs.saveVersion.local"));
+        }
+
+        // J53: remote settings (copied into the config) naming a last supported version above this one
+        // stop the boot with the update popup; its button opens the store page and quits.
+        [Fact]
+        public void AnOutdatedVersionStopsTheBootAndItsPopupOpensTheStoreAndQuits()
+        {
+            var folder = NewFolder();
+            var file = Path.Combine(folder, "remote-settings.json");
+            File.WriteAllText(file, "{ \"checkVersion.lastSupportedVersion.android\": \"1.2.0\", \"reviveTrickTreshold\": 3 }");
+            Engine.DeviceId = Path.GetFileName(folder);
+            GameHost.Boot(new HostSettings { dataFolder = folder, remoteSettingsFile = file, maxBootFrames = 600 });
+
+            Assert.True(Booting);
+            Assert.Equal(3, GameConfig.Instance.reviveConfig.trickTreshold);
+            Assert.Equal(LocalizationManager.GetLocalizedText("OUTDATED_VERSION_POPUP_TITLE"), Assert.Single(NativePopup.Shown).Title);
+            Assert.False(Engine.QuitRequested);
+            NativePopup.Press(MessageState.MESSAGE_SHOW_OK);
+            Assert.Equal(new[] { "market://details?id=" + Application.identifier }, Engine.OpenedUrls);
+            Assert.True(Engine.QuitRequested);
+        }
+
+        // J54: offline (ping unanswered, server down) a restart's boot flags a poor network after a timeout, stops
+        // after every retry (15 s apart) and offers the retry popup; back online, pressing it restarts the game.
+        [Fact]
+        public void OfflineTheBootStopsAfterItsRetriesAndTheRetryPopupRestartsTheGame()
+        {
+            Boot();
+            var network = GameConfig.Instance.networkConfig;
+            network.pingAddress = "10.255.255.1";
+            GameHost.StopServer();
+            var before = Contexts.sharedInstance;
+            Container.Resolve<GameRestartService>().FlagGameRestart();
+            StepUntil(() => Contexts.sharedInstance != before);
+            var start = Time.time;
+            StepUntil(() => Meta.hasPoorNetwork && Meta.poorNetwork.isPoor);
+            Assert.InRange(Time.time - start, network.timeout, network.timeout + 0.5f);
+            StepUntil(() => NativePopup.Shown.Count > 0, 4000);
+            var expected = (network.retryCount + 1) * network.timeout + network.retryCount * 15f;
+            Assert.InRange(Time.time - start, expected, expected + 1f);
+            Assert.Equal(LocalizationManager.GetLocalizedText("Retry_Header"), Assert.Single(NativePopup.Shown).Title);
+            Assert.False(Meta.currentNetworkStatus.status.InternetConnectionAvailable);
+            Assert.True(Booting);
+
+            network.pingAddress = _pingAddress;
+            GameHost.StartServer(GameServer.GameServerStandIn.FreePort());
+            before = Contexts.sharedInstance;
+            NativePopup.Press(MessageState.MESSAGE_SHOW_OK);
+            WaitForRestart(before);
+            Assert.Equal(GameState.CharacterSelection, Meta.gameState.current);
+            Assert.True(Manager<UserManager>.Instance.IsLoggedIn);
+        }
+
+        // J55 (and J51's reset): every console command runs with plausible arguments (the match alerts
+        // need the player's team); ResetGame's cleared save is what the cloud-sync command's restart loads.
+        [Fact]
+        public void EveryConsoleCommandRunsWithoutAnErrorAndAResetSurvivesTheRestart()
+        {
+            Boot();
+            var coins = CurrencyManager.Coins;
+            Manager<TeamManager>.Instance.CreateTeam("Console", null, false, () => { });
+            Do("wait 10");
+            ModalManager.CloseAllModals();
+            var lines = new[]
+            {
+                "AddCoins 100", "AddGems 10", "AddExperience 50", "LevelUpTo 3", "AddTrick NeckStall", "AddAwardsPack", "LevelUpAlert",
+                "BuyItem life", "ConsumeItem life", "BuyDisableAds", "ForceLanguage English", "SystemLanguage", "FbLogin",
+                "AddFakeFriendId 1001 1002", "MatchAlertTest", "MatchAlert true 3 1 5 2", "DailyRewardsReset", "DailyRewardsForce",
+                "DailyRewardsForceMissed", "ScheduleQuests 60", "ScheduleMatch 60", "SimulateRewardedReadyEntitas",
+                "Save", "Load false", "Load true", "DeleteCloud", "ResetGame", "SimulateCloudSaveSyncCompleted",
+            };
+            Assert.Equal(CommandHandlers.Names.OrderBy(n => n), lines.Select(l => l.Split(' ')[0]).Distinct().OrderBy(n => n));
+            var before = Contexts.sharedInstance;
+            foreach (var line in lines)
+            {
+                Assert.Equal("OK", Do(line));
+                Assert.Empty(Engine.Exceptions);
+            }
+            Assert.StartsWith("Error:", Do("LevelUpTo three"));
+            WaitForRestart(before);
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal((1, coins), (Meta.playerLevel.value, CurrencyManager.Coins));
+        }
+
+        // J56: a location load renders the blurred snapshot from the main menu's camera anchor into the
+        // texture that every blurred image shows.
+        [Fact]
+        public void ALocationLoadRendersTheBlurredBackgroundIntoEveryBlurredImage()
+        {
+            Boot();
+            var image = GameObject.Find("BlurredBackground");
+            var renderer = Object.FindObjectOfType<RenderBlurTexture>();
+            var position = renderer.transform.position;
+            var beach = LocationManager.GetLocationById("Beach");
+            beach.SetOwned();
+            LocationManager.LoadLocation(beach);
+            Do("wait 30");
+
+            var texture = Contexts.sharedInstance.ui.blurredTexture.renderTexture;
+            Assert.Equal("Beach", Meta.currentLocation.value.id);
+            Assert.Same(texture, image.GetComponent<RawImage>().texture);
+            Assert.Same(texture, renderer.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().LastDestination);
+            Assert.Equal(position, renderer.transform.position);
+        }
+
+        // J57: an ad mutes music and effects while it runs without touching their saved switches;
+        // switched off, they stay off after a fresh boot.
+        [Fact]
+        public void AnAdMutesTheSoundOnlyWhileItRunsAndTheSoundSwitchesAreSaved()
+        {
+            var folder = Boot();
+            Func<bool> musicOn = () => Object.FindObjectOfType<Music>().GetComponent<AudioSource>().enabled;
+            Func<float> sfx = () => ((UnityEngine.Audio.AudioMixer)typeof(SFX).GetField("_audioMixer", Private).GetValue(Object.FindObjectOfType<SFX>())).GetFloat("sfxVolume", out var v) ? v : float.NaN;
+            var ads = Object.FindObjectOfType<AppodealProvider>();
+            StepUntil(ads.IsRewardedReady);
+            ads.ProvideRewarded("test");
+            StepUntil(() => !musicOn() && sfx() == -80f, 10);
+            Assert.True(!musicOn() && sfx() == -80f);
+            Do("wait 10");
+            Assert.True(musicOn() && sfx() == 0f && Music.IsEnabled && SFX.IsEnabled);
+
+            Music.IsEnabled = false;
+            SFX.IsEnabled = false;
+            Do("Save");
+            GameHost.Quit();
+            Boot(folder);
+            Assert.False(musicOn());
+            Assert.Equal(-80f, sfx());
+        }
+
+        // J58: the quality tier from the CPU (SystemInfo: 4 cores at 2000 MHz gives MED), objects of a
+        // higher tier switched off, and the iPhone X layout by aspect on iOS only.
+        [Fact]
+        public void TheDeviceSetsTheQualityTierAndTheIPhoneXLayout()
+        {
+            Engine.Platform = RuntimePlatform.IPhonePlayer;
+            (Engine.ScreenWidth, Engine.ScreenHeight) = (1125, 2436);
+            Boot();
+            Assert.Equal((QualityManager.QualityLevel.MED, 1), (QualityManager.Level, QualitySettings.GetQualityLevel()));
+            var heavy = new[] { QualityManager.QualityLevel.MED, QualityManager.QualityLevel.HIGH }.Select(level =>
+            {
+                var go = new GameObject("Heavy" + level);
+                go.SetActive(false);
+                go.AddComponent<DisableBelowQuality>().minLevel = level;
+                go.SetActive(true);
+                return go.activeSelf;
+            });
+            Assert.Equal(new[] { true, false }, heavy);
+
+            var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(CanvasScaler));
+            canvas.SetActive(false);
+            canvas.AddComponent<Zalvevex.GUI.iPhoneXCanvas>();
+            Container.InjectGameObject(canvas);
+            canvas.SetActive(true);
+            Assert.Equal(new Vector2(800, 947), canvas.GetComponent<CanvasScaler>().referenceResolution);
+            var checker = Container.Resolve<Zalvevex.GUI.iPhoneXChecker>();
+            (Engine.ScreenWidth, Engine.ScreenHeight) = (1242, 2208);
+            Assert.False(checker.Check());
+            (Engine.Platform, Engine.ScreenWidth, Engine.ScreenHeight) = (RuntimePlatform.Android, 1125, 2436);
+            Assert.False(checker.Check());
+        }
+    }
+}
