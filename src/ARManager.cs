@@ -60,6 +60,7 @@ namespace Zalvevex
         void Init(Contexts contexts)
         {
             _contexts = contexts;
+            _service.AddARListener(this);
         }
 
         #endregion

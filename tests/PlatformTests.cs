@@ -47,6 +47,24 @@ namespace Tests
             Assert.NotSame(before, Contexts.sharedInstance);
         }
 
+        // J49: AR stays off on a device the code does not support; a reposition request still reaches
+        // its listeners (the ball goes back to where the current trick wants it).
+        [Fact]
+        public void ARStaysOffAndARepositionRequestReachesItsListeners()
+        {
+            Boot();
+            var ar = Container.Resolve<Zalvevex.AR.ARService>();
+            var ball = BallController.Instance.transform;
+            ball.localPosition = new Vector3(5, 5, 5);
+
+            ar.RepositionRequest(Vector3.zero);
+            Do("wait 1");
+
+            Assert.False(ar.IsARCompatible() || ar.IsAR);
+            Assert.Equal(TrickManager.CurrentState.DesiredBallPosition, ball.localPosition);
+            Assert.False(Meta.GetGroup(MetaMatcher.RequestARReposition).GetEntities().Any(e => !e.flagDestroy));
+        }
+
         // J50 (and J49's one path with AR off: the arEnabled column): a round end with a level-up.
         [Fact]
         public void ARoundEndIsLoggedWithItsValuesAndUploadedOnPause()
@@ -276,6 +294,20 @@ namespace Tests
             Assert.Same(texture, image.GetComponent<RawImage>().texture);
             Assert.Same(texture, renderer.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().LastDestination);
             Assert.Equal(position, renderer.transform.position);
+        }
+
+        // Loading the world that is already loaded waits for its unload, then loads it anew.
+        [Fact]
+        public void ReloadingTheCurrentWorldLoadsItAgain()
+        {
+            Boot();
+            var park = LocationManager.CurrentLocation;
+            LocationManager.LoadLocation(park);
+            Do("wait 30");
+
+            Assert.False(LocationManager.IsLoading);
+            Assert.True(SubSceneManager.IsSubSceneLoaded(park.scene));
+            Assert.Same(park, Meta.currentLocation.value);
         }
 
         // J57: an ad mutes music and effects while it runs without touching their saved switches;

@@ -29,6 +29,7 @@ namespace Zalvevex.AR
 
         public void RepositionRequest(Vector3 newPos)
         {
+            _contexts.meta.CreateEntity().AddRequestARReposition(newPos);
         }
 
         public void ShowARHelpers(bool show) {

@@ -13,6 +13,7 @@ namespace Zalvevex.Common
     public static class SubSceneManager
     {
         static readonly List<Coroutine> _routines = new List<Coroutine>();
+        static readonly Dictionary<string, AsyncOperation> _unloading = new Dictionary<string, AsyncOperation>();
 
         /// <summary>
         /// Progress (0 to 1) of the load in progress; 1 when nothing is loading.
@@ -60,7 +61,7 @@ namespace Zalvevex.Common
         {
             if (!IsSubSceneLoaded(name))
                 return;
-            SceneManager.UnloadSceneAsync(name);
+            _unloading[name] = SceneManager.UnloadSceneAsync(name);
             if (unloadUnusedAssets)
                 Resources.UnloadUnusedAssets();
         }
@@ -79,6 +80,14 @@ namespace Zalvevex.Common
 
         static IEnumerator LoadRoutine(string name, Action<SubScene> loaded)
         {
+            // A scene of that name still unloading is waited for, so it is loaded anew.
+            AsyncOperation unloading;
+            if (_unloading.TryGetValue(name, out unloading))
+            {
+                while (unloading != null && !unloading.isDone)
+                    yield return null;
+                _unloading.Remove(name);
+            }
             var existing = GetSubScene(name);
             if (existing == null)
             {
