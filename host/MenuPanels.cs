@@ -50,10 +50,10 @@ public static partial class GameHost
         var tabs = UI("Tabs", main.transform, typeof(HorizontalLayoutGroup));
         foreach (MainMenuPanels page in Enum.GetValues(typeof(MainMenuPanels)))
         {
-            var tab = MenuButton(page + "TabButton", tabs.transform, page.ToString());
+            var tab = TextButton(page + "TabButton", tabs.transform, page.ToString());
             tab.gameObject.AddComponent<MenuTabCall>().panel = page;
         }
-        MenuButton("GemsShopButton", main.transform, "+").gameObject.AddComponent<InAppMenuButton>();
+        TextButton("GemsShopButton", main.transform, "+").gameObject.AddComponent<InAppMenuButton>();
 
         var daily = BuildDailyRewards(manager, main);
         BuildPlayPage(play.transform, daily);
@@ -66,15 +66,15 @@ public static partial class GameHost
     // The Play page: customization, the daily calendar, the notifications question and the initial offer's reminder (Play itself is CoreLayer's).
     static void BuildPlayPage(Transform play, Panel daily)
     {
-        MenuButton("CustomizeButton", play, "Customize").gameObject.AddComponent<PlayButton>().state = GameState.Customization;
-        MenuCall(MenuButton("DailyRewardsButton", play, "Daily"), daily, "Open");
-        var notifications = MenuButton("NotificationsButton", play, "Notifications");
+        TextButton("CustomizeButton", play, "Customize").gameObject.AddComponent<PlayButton>().state = GameState.Customization;
+        MenuCall(TextButton("DailyRewardsButton", play, "Daily"), daily, "Open");
+        var notifications = TextButton("NotificationsButton", play, "Notifications");
         MenuCall(notifications, notifications.gameObject.AddComponent<RegisterForNotificationButton>(), "RegisterForNotifications");
         var gift = BuildFreeGift(play);
-        var reminder = MenuButton("InitialOfferReminderButton", play, "Offer");
+        var reminder = TextButton("InitialOfferReminderButton", play, "Offer");
         reminder.gameObject.AddComponent<Zalvevex.GUI.InitialOffer.InitialOfferReminderButton>()._freeAwards = gift;
         UI("Counter", reminder.transform, typeof(Counter));
-        MenuLabel("Label", reminder.transform.Find("Counter"), "");
+        Label("Label", reminder.transform.Find("Counter"), "");
         reminder.gameObject.SetActive(false);
     }
 
@@ -87,8 +87,8 @@ public static partial class GameHost
         gift._giftIcon1 = UI("GiftIcon1", gift.transform, typeof(Image));
         gift._giftIcon2 = UI("GiftIcon2", gift.transform, typeof(Image));
         gift._counterGroup = UI("CounterGroup", gift.transform);
-        gift._timeLeft = MenuLabel("TimeLeft", gift._counterGroup.transform, "");
-        gift._claimButton = MenuLabel("Claim", gift.transform, "Claim").gameObject;
+        gift._timeLeft = Label("TimeLeft", gift._counterGroup.transform, "");
+        gift._claimButton = Label("Claim", gift.transform, "Claim").gameObject;
         return gift.gameObject;
     }
 
@@ -102,32 +102,32 @@ public static partial class GameHost
         for (int i = 1; i <= 7; i++)
         {
             var day = UI("Day" + i, days, typeof(DailyRewardsListElement)).GetComponent<DailyRewardsListElement>();
-            Set(day, "_rewardDescription", MenuLabel("Description", day.transform, ""));
+            Set(day, "_rewardDescription", Label("Description", day.transform, ""));
             Set(day, "_rewardImage", UI("Image", day.transform, typeof(Image)).GetComponent<Image>());
             Set(day, "_background", UI("Background", day.transform, typeof(Image)).GetComponent<Image>());
             Set(day, "_taken", UI("Taken", day.transform, typeof(Image)));
-            Set(day, "_timer", MenuLabel("Timer", day.transform, ""));
+            Set(day, "_timer", Label("Timer", day.transform, ""));
             Set(day, "_backgroundInactive", Resources.Load<Sprite>("UI/DailyInactive"));
             Set(day, "_backgroundActive", Resources.Load<Sprite>("UI/DailyActive"));
         }
         Set(panel, "_buttonContainer", days);
-        var claim = MenuButton("DailyRewardsClaimButton", panel.transform, "Claim");
+        var claim = TextButton("DailyRewardsClaimButton", panel.transform, "Claim");
         Set(panel, "_claimButton", claim);
         Set(panel, "_claimButtonText", claim.GetComponentInChildren<TextMeshProUGUI>(true));
-        var home = MenuButton("DailyRewardsHomeButton", panel.transform, "Home");
+        var home = TextButton("DailyRewardsHomeButton", panel.transform, "Home");
         MenuCall(home, main, "Open");
         Set(panel, "_homeButton", home.gameObject);
 
         var item = UI("DailyRewardsItemPopup", manager.transform, typeof(CanvasGroup), typeof(DailyRewardsPopup)).GetComponent<DailyRewardsPopup>();
         item.gameObject.SetActive(false);
-        var yes = MenuButton("DailyRewardsEquipButton", item.transform, "Yes");
+        var yes = TextButton("DailyRewardsEquipButton", item.transform, "Yes");
         Set(item, "_buttonPositive", yes);
         Set(item, "_positiveText", yes.GetComponentInChildren<TextMeshProUGUI>(true));
-        var no = MenuButton("DailyRewardsNoButton", item.transform, "No");
+        var no = TextButton("DailyRewardsNoButton", item.transform, "No");
         MenuCall(no, item, "ClosePopup");
         Set(item, "_negativeText", no.GetComponentInChildren<TextMeshProUGUI>(true));
-        Set(item, "_headerText", MenuLabel("Header", item.transform, ""));
-        Set(item, "_contentText", MenuLabel("Content", item.transform, ""));
+        Set(item, "_headerText", Label("Header", item.transform, ""));
+        Set(item, "_contentText", Label("Content", item.transform, ""));
         Set(item, "_contentImage", UI("Image", item.transform, typeof(Image)).GetComponent<Image>());
         Set(item, "_mainPanel", main);
         Set(item, "_dailyRewardsPanel", panel);
@@ -135,15 +135,15 @@ public static partial class GameHost
 
         var streak = UI("DailyRewardsContinueStreakPopup", manager.transform, typeof(CanvasGroup), typeof(DailyRewardsContinueStreakPopup)).GetComponent<DailyRewardsContinueStreakPopup>();
         streak.gameObject.SetActive(false);
-        Set(streak, "_buttonAd", MenuButton("ContinueStreakAdButton", streak.transform, "Watch ad"));
-        var gems = MenuButton("ContinueStreakGemsButton", streak.transform, "");
+        Set(streak, "_buttonAd", TextButton("ContinueStreakAdButton", streak.transform, "Watch ad"));
+        var gems = TextButton("ContinueStreakGemsButton", streak.transform, "");
         Set(streak, "_buttonHC", gems);
         var price = gems.GetComponentInChildren<TextMeshProUGUI>(true).gameObject.AddComponent<PriceLabel>();
         Set(price, "_label", price.GetComponent<TextMeshProUGUI>());
         Set(streak, "_priceLabel", price);
-        Set(streak, "_buttonClose", MenuButton("ContinueStreakCloseButton", streak.transform, "X"));
-        Set(streak, "_headerText", MenuLabel("Header", streak.transform, ""));
-        Set(streak, "_contentText", MenuLabel("Content", streak.transform, ""));
+        Set(streak, "_buttonClose", TextButton("ContinueStreakCloseButton", streak.transform, "X"));
+        Set(streak, "_headerText", Label("Header", streak.transform, ""));
+        Set(streak, "_contentText", Label("Content", streak.transform, ""));
         Set(streak, "_contentImage", UI("Image", streak.transform, typeof(Image)).GetComponent<Image>());
         Set(streak, "_mainPanel", main);
         Set(streak, "_dailyRewardsPanel", panel);
@@ -157,7 +157,7 @@ public static partial class GameHost
         var inApp = UI("InAppPanel", manager.transform, typeof(RawImage), typeof(CanvasGroup), typeof(InAppPanel)).GetComponent<InAppPanel>();
         inApp.gameObject.SetActive(false);
         Set(inApp, "_alertPrefab", Engine.Prefab(() => UI("FloatingAlert", null, typeof(TextMeshProUGUI), typeof(FloatingAlert))).GetComponent<FloatingAlert>());
-        MenuCall(MenuButton("InAppCloseButton", inApp.transform, "X"), inApp, "Pop");
+        MenuCall(TextButton("InAppCloseButton", inApp.transform, "X"), inApp, "Pop");
 
         var scroll = UI("ShopScroll", shop, typeof(ScrollRect), typeof(AnchorContainer), typeof(ShopPanelScroller));
         var sections = UI("Sections", scroll.transform, typeof(VerticalLayoutGroup));
@@ -175,7 +175,7 @@ public static partial class GameHost
         var powerups = section(ShopSections.powerups);
         foreach (var id in new[] { "life", "multiplier", "focus" })
         {
-            var button = MenuButton("Buy" + char.ToUpper(id[0]) + id.Substring(1) + "Button", powerups, "");
+            var button = TextButton("Buy" + char.ToUpper(id[0]) + id.Substring(1) + "Button", powerups, "");
             button.gameObject.SetActive(false);
             var purchase = button.gameObject.AddComponent<ConsumablePurchaseButton>();
             purchase.consumableId = id;
@@ -186,14 +186,14 @@ public static partial class GameHost
         }
 
         var ads = section(ShopSections.ads);
-        var removeAds = MenuButton("RemoveAdsButton", ads, "Remove ads");
+        var removeAds = TextButton("RemoveAdsButton", ads, "Remove ads");
         MenuCall(removeAds, null, "BuyInApp", "com.zalvevexinteractive.kickerinhoworld.disableads");
         Set(removeAds.gameObject.AddComponent<DisableAdsShopStub>(), "_parentFrame", sections);
 
         var gems = section(ShopSections.gems);
         foreach (var pack in GameConfig.Instance.inAppConfig.hcInApps)
         {
-            MenuCall(MenuButton("GemPack" + pack.amount + "Button", gems, pack.amount.ToString()), null, "BuyInApp", pack.productId);
+            MenuCall(TextButton("GemPack" + pack.amount + "Button", gems, pack.amount.ToString()), null, "BuyInApp", pack.productId);
         }
 
         var coins = section(ShopSections.coins);
@@ -201,8 +201,8 @@ public static partial class GameHost
         {
             var button = UI("ConvertCoinsButton" + pack.id, coins, typeof(Image), typeof(Button), typeof(ConvertCoinsButton)).GetComponent<ConvertCoinsButton>();
             button.packId = pack.id;
-            button.gemLabel = MenuLabel("Gems", button.transform, "");
-            button.coinLabel = MenuLabel("Coins", button.transform, "");
+            button.gemLabel = Label("Gems", button.transform, "");
+            button.coinLabel = Label("Coins", button.transform, "");
             button.image = button.GetComponent<Image>();
         }
 
@@ -211,10 +211,10 @@ public static partial class GameHost
         Set(worlds, "_elementPrefab", Engine.Prefab(() =>
         {
             var element = UI("LocationElement", null, typeof(Image), typeof(Button), typeof(LocationUIElement)).GetComponent<LocationUIElement>();
-            Set(element, "_label", MenuLabel("Name", element.transform, ""));
+            Set(element, "_label", Label("Name", element.transform, ""));
             var price = UI("Price", element.transform);
             Set(element, "_priceGo", price);
-            Set(element, "_priceLabel", MenuLabel("Label", price.transform, ""));
+            Set(element, "_priceLabel", Label("Label", price.transform, ""));
             Set(element, "_locationImage", UI("Image", element.transform, typeof(Image)).GetComponent<Image>());
             Set(element, "_frame", UI("Frame", element.transform, typeof(Image)).GetComponent<Image>());
             Set(element, "_button", element.GetComponent<Button>());
@@ -229,13 +229,13 @@ public static partial class GameHost
         var popup = UI("TrickPopup", manager.transform, typeof(CanvasGroup), typeof(TrickPopup)).GetComponent<TrickPopup>();
         popup.gameObject.SetActive(false);
         popup._tabPanels = container;
-        popup._trickName = MenuLabel("Name", popup.transform, "");
+        popup._trickName = Label("Name", popup.transform, "");
         popup._trickImage = UI("Image", popup.transform, typeof(RawImage)).GetComponent<RawImage>();
-        popup._trickPoints = MenuLabel("Points", popup.transform, "");
-        popup._trickMade = MenuLabel("Made", popup.transform, "");
+        popup._trickPoints = Label("Points", popup.transform, "");
+        popup._trickMade = Label("Made", popup.transform, "");
         popup._trickEffectiveness = MenuProgress("Accuracy", popup.transform);
         popup._trickPerfects = MenuProgress("Perfects", popup.transform);
-        MenuCall(MenuButton("TrickPopupCloseButton", popup.transform, "X"), popup, "Pop");
+        MenuCall(TextButton("TrickPopupCloseButton", popup.transform, "X"), popup, "Pop");
 
         var list = UI("TrickList", tricks, typeof(GridLayoutGroup), typeof(TrickList)).GetComponent<TrickList>();
         list._trickPopup = popup;
@@ -243,8 +243,8 @@ public static partial class GameHost
         Set(list, "_elementPrefab", Engine.Prefab(() =>
         {
             var element = UI("TrickElement", null, typeof(Image), typeof(Button), typeof(TrickListElement)).GetComponent<TrickListElement>();
-            Set(element, "_pointsLabel", MenuLabel("Points", element.transform, ""));
-            Set(element, "_levelLabel", MenuLabel("Level", element.transform, ""));
+            Set(element, "_pointsLabel", Label("Points", element.transform, ""));
+            Set(element, "_levelLabel", Label("Level", element.transform, ""));
             Set(element, "_image", UI("Card", element.transform, typeof(RawImage)).GetComponent<RawImage>());
             Set(element, "_locked", UI("Locked", element.transform, typeof(Image)));
             Set(element, "_unlocked", UI("Unlocked", element.transform, typeof(Image)));
@@ -255,7 +255,7 @@ public static partial class GameHost
     static ProgressBar MenuProgress(string name, Transform parent)
     {
         var bar = UI(name, parent, typeof(ProgressBar)).GetComponent<ProgressBar>();
-        bar._text = MenuLabel("Label", bar.transform, "");
+        bar._text = Label("Label", bar.transform, "");
         bar._fillMask = UI("Fill", bar.transform, typeof(Image)).GetComponent<Image>();
         return bar;
     }
@@ -267,13 +267,13 @@ public static partial class GameHost
     {
         var panel = UI("CustomizationPanel", manager.transform, typeof(CanvasGroup), typeof(Panel)).GetComponent<Panel>();
         Set(manager, "_firstOpen", panel);
-        MenuButton("CustomizationDoneButton", panel.transform, "Done").gameObject.AddComponent<PlayButton>().state = GameState.MainMenu;
+        TextButton("CustomizationDoneButton", panel.transform, "Done").gameObject.AddComponent<PlayButton>().state = GameState.MainMenu;
         var shop = UI("Customizer", panel.transform);
         shop.SetActive(false);
         UI("CameraRotateArea", shop.transform, typeof(Image), typeof(CameraRotateButton));
-        var next = MenuButton("CustomizationNextButton", shop.transform, ">");
-        var prev = MenuButton("CustomizationPrevButton", shop.transform, "<");
-        var label = MenuLabel("ItemName", shop.transform, "");
+        var next = TextButton("CustomizationNextButton", shop.transform, ">");
+        var prev = TextButton("CustomizationPrevButton", shop.transform, "<");
+        var label = Label("ItemName", shop.transform, "");
         var background = UI("Background", shop.transform, typeof(Image)).GetComponent<Image>();
         Action<Component> cycle = list =>
         {
@@ -293,12 +293,12 @@ public static partial class GameHost
         cycle(balls);
         Set(balls, "_gemButton", ShopBuyButton("BallGemsButton", shop.transform));
         Set(balls, "_coinButton", ShopBuyButton("BallCoinsButton", shop.transform));
-        Set(balls, "_levelReqLabel", MenuLabel("LevelRequired", shop.transform, ""));
+        Set(balls, "_levelReqLabel", Label("LevelRequired", shop.transform, ""));
         Set(balls, "_buffWindow", BuffWindow("BuffWindow", shop.transform, false));
         var details = BuffWindow("BuffDetailsPanel", manager.transform, true);
-        MenuCall(MenuButton("BuffDetailsCloseButton", details.transform, "X"), details.GetComponent<Panel>(), "Pop");
+        MenuCall(TextButton("BuffDetailsCloseButton", details.transform, "X"), details.GetComponent<Panel>(), "Pop");
         Set(balls, "_buffDetailed", details);
-        MenuCall(MenuButton("BallDetailsButton", shop.transform, "?"), balls, "ShowDetails");
+        MenuCall(TextButton("BallDetailsButton", shop.transform, "?"), balls, "ShowDetails");
 
         var tabs = UI("CategoryTabs", shop.transform, typeof(HorizontalLayoutGroup), typeof(RadioGroup)).GetComponent<RadioGroup>();
         foreach (AppearanceAsset.AssetCategory category in Enum.GetValues(typeof(AppearanceAsset.AssetCategory)))
@@ -320,7 +320,7 @@ public static partial class GameHost
 
     static RadioButton TabRadio(string name, Transform parent, Type type)
     {
-        var tab = MenuButton(name, parent, name.Replace("TabButton", ""));
+        var tab = TextButton(name, parent, name.Replace("TabButton", ""));
         var radio = (RadioButton)tab.gameObject.AddComponent(type);
         Set(radio, "_selectionImage", UI("Selection", tab.transform, typeof(Image)).GetComponent<Image>());
         return radio;
@@ -328,7 +328,7 @@ public static partial class GameHost
 
     static BuyButton ShopBuyButton(string name, Transform parent)
     {
-        var button = MenuButton(name, parent, "").gameObject.AddComponent<CanvasGroup>().gameObject.AddComponent<BuyButton>();
+        var button = TextButton(name, parent, "").gameObject.AddComponent<CanvasGroup>().gameObject.AddComponent<BuyButton>();
         Set(button, "_background", button.GetComponent<Image>());
         Set(button, "_inactiveMaterial", Resources.Load<Material>("UI/Inactive"));
         return button;
@@ -345,10 +345,10 @@ public static partial class GameHost
         }
         var icon = UI("BuffIcon", window.transform, typeof(BuffIcon)).GetComponent<BuffIcon>();
         Set(icon, "_image", UI("Image", icon.transform, typeof(Image)).GetComponent<Image>());
-        Set(icon, "_label", MenuLabel("Label", icon.transform, ""));
+        Set(icon, "_label", Label("Label", icon.transform, ""));
         var buffs = window.AddComponent<BuffDetailWindow>();
         Set(buffs, "_buffIconPrototype", icon);
-        Set(buffs, "_header", MenuLabel("Header", window.transform, ""));
+        Set(buffs, "_header", Label("Header", window.transform, ""));
         Set(buffs, "_detailed", detailed);
         return buffs;
     }
@@ -359,8 +359,8 @@ public static partial class GameHost
         var lockPanel = UI("LockSocialPanel", social.parent, typeof(CanvasGroup), typeof(Image), typeof(Button), typeof(LockSocialPanel)).GetComponent<LockSocialPanel>();
         lockPanel._socialPanel = social.gameObject;
         lockPanel._icon = UI("LockIcon", lockPanel.transform, typeof(Image)).transform;
-        lockPanel._levelValue = MenuLabel("LevelValue", lockPanel.transform, "");
-        lockPanel._levelDescription = MenuLabel("LevelDescription", lockPanel.transform, "");
+        lockPanel._levelValue = Label("LevelValue", lockPanel.transform, "");
+        lockPanel._levelDescription = Label("LevelDescription", lockPanel.transform, "");
     }
 
     // The quests of the Missions page: the list of active quests and the countdown to the next one.
@@ -372,29 +372,15 @@ public static partial class GameHost
         Set(list, "_elementPrefab", Engine.Prefab(() =>
         {
             var row = UI("QuestRow", null, typeof(QuestUIElement)).GetComponent<QuestUIElement>();
-            row.Description = MenuLabel("Description", row.transform, "");
-            row.ProgressLabel = MenuLabel("Progress", row.transform, "");
+            row.Description = Label("Description", row.transform, "");
+            row.ProgressLabel = Label("Progress", row.transform, "");
             row.ProgressSlider = UI("ProgressBar", row.transform, typeof(Image)).GetComponent<Image>();
-            var skip = MenuButton("SkipQuestButton", row.transform, "Skip");
+            var skip = TextButton("SkipQuestButton", row.transform, "Skip");
             MenuCall(skip, row, "RemoveQuest");
             return row.gameObject;
         }).GetComponent<QuestUIElement>());
         var counter = UI("NextQuestCounter", quests.transform, typeof(Counter));
-        MenuLabel("Label", counter.transform, "");
-    }
-
-    static TextMeshProUGUI MenuLabel(string name, Transform parent, string text)
-    {
-        var label = UI(name, parent, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-        label.text = text;
-        return label;
-    }
-
-    static Button MenuButton(string name, Transform parent, string text)
-    {
-        var button = UI(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
-        MenuLabel("Label", button.transform, text);
-        return button;
+        Label("Label", counter.transform, "");
     }
 
     // What the inspector wires on a button: a tap calls a public method of a target (none: the scene's InAppManager),

@@ -18,7 +18,7 @@ public static partial class GameHost
             case GameState.CharacterSelection:
                 BuildTalkingHeadButton();
                 var panel = UI("CharacterSelectionPanel", manager.transform, typeof(CanvasGroup), typeof(Panel)).GetComponent<Panel>();
-                RoundButton("StartTutorialButton", panel.transform, "Play").gameObject.AddComponent<StartTutorialButton>();
+                TextButton("StartTutorialButton", panel.transform, "Play").gameObject.AddComponent<StartTutorialButton>();
                 if (manager.FirstOpen == null)
                 {
                     Set(manager, "_firstOpen", panel);

@@ -80,7 +80,7 @@ public static partial class GameHost
     {
         var focus = UI("FocusGUI", hud, typeof(CanvasGroup), typeof(FocusGUI)).GetComponent<FocusGUI>();
         focus.frenzyGroup = UI("Frenzy", focus.transform, typeof(CanvasGroup)).GetComponent<CanvasGroup>();
-        focus.frenzyLevelLabel = RoundLabel("FrenzyLevel", focus.frenzyGroup.transform, "x2");
+        focus.frenzyLevelLabel = Label("FrenzyLevel", focus.frenzyGroup.transform, "x2");
         focus.frenzyTimers = new[] { RoundImage("FrenzyTimer", focus.frenzyGroup.transform) };
         focus.focusFill = new[] { (RectTransform)UI("FocusFill", focus.transform, typeof(Image)).transform };
         focus.burstParticles = Obj("BurstParticles", focus.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
@@ -101,7 +101,7 @@ public static partial class GameHost
         {
             multiplier.starIcons.Add(RoundImage("Star" + i, multiplier.transform).gameObject);
         }
-        multiplier.text = RoundLabel("Label", multiplier.transform, "x{0}");
+        multiplier.text = Label("Label", multiplier.transform, "x{0}");
     }
 
     // The powerup list shown while the round is Idle: one button per powerup with its owned count.
@@ -115,7 +115,7 @@ public static partial class GameHost
             button.consumableId = id;
             button.clip = Resources.Load<AudioClip>("Sounds/Powerup");
             button.inactiveMaterial = Resources.Load<Material>("UI/Inactive");
-            RoundLabel("Count", button.transform, "0").gameObject.AddComponent<ConsumableCountLabel>().consumableId = id;
+            Label("Count", button.transform, "0").gameObject.AddComponent<ConsumableCountLabel>().consumableId = id;
         }
     }
 
@@ -126,21 +126,21 @@ public static partial class GameHost
         revive.gameObject.SetActive(false);
         revive.canvasGroup = revive.GetComponent<CanvasGroup>();
         revive.timerImage = RoundImage("Timer", revive.transform);
-        revive.gemsButton = RoundButton("ReviveGemsButton", revive.transform, "Revive");
-        var price = RoundLabel("Price", revive.gemsButton.transform, "").gameObject.AddComponent<PriceLabel>();
+        revive.gemsButton = TextButton("ReviveGemsButton", revive.transform, "Revive");
+        var price = Label("Price", revive.gemsButton.transform, "").gameObject.AddComponent<PriceLabel>();
         Set(price, "_label", price.GetComponent<TextMeshProUGUI>());
         revive.gemPriceLabel = price;
-        revive.adButton = RoundButton("ReviveAdButton", revive.transform, "Watch ad");
-        revive.adInfo = RoundLabel("AdInfo", revive.transform, "").gameObject;
-        revive.rejectButton = RoundButton("ReviveNoButton", revive.transform, "No thanks");
+        revive.adButton = TextButton("ReviveAdButton", revive.transform, "Watch ad");
+        revive.adInfo = Label("AdInfo", revive.transform, "").gameObject;
+        revive.rejectButton = TextButton("ReviveNoButton", revive.transform, "No thanks");
 
         var countdown = UI("ReviveCountdownPanel", parent, typeof(ReviveCountdownPanel)).GetComponent<ReviveCountdownPanel>();
         countdown.gameObject.SetActive(false);
-        countdown.countdownLabel = RoundLabel("Countdown", countdown.transform, "3");
+        countdown.countdownLabel = Label("Countdown", countdown.transform, "3");
 
         var wait = UI("ReviveWaitForUserInputPanel", parent, typeof(ReviveWaitForUserInputPanel));
         wait.SetActive(false);
-        RoundLabel("TapToContinue", wait.transform, "Tap to continue");
+        Label("TapToContinue", wait.transform, "Tap to continue");
     }
 
     // The result of an endless run: score, coins, experience, best score, double coins, replay and menu.
@@ -149,16 +149,16 @@ public static partial class GameHost
         var result = UI("EndlessResultPanel", parent, typeof(EndlessResultPanel));
         result.SetActive(false);
         var frame = UI("PlayerScoreFrame", result.transform, typeof(PlayerScoreFrame)).GetComponent<PlayerScoreFrame>();
-        frame._scoreLabel = RoundLabel("Score", frame.transform, "0");
-        frame._coinsLabel = RoundLabel("Coins", frame.transform, "+0");
-        frame._expLabel = RoundLabel("Experience", frame.transform, "+0");
+        frame._scoreLabel = Label("Score", frame.transform, "0");
+        frame._coinsLabel = Label("Coins", frame.transform, "+0");
+        frame._expLabel = Label("Experience", frame.transform, "+0");
         frame._doubleCoinsIcon = RoundImage("DoubleCoinsIcon", frame.transform).transform;
-        RoundLabel("BestScoreLabel", result.transform, "New best score!").gameObject.AddComponent<BestScoreLabel>();
-        var doubleCoins = RoundButton("DoubleCoinsButton", result.transform, "Double coins");
+        Label("BestScoreLabel", result.transform, "New best score!").gameObject.AddComponent<BestScoreLabel>();
+        var doubleCoins = TextButton("DoubleCoinsButton", result.transform, "Double coins");
         doubleCoins.gameObject.AddComponent<DoubleCoinsButton>();
         doubleCoins.gameObject.SetActive(false);
-        RoundButton("ReplayButton", result.transform, "Replay").gameObject.AddComponent<StartRoundButton>();
-        RoundButton("MenuButton", result.transform, "Menu").gameObject.AddComponent<PlayButton>().state = GameState.MainMenu;
+        TextButton("ReplayButton", result.transform, "Replay").gameObject.AddComponent<StartRoundButton>();
+        TextButton("MenuButton", result.transform, "Menu").gameObject.AddComponent<PlayButton>().state = GameState.MainMenu;
     }
 
     static Image RoundImage(string name, Transform parent)
@@ -166,17 +166,4 @@ public static partial class GameHost
         return UI(name, parent, typeof(Image)).GetComponent<Image>();
     }
 
-    static TextMeshProUGUI RoundLabel(string name, Transform parent, string text)
-    {
-        var label = UI(name, parent, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-        label.text = text;
-        return label;
-    }
-
-    static Button RoundButton(string name, Transform parent, string text)
-    {
-        var button = UI(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
-        RoundLabel("Label", button.transform, text);
-        return button;
-    }
 }
