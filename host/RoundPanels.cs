@@ -165,5 +165,4 @@ public static partial class GameHost
     {
         return UI(name, parent, typeof(Image)).GetComponent<Image>();
     }
-
 }

@@ -1,3 +1,4 @@
+// The game's own copy of Unity Analytics types, moved here from src/UnityEngine so the analytics stand-in can use them.
 namespace UnityEngine.Analytics.Experimental
 {
         /// <summary>
