@@ -24,16 +24,10 @@ namespace Zalvevex.Common
         }
 
         readonly List<LoggedEvent> _events = new List<LoggedEvent>();
-        readonly Dictionary<string, object> _userProperties = new Dictionary<string, object>();
 
         public List<LoggedEvent> Events
         {
             get { return _events; }
-        }
-
-        public Dictionary<string, object> UserProperties
-        {
-            get { return _userProperties; }
         }
 
         public void LogEvent(string eventName)
@@ -59,13 +53,11 @@ namespace Zalvevex.Common
 
         public void SetBirthYear(int year)
         {
-            _userProperties["birthYear"] = year;
             Debug.Log("Analytics: birth year " + year);
         }
 
         public void SetGender(string gender)
         {
-            _userProperties["gender"] = gender;
             Debug.Log("Analytics: gender " + gender);
         }
     }

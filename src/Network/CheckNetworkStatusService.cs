@@ -43,7 +43,7 @@ namespace Zalvevex.Network
 		public IEnumerator CheckRoutine(string ip = null)
 		{
 			float startTime = Time.realtimeSinceStartup;
-			// With no address given, a fixed public address is pinged.
+			// With no address given (the config's pingAddress is passed), a fixed public address is pinged.
 			Ping ping = new Ping( string.IsNullOrEmpty(ip) ? "8.8.8.8" : ip );
 
 			yield return null;

@@ -18,23 +18,14 @@ namespace UnityEngine
         Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
     public static class Application
     {
         public static string persistentDataPath => Engine.PersistentDataPath;
-        public static string temporaryCachePath => Path.Combine(Engine.PersistentDataPath, "Cache");
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string version => Engine.Version;
         public static string identifier => Engine.Identifier;
         public static RuntimePlatform platform => Engine.Platform;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static NetworkReachability internetReachability => Engine.InternetReachability;
         public static SystemLanguage systemLanguage => Engine.Language;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         public static void OpenURL(string url)
         {

@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> _invokes = new List<InvokeEntry>();
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (owner._destroyed || !IsLive(owner._gameObject))
@@ -28,7 +28,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { _owner = owner, _routine = routine, _methodName = methodName };
+            var co = new Coroutine { _owner = owner, _routine = routine };
             co._stack.Push(routine);
             _coroutines.Add(co);
             Advance(co);
@@ -113,9 +113,6 @@ namespace UnityEngine
             foreach (var e in _invokes)
                 if (ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method)) e.Cancelled = true;
         }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            _invokes.Exists(e => !e.Cancelled && ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method));
 
         static void RunInvokes()
         {

@@ -48,7 +48,7 @@ namespace UnityEngine
             try
             {
                 var result = m.Invoke(c, arg == null ? null : new[] { arg });
-                if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine, null);
+                if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine);
             }
             catch (Exception ex) { Report(ex); }
         }

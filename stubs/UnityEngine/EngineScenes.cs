@@ -44,9 +44,7 @@ namespace UnityEngine
             _sceneBuilds[name] = build;
         }
 
-        internal static IReadOnlyList<string> SceneNames => _sceneNames;
         internal static IReadOnlyList<SceneData> LoadedScenes => _scenes;
-        internal static bool IsLoadedScene(SceneData s) => _scenes.Contains(s);
         internal static SceneData SceneByHandle(int handle) => _handles.TryGetValue(handle, out var s) ? s : null;
 
         static SceneData NewScene(string name)
@@ -82,9 +80,7 @@ namespace UnityEngine
 
         internal static void SetActive(SceneData s)
         {
-            var old = _active;
             _active = s;
-            if (!ReferenceEquals(old, s)) Guard(() => SceneManager.RaiseActiveSceneChanged(new Scene(old), new Scene(s)));
         }
 
         internal static void PlaceNew(GameObject go)
@@ -123,8 +119,6 @@ namespace UnityEngine
                 parent._children.Add(t);
             }
         }
-
-        internal static int RootIndex(GameObject go) => SceneOf(go)?.roots.IndexOf(go) ?? 0;
 
         internal static void SetRootIndex(GameObject go, int index)
         {
@@ -195,11 +189,9 @@ namespace UnityEngine
             finally { _building = previous; }
             s.building = false;
             s.isLoaded = true;
-            if (mode == LoadSceneMode.Single) Time._levelLoad = Time._time;
             var roots = new List<GameObject>(s.roots);
             roots.AddRange(_ddol.roots); // objects the build marked DontDestroyOnLoad
             RefreshMany(roots);
-            Guard(() => SceneManager.RaiseSceneLoaded(new Scene(s), mode));
         }
 
         static void UnloadNow(SceneData s)
@@ -209,7 +201,6 @@ namespace UnityEngine
             s.isLoaded = false;
             _scenes.Remove(s);
             if (ReferenceEquals(_active, s)) _active = _scenes.Count > 0 ? _scenes[0] : null;
-            Guard(() => SceneManager.RaiseSceneUnloaded(new Scene(s)));
         }
     }
 }

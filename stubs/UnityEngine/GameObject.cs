@@ -40,7 +40,6 @@ namespace UnityEngine
         public Scene scene => new Scene(Engine.SceneOf(this));
         public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
         public int layer { get => _layer; set => _layer = value; }
-        public bool isStatic { get; set; }
 
         public bool CompareTag(string tag) => _tag == tag;
 
@@ -61,13 +60,6 @@ namespace UnityEngine
                 if (!c._destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in _components)
-                if (!c._destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 
         public T[] GetComponents<T>() => Engine.Collect<T>(this, false, true, false).ToArray();
         public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(Engine.Collect<T>(this, false, true, false)); }
@@ -95,9 +87,6 @@ namespace UnityEngine
             var all = Engine.Collect(this, type, false, includeInactive, true, true);
             return all.Count > 0 ? all[0] : null;
         }
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive) => Engine.Collect<T>(this, false, includeInactive, true).ToArray();
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) => Engine.Collect(this, type, false, includeInactive, true).ToArray();
 
         // Active objects of the loaded scenes, by name or by a path of names separated by '/'.
         public static GameObject Find(string name)
@@ -120,21 +109,6 @@ namespace UnityEngine
                     if (t._gameObject._name == name) return t._gameObject;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            var all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var root in Engine.SceneRoots())
-                foreach (var t in Engine.Descendants(root._transform, false))
-                    if (t._gameObject._tag == tag) list.Add(t._gameObject);
-            return list.ToArray();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode (the Unity engine is not available here): the host sets pointers and keys through Engine; Down/Up and phases are worked out per frame.
+// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode (the Unity engine is not available here): the host sets touches and keys through Engine; Down/Up and phases are worked out per frame.
 using System;
 using System.Collections.Generic;
 
@@ -24,17 +24,13 @@ namespace UnityEngine
         public float deltaTime { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
-        public float pressure { get; set; }
     }
 
     public static class Input
     {
         // Set by Engine (host side).
-        internal static Vector2 _mouseTarget;
-        internal static readonly bool[] _buttonTarget = new bool[3];
         internal static readonly List<Touch> _touchTarget = new List<Touch>();
         internal static readonly HashSet<KeyCode> _keyTarget = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> _keyTap = new HashSet<KeyCode>();
 
         // State of the current frame.
         static readonly bool[] _held = new bool[3], _wasHeld = new bool[3];
@@ -44,10 +40,8 @@ namespace UnityEngine
 
         public static bool multiTouchEnabled { get; set; } = true;
         public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool touchSupported => true;
 
         public static Vector3 mousePosition => _mousePosition;
-        public static bool GetMouseButton(int button) => _held[button];
         public static bool GetMouseButtonDown(int button) => _held[button] && !_wasHeld[button];
         public static bool GetMouseButtonUp(int button) => !_held[button] && _wasHeld[button];
 
@@ -55,19 +49,7 @@ namespace UnityEngine
         public static Touch[] touches => (Touch[])_touches.Clone();
         public static Touch GetTouch(int index) => _touches[index];
 
-        public static bool GetKey(KeyCode key) => _keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => _keys.Contains(key) && !_prevKeys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !_keys.Contains(key) && _prevKeys.Contains(key);
-        public static bool anyKey => _keys.Count > 0 || Array.IndexOf(_held, true) >= 0;
-        public static bool anyKeyDown
-        {
-            get
-            {
-                foreach (var k in _keys) if (!_prevKeys.Contains(k)) return true;
-                for (int i = 0; i < 3; i++) if (GetMouseButtonDown(i)) return true;
-                return false;
-            }
-        }
 
         internal static void BeginFrame()
         {
@@ -105,32 +87,27 @@ namespace UnityEngine
             _touches = now.ToArray();
 
             Array.Copy(_held, _wasHeld, 3);
-            for (int i = 0; i < 3; i++) _held[i] = _buttonTarget[i];
+            Array.Clear(_held, 0, 3);
             if (_touchTarget.Count > 0 && simulateMouseWithTouches)
             {
                 _held[0] = true;
                 _mousePosition = _touchTarget[0].position;
             }
             else if (_touches.Length > 0 && simulateMouseWithTouches) _mousePosition = _touches[0].position;
-            else _mousePosition = _mouseTarget;
+            else _mousePosition = Vector3.zero;
 
             _prevKeys = _keys;
             _keys = new HashSet<KeyCode>(_keyTarget);
-            _keys.UnionWith(_keyTap);
-            _keyTap.Clear();
         }
 
         internal static void Reset()
         {
-            _mouseTarget = Vector2.zero;
             _mousePosition = Vector3.zero;
-            Array.Clear(_buttonTarget, 0, 3);
             Array.Clear(_held, 0, 3);
             Array.Clear(_wasHeld, 0, 3);
             _touchTarget.Clear();
             _touches = new Touch[0];
             _keyTarget.Clear();
-            _keyTap.Clear();
             _keys = new HashSet<KeyCode>();
             _prevKeys = new HashSet<KeyCode>();
             multiTouchEnabled = true;

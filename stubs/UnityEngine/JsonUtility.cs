@@ -25,20 +25,5 @@ namespace UnityEngine
             }
             return o.ToString(settings.Formatting);
         }
-
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json)) return null;
-            if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            var value = Engine.NewInstance(type);
-            UnityJson.Populate(JObject.Parse(json), value);
-            return value;
-        }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (!string.IsNullOrEmpty(json)) UnityJson.Populate(JObject.Parse(json), objectToOverwrite);
-        }
     }
 }

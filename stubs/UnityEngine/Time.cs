@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double _time, _unscaled, _levelLoad;
+        internal static double _time, _unscaled;
         static float _deltaTime, _unscaledDeltaTime, _smoothDeltaTime;
         static int _frameCount;
 
@@ -12,13 +12,9 @@ namespace UnityEngine
         public static float unscaledTime => (float)_unscaled;
         public static float unscaledDeltaTime => _unscaledDeltaTime;
         public static float realtimeSinceStartup => (float)_unscaled;
-        public static float timeSinceLevelLoad => (float)(_time - _levelLoad);
         public static float smoothDeltaTime => _smoothDeltaTime;
         public static int frameCount => _frameCount;
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
-        public static float fixedTime => (float)_time;
 
         internal static void Advance(float frameLength)
         {
@@ -32,11 +28,10 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            _time = _unscaled = _levelLoad = 0;
+            _time = _unscaled = 0;
             _deltaTime = _unscaledDeltaTime = _smoothDeltaTime = 0f;
             _frameCount = 0;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
         }
     }
 }

@@ -23,12 +23,6 @@ namespace Zenject
             return this;
         }
 
-        public ConcreteBinder FromNew()
-        {
-            Binding.Source = BindSource.New;
-            return this;
-        }
-
         public ConcreteBinder FromInstance(object instance)
         {
             Binding.Source = BindSource.Instance;
@@ -53,12 +47,6 @@ namespace Zenject
         public ConcreteBinder AsSingle()
         {
             Binding.Scope = BindScope.Single;
-            return this;
-        }
-
-        public ConcreteBinder AsCached()
-        {
-            Binding.Scope = BindScope.Cached;
             return this;
         }
 

@@ -77,24 +77,6 @@ namespace Zenject
             return new FactoryBinder(binding);
         }
 
-        public bool HasBinding<TContract>()
-        {
-            return FindBindings(typeof(TContract)).Count > 0;
-        }
-
-        public void Unbind<TContract>()
-        {
-            List<Binding> list;
-            if (_bindings.TryGetValue(typeof(TContract), out list))
-            {
-                foreach (var binding in list)
-                {
-                    _allBindings.Remove(binding);
-                }
-                _bindings.Remove(typeof(TContract));
-            }
-        }
-
         public void UnbindAll()
         {
             _bindings.Clear();
@@ -148,11 +130,6 @@ namespace Zenject
         {
             object result;
             return TryResolveInternal(contract, out result) ? result : null;
-        }
-
-        public List<TContract> ResolveAll<TContract>()
-        {
-            return FindBindings(typeof(TContract)).Select(b => (TContract)Provide(b)).ToList();
         }
 
         private bool TryResolveInternal(Type contract, out object result)

@@ -15,13 +15,6 @@ namespace UnityEngine.AI
         // How far every point is from the plane's edge (a setting; large, so space checks pass).
         public static float EdgeDistance { get; set; } = 1000f;
 
-        // Every point is on the plane.
-        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
-        {
-            hit = new NavMeshHit { position = sourcePosition, distance = 0f, hit = true };
-            return true;
-        }
-
         // The nearest edge lies EdgeDistance away.
         public static bool FindClosestEdge(Vector3 sourcePosition, out NavMeshHit hit, int areaMask)
         {

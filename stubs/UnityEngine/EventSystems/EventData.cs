@@ -3,12 +3,6 @@ namespace UnityEngine.EventSystems
 {
     public abstract class AbstractEventData
     {
-        public bool used { get; private set; }
-
-        public void Use()
-        {
-            used = true;
-        }
     }
 
     public class BaseEventData : AbstractEventData
@@ -19,12 +13,6 @@ namespace UnityEngine.EventSystems
         }
 
         protected EventSystem eventSystem { get; }
-
-        public GameObject selectedObject
-        {
-            get { return eventSystem != null ? eventSystem.currentSelectedGameObject : null; }
-            set { if (eventSystem != null) eventSystem.SetSelectedGameObject(value); }
-        }
     }
 
     public class PointerEventData : BaseEventData
@@ -35,9 +23,6 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        public int pointerId { get; set; } = -1;
-        public Vector2 position { get; set; }
-        public int clickCount { get; set; }
         public InputButton button { get; set; }
     }
 }

@@ -9,23 +9,6 @@ namespace UnityEngine
         internal int _shortNameHash;
         internal float _normalizedTime;
         internal float _speed;
-
-        public int fullPathHash => _fullPathHash;
-        public int shortNameHash => _shortNameHash;
-        public int nameHash => _shortNameHash;
-        public float normalizedTime => _normalizedTime;
-        public float length => 1f;
-        public float speed => _speed;
-
-        public bool IsName(string name)
-        {
-            var h = Animator.StringToHash(name);
-            return h == _fullPathHash || h == _shortNameHash;
-        }
-    }
-
-    public class RuntimeAnimatorController : Object
-    {
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -33,10 +16,7 @@ namespace UnityEngine
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
-        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
     }
 
     public class Animator : Behaviour
@@ -50,7 +30,6 @@ namespace UnityEngine
 
         public bool applyRootMotion { get; set; }
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         // CRC-32 of the name, so a name and its hash reach the same parameter.
         public static int StringToHash(string name)
@@ -103,14 +82,6 @@ namespace UnityEngine
                 _normalizedTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime,
                 _speed = speed
             };
-        }
-
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
-            => Play(stateName, layer, normalizedTimeOffset);
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return _states.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo { _speed = speed };
         }
 
         public void SetLookAtPosition(Vector3 lookAtPosition)

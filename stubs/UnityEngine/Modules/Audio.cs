@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine AudioClip/AudioSource/AudioListener (the Unity engine is not available here): no sound is made; a source plays for its clip's length.
+// Stand-in for UnityEngine AudioClip/AudioSource/AudioListener (the Unity engine is not available here): no sound is made; a source plays for its clip's length and keeps its one-shots.
+using System.Collections.Generic;
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -54,8 +55,12 @@ namespace UnityEngine
             _playing = false;
         }
 
+        // The clips played over the current one, with their volume scale, in order.
+        public readonly List<KeyValuePair<AudioClip, float>> OneShots = new List<KeyValuePair<AudioClip, float>>();
+
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
+            OneShots.Add(new KeyValuePair<AudioClip, float>(clip, volumeScale));
         }
     }
 

@@ -13,12 +13,6 @@ namespace UnityEngine
         // Seen when it is shown: enabled on an active object (no culling here).
         public bool isVisible => enabled && gameObject.activeInHierarchy;
 
-        public Material sharedMaterial
-        {
-            get { return _materials.Length > 0 ? _materials[0] : null; }
-            set { SetFirst(value); }
-        }
-
         public Material[] sharedMaterials
         {
             get { return (Material[])_materials.Clone(); }
@@ -66,7 +60,6 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
         public Transform[] bones { get; set; } = new Transform[0];
-        public Transform rootBone { get; set; }
 
         // No skinning runs here, so the snapshot is the shared mesh as it stands.
         public void BakeMesh(Mesh mesh)
@@ -128,33 +121,8 @@ namespace UnityEngine
         public int vertexCount => _vertices.Length;
 
         // Getters hand out copies, as Unity does, so a copy of the mesh never shares changes.
-        public Vector3[] vertices { get { return (Vector3[])_vertices.Clone(); } set { _vertices = Copy(value); } }
-        public Vector3[] normals { get { return (Vector3[])_normals.Clone(); } set { _normals = Copy(value); } }
-        public Vector2[] uv { get { return (Vector2[])_uv.Clone(); } set { _uv = Copy(value); } }
         public BoneWeight[] boneWeights { get { return (BoneWeight[])_boneWeights.Clone(); } set { _boneWeights = Copy(value); } }
         public Matrix4x4[] bindposes { get { return (Matrix4x4[])_bindposes.Clone(); } set { _bindposes = Copy(value); } }
-
-        public int[] triangles
-        {
-            get
-            {
-                var all = new List<int>();
-                foreach (var s in _subMeshes) all.AddRange(s);
-                return all.ToArray();
-            }
-            set { _subMeshes = new List<int[]> { Copy(value) }; }
-        }
-
-        public int subMeshCount
-        {
-            get { return _subMeshes.Count; }
-            set
-            {
-                _subMeshes = new List<int[]>(_subMeshes);
-                while (_subMeshes.Count > value && _subMeshes.Count > 1) _subMeshes.RemoveAt(_subMeshes.Count - 1);
-                while (_subMeshes.Count < value) _subMeshes.Add(new int[0]);
-            }
-        }
 
         private static T[] Copy<T>(T[] a) => a != null ? (T[])a.Clone() : new T[0];
 
@@ -357,18 +325,6 @@ namespace UnityEngine
         {
             _created = false;
         }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default)
-        {
-            var rt = new RenderTexture(width, height, depthBuffer, format) { name = "TempBuffer" };
-            rt.Create();
-            return rt;
-        }
-
-        public static void ReleaseTemporary(RenderTexture temp)
-        {
-            if (temp != null) temp.Release();
-        }
     }
 
     public static class Graphics
@@ -395,6 +351,4 @@ namespace UnityEngine
             };
         }
     }
-
-    public class Font : Object { }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers (the Unity engine is not available here): real HTTP through HttpClient; the answer is taken on a later frame.
+// Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers (the Unity engine is not available here): real HTTP through HttpClient, only to this machine; the answer is taken on a later frame.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -104,7 +104,10 @@ namespace UnityEngine.Networking
             _cancel = new CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : 30));
             _sentFrame = Time.frameCount;
             var token = _cancel.Token;
-            _task = Task.Run(() => Exchange(message, token));
+            // Only this machine may be reached: another host answers with a network error, unsent.
+            _task = message.RequestUri.IsLoopback
+                ? Task.Run(() => Exchange(message, token))
+                : Task.FromResult(new Answer { NetworkError = "Only this machine may be reached: " + message.RequestUri.Host });
             return new UnityWebRequestAsyncOperation(this);
         }
 

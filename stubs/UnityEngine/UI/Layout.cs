@@ -9,13 +9,9 @@ namespace UnityEngine.UI
         public TextAnchor childAlignment { get; set; }
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-    }
+    public class HorizontalLayoutGroup : LayoutGroup { }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class VerticalLayoutGroup : LayoutGroup { }
 
     public class GridLayoutGroup : LayoutGroup
     {
@@ -38,14 +34,6 @@ namespace UnityEngine.UI
             get { return m_ConstraintCount; }
             set { m_ConstraintCount = Mathf.Max(1, value); }
         }
-    }
-
-    public class LayoutElement : UIBehaviour
-    {
-    }
-
-    public class ContentSizeFitter : UIBehaviour
-    {
     }
 
     // Layout is not computed here, so a rebuild has nothing to do.

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Selectable/Button/Toggle/Slider (the Unity engine is not available here): a click is onClick.Invoke(); values fire their events when they change.
+// Stand-in for UnityEngine.UI.Selectable/Button/Toggle/Slider (the Unity engine is not available here): a click is onClick.Invoke(); Toggle and Slider keep their values.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -13,17 +13,13 @@ namespace UnityEngine.UI
         public Color highlightedColor;
         public Color pressedColor;
         public Color disabledColor;
-        public float colorMultiplier;
-        public float fadeDuration;
 
         public static ColorBlock defaultColorBlock => new ColorBlock
         {
             normalColor = new Color32(255, 255, 255, 255),
             highlightedColor = new Color32(245, 245, 245, 255),
             pressedColor = new Color32(200, 200, 200, 255),
-            disabledColor = new Color32(200, 200, 200, 128),
-            colorMultiplier = 1f,
-            fadeDuration = 0.1f
+            disabledColor = new Color32(200, 200, 200, 128)
         };
     }
 
@@ -114,22 +110,12 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool> { }
-
         [SerializeField] private bool m_IsOn;
-
-        public ToggleEvent onValueChanged = new ToggleEvent();
 
         public bool isOn
         {
             get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value) return;
-                m_IsOn = value;
-                onValueChanged.Invoke(value);
-            }
+            set { m_IsOn = value; }
         }
 
         private void InternalToggle()
@@ -150,25 +136,9 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float> { }
-
         [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] protected float m_Value;
-        [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
-
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value); }
-        }
 
         public float maxValue
         {
@@ -182,13 +152,10 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        // Clamps to [min, max] and fires onValueChanged on a change.
-        protected virtual void Set(float input, bool sendCallback = true)
+        // Clamps to [min, max].
+        protected virtual void Set(float input)
         {
-            var v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (m_Value == v) return;
-            m_Value = v;
-            if (sendCallback) m_OnValueChanged.Invoke(v);
+            m_Value = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
         }
     }
 }
