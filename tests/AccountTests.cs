@@ -169,8 +169,7 @@ namespace Tests
             EnterEndlessAndStartRound();
             PlayTrick();
             PlayTrick();
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
+            Miss();
             Do("wait 200");
             Assert.Equal(RoundState.Finished, Round);
             Assert.True(RoundManager.Score.Value > 0);

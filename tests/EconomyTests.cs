@@ -390,8 +390,7 @@ namespace Tests
             {
                 PlayTrick();
             }
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
+            Miss();
             Do("wait 200");
             Do("click ReviveNoButton");
             Do("wait 200");

@@ -63,6 +63,13 @@ namespace Tests
             }
         }
 
+        // A tap on both sides half a second before the next contact: a miss.
+        public static void Miss()
+        {
+            Do("wait " + (FramesToPerfect() - 30));
+            Do("tap both");
+        }
+
         // Frames to the next contact's perfect moment: a bounce trick's next bounce, else the timing window's middle.
         public static int FramesToPerfect()
         {

@@ -49,8 +49,7 @@ namespace Tests
             Assert.Equal(made.Sum(m => m.points), score);
 
             var coins = CurrencyManager.Coins;
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
+            Miss();
             Do("wait 200");
 
             Assert.Equal(RoundState.Finished, Round);
@@ -98,8 +97,7 @@ namespace Tests
             {
                 PlayTrick();
             }
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
+            Miss();
             Do("wait 200");
 
             Assert.Contains("android.level5", UnityEngine.SocialPlatforms.Local.ReportedProgress.Keys);
@@ -119,8 +117,7 @@ namespace Tests
                 PlayTrick(i % 2 == 0 ? 0 : -4);
             }
             var coins = CurrencyManager.Coins;
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
+            Miss();
             Do("wait 200");
             var tricks = RoundManager.TrickStatesDone.Value;
             var perfects = RoundManager.PerfectCount.Value;
@@ -170,8 +167,7 @@ namespace Tests
             {
                 PlayTrick();
             }
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
+            Miss();
             Do("wait 30");
 
             Assert.Equal(RoundState.Stopped, Round);
@@ -186,8 +182,7 @@ namespace Tests
             Do("LevelUpTo 3");
             EnterEndlessAndStartRound();
             PlayTrick();
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
+            Miss();
             Do("wait 200");
             var coins = CurrencyManager.Coins;
             var highscore = Manager<UserManager>.Instance.HighScore.Value;

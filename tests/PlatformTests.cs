@@ -76,8 +76,7 @@ namespace Tests
             EnterEndlessAndStartRound();
             PlayTrick();
             PlayTrick();
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
+            Miss();
             Do("wait 200");
             var wrapper = Meta.treasureDataWrapper.wrapper;
             var round = wrapper.PendingEvents.Single(e => (string)e["eventName"] == "roundEnd");

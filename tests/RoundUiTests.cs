@@ -20,12 +20,6 @@ namespace Tests
             GameHost.StopServer();
         }
 
-        static void Miss()
-        {
-            Do("wait " + (FramesToPerfect() - 30));
-            Do("tap both");
-        }
-
         static void PlayTricks(int count)
         {
             for (int i = 0; i < count; i++)
