@@ -102,7 +102,16 @@ namespace UnityEngine
             if (v == null || v is string) return true;
             if (v is Object o) { result = map.TryGetValue(o, out var m) ? m : o; return true; }
             var type = v.GetType();
-            if (type.IsValueType) return true;
+            // A serializable struct of the game's is copied field by field, so its references are mapped too.
+            if (type.IsValueType && (type.IsPrimitive || type.IsEnum || !type.IsDefined(typeof(SerializableAttribute), false)
+                || (type.Namespace ?? "").StartsWith("System") || (type.Namespace ?? "").StartsWith("UnityEngine"))) return true;
+            if (type.IsValueType)
+            {
+                var boxed = Activator.CreateInstance(type);
+                CopyFields(v, boxed, map);
+                result = boxed;
+                return true;
+            }
             if (map.TryGetValue(v, out var done)) { result = done; return true; }
             if (v is Array a)
             {
