@@ -151,7 +151,7 @@ public static partial class GameHost
         return panel;
     }
 
-    // The Shop page: gem packs and remove ads (store purchases), gem-to-coin packs, powerups and worlds.
+    // The Shop page: gem packs and remove ads (store purchases), gem-to-coin packs, powerups, balls and worlds.
     static void BuildShop(Transform shop, PanelManager manager)
     {
         var inApp = UI("InAppPanel", manager.transform, typeof(RawImage), typeof(CanvasGroup), typeof(InAppPanel)).GetComponent<InAppPanel>();
@@ -205,6 +205,24 @@ public static partial class GameHost
             button.coinLabel = Label("Coins", button.transform, "");
             button.image = button.GetComponent<Image>();
         }
+
+        // Every ball with its preview, in a panel the shop page opens (the list reloads each time it shows, so after
+        // boot): a tap equips an owned ball; an unowned one is tried on and a confirm window offers it (too few gems or
+        // coins open the gem shop over it, a cancel puts the old ball back).
+        var ballShop = UI("BallShopPanel", manager.transform, typeof(CanvasGroup), typeof(Panel)).GetComponent<Panel>();
+        ballShop.gameObject.SetActive(false);
+        MenuCall(TextButton("BallShopButton", sections.transform, "Balls"), ballShop, "Push");
+        MenuCall(TextButton("BallShopCloseButton", ballShop.transform, "X"), ballShop, "Pop");
+        var balls = UI("BallItemList", ballShop.transform, typeof(VerticalLayoutGroup), typeof(BallItemList)).GetComponent<BallItemList>();
+        Set(balls, "_content", balls.transform);
+        Set(balls, "_elementPrefab", Engine.Prefab(() =>
+        {
+            var element = UI("BallElement", null, typeof(Image), typeof(Button), typeof(BallListElement)).GetComponent<BallListElement>();
+            Set(element, "_label", Label("Name", element.transform, ""));
+            Set(element, "_button", element.GetComponent<Button>());
+            Obj("Ball", element.transform, typeof(MeshFilter), typeof(MeshRenderer), typeof(BallRotator));
+            return element.gameObject;
+        }).GetComponent<Button>());
 
         var worlds = UI("LocationList", sections.transform, typeof(VerticalLayoutGroup), typeof(LocationList)).GetComponent<LocationList>();
         Set(worlds, "_content", worlds.transform);

@@ -381,6 +381,38 @@ namespace Tests
             Assert.Contains(Meta.GetEntities(MetaMatcher.GameStateListener), e => e.gameStateListener.listener is PointBuff);
         }
 
+        // The shop page's ball list: a tap tries a ball on and a confirm buys it; too few gems open the gem shop and
+        // a cancel puts the old ball back; a bought ball stays on, and an owned one is equipped by a tap.
+        [Fact]
+        public void TheShopBallListBuysABallAfterConfirmingRefusesTooFewGemsAndEquipsOwnedBalls()
+        {
+            EnterMenu(0, 40, false, true);
+            Click("ShopTabButton", "BallShopButton");
+            var elements = Object.FindObjectsOfType<Zalvevex.GUI.BallListElement>();
+            Assert.Equal(BallController.Instance.ItemConfig.Count(), elements.Length);
+            Func<string, Button> ball = name => elements.First(e => e.DataCache.name == name).GetComponent<Button>();
+            var classic = BallController.Instance.EquippedBall;
+            Assert.False(ball(classic.name).interactable);
+            ball("Fire").onClick.Invoke();
+            Assert.Equal(LocalizationManager.GetLocalizedText("Confirm_Buy"), ModalHeader());
+            ModalClick(0);
+            Assert.NotNull(Object.FindObjectOfType<Zalvevex.GUI.InAppPanel>());
+            var fire = BallController.Instance.GetBallByName("Fire");
+            Assert.False(fire.IsOwned);
+            Assert.Equal(40, CurrencyManager.Gems);
+            CloseModals();
+            Assert.Same(classic, BallController.Instance.EquippedBall);
+            Do("AddGems 10");
+            ball("Fire").onClick.Invoke();
+            ModalClick(0);
+            Assert.True(fire.IsOwned && CurrencyManager.Gems == 0);
+            Assert.Null(ModalHeader());
+            Assert.Same(fire, BallController.Instance.EquippedBall);
+            ball(classic.name).onClick.Invoke();
+            Assert.Same(classic, BallController.Instance.EquippedBall);
+            Assert.True(ball("Fire").interactable && !ball(classic.name).interactable);
+        }
+
         // From the endless idle screen: a run of this many tricks, a miss, and back to idle by Replay.
         static void Run(int tricks)
         {
