@@ -46,8 +46,8 @@ public static partial class GameHost
         var root = AlertSplash("OneAwardAnimation", typeof(OneAwardAnimation));
         var animation = root.GetComponent<OneAwardAnimation>();
         var content = root.transform.Find("Content");
-        Set(animation, "_headerLabel", AlertLabel("Header", content));
-        Set(animation, "_descriptionLabel", AlertLabel("Description", content));
+        Set(animation, "_headerLabel", Label("Header", content, null));
+        Set(animation, "_descriptionLabel", Label("Description", content, null));
         var graphics = UI("Graphics", content).transform;
         Set(animation, "_defaultGraphics", UI("Default", graphics, typeof(Image)));
         var entries = new List<OneAwardAnimation.Entry>();
@@ -57,7 +57,7 @@ public static partial class GameHost
         }
         Set(animation, "_config", entries);
         var doubleButton = UI("AlertDoubleButton", content, typeof(Image), typeof(Button), typeof(MultipleAwardButton), typeof(AlertButtonCall));
-        Set(doubleButton.GetComponent<MultipleAwardButton>(), "_label", AlertLabel("Label", doubleButton.transform));
+        Set(doubleButton.GetComponent<MultipleAwardButton>(), "_label", Label("Label", doubleButton.transform, null));
         doubleButton.GetComponent<AlertButtonCall>().Wire(animation, "Multiply");
         Set(animation, "_multipleButton", doubleButton.GetComponent<Button>());
         AlertSteps(root, AlertAppear(root), AlertWaitForClick(root, AlertButton("AlertContinueButton", content)));
@@ -69,8 +69,8 @@ public static partial class GameHost
         var root = AlertSplash("ItemAwardAnimation", typeof(ItemAwardAnimation));
         var animation = root.GetComponent<ItemAwardAnimation>();
         var content = root.transform.Find("Content");
-        Set(animation, "_headerLabel", AlertLabel("Header", content));
-        Set(animation, "_descriptionLabel", AlertLabel("Description", content));
+        Set(animation, "_headerLabel", Label("Header", content, null));
+        Set(animation, "_descriptionLabel", Label("Description", content, null));
         Set(animation, "_graphics", Obj("Graphics", content, typeof(MeshFilter), typeof(MeshRenderer), typeof(ItemAwardTween)).transform);
         AlertSteps(root, AlertAppear(root), AlertWaitForClick(root, AlertButton("AlertContinueButton", content)));
         return animation;
@@ -82,7 +82,7 @@ public static partial class GameHost
         var root = AlertSplash("AwardsPackAnimation", typeof(AwardsPackAnimation));
         var animation = root.GetComponent<AwardsPackAnimation>();
         var content = root.transform.Find("Content");
-        animation.descriptionLabel = AlertLabel("Description", content);
+        animation.descriptionLabel = Label("Description", content, null);
         var button = UI("AlertOpenPackButton", content, typeof(Image), typeof(Button), typeof(AlertButtonCall));
         button.GetComponent<AlertButtonCall>().Wire(animation, "Finish");
         Set(animation, "_button", button.GetComponent<Button>());
@@ -97,7 +97,7 @@ public static partial class GameHost
         var root = AlertSplash(name, typeof(SplashAnimationString));
         var animation = root.GetComponent<SplashAnimationString>();
         var content = root.transform.Find("Content");
-        animation.descriptionLabel = AlertLabel("Description", content);
+        animation.descriptionLabel = Label("Description", content, null);
         AlertSteps(root, AlertAppear(root), AlertWaitForClick(root, AlertButton(buttonName, content)));
         return animation;
     }
@@ -113,8 +113,8 @@ public static partial class GameHost
         animation.cardFace = Obj("Face", animation.card.transform, typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshRenderer>();
         animation.basicCard = Obj("Basic", animation.card.transform, typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshRenderer>();
         animation.silverCard = Obj("Silver", animation.card.transform, typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-        animation.label = AlertLabel("Name", content);
-        animation.points = AlertLabel("Points", content);
+        animation.label = Label("Name", content, null);
+        animation.points = Label("Points", content, null);
         AlertSteps(root, AlertButton("AlertContinueButton", content), AlertDelay(root, 0.3f));
         return animation;
     }
@@ -125,7 +125,7 @@ public static partial class GameHost
         var root = AlertSplash("LevelUpAnimation", typeof(LevelUpAnimation));
         var animation = root.GetComponent<LevelUpAnimation>();
         var content = root.transform.Find("Content");
-        Set(animation, "_levelLabel", AlertLabel("Level", content));
+        Set(animation, "_levelLabel", Label("Level", content, null));
         Set(animation, "_changeLevelDelay", 0.5f);
         Set(animation, "_sound", Resources.Load<AudioClip>("Sounds/LevelUp"));
         Set(animation, "_soundVolume", 1f);
@@ -140,9 +140,9 @@ public static partial class GameHost
         var content = root.transform.Find("Content");
         Set(animation, "_myTeamPanel", AlertTeamSummary("MyTeam", content));
         Set(animation, "_otherTeamPanel", AlertTeamSummary("OtherTeam", content));
-        Set(animation, "_resultLabel", AlertLabel("Result", content));
-        Set(animation, "_continueLabel", AlertLabel("Continue", content));
-        Set(animation, "_streakText", AlertLabel("Streak", content));
+        Set(animation, "_resultLabel", Label("Result", content, null));
+        Set(animation, "_continueLabel", Label("Continue", content, null));
+        Set(animation, "_streakText", Label("Streak", content, null));
         var sounds = Obj("Sounds", content, typeof(MatchSounds)).GetComponent<MatchSounds>();
         Set(sounds, "_winClip", Resources.Load<AudioClip>("Sounds/MatchWon"));
         Set(sounds, "_lostClip", Resources.Load<AudioClip>("Sounds/MatchLost"));
@@ -156,9 +156,9 @@ public static partial class GameHost
     {
         var panel = UI(name, parent, typeof(TeamSummaryPanel)).GetComponent<TeamSummaryPanel>();
         Set(panel, "_maxStarsCount", 5);
-        Set(panel, "_teamName", AlertLabel("TeamName", panel.transform));
-        Set(panel, "_rank", AlertLabel("Rank", panel.transform));
-        Set(panel, "_score", AlertLabel("Score", panel.transform));
+        Set(panel, "_teamName", Label("TeamName", panel.transform, null));
+        Set(panel, "_rank", Label("Rank", panel.transform, null));
+        Set(panel, "_score", Label("Score", panel.transform, null));
         Set(panel, "_starsDelay", 0.4f);
         var stars = new List<Transform>();
         for (int i = 0; i < 5; i++)
@@ -238,11 +238,6 @@ public static partial class GameHost
         var button = UI(name, parent, typeof(Image), typeof(Button), typeof(Clickable), typeof(AlertButtonCall));
         button.GetComponent<AlertButtonCall>().Wire(button.GetComponent<Clickable>(), null);
         return button.GetComponent<Clickable>();
-    }
-
-    static TextMeshProUGUI AlertLabel(string name, Transform parent)
-    {
-        return UI(name, parent, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
     }
 
     // What the inspector wires on a prefab button and copies keep: a tap on the button calls the target's public

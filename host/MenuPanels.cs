@@ -103,8 +103,8 @@ public static partial class GameHost
         {
             var day = UI("Day" + i, days, typeof(DailyRewardsListElement)).GetComponent<DailyRewardsListElement>();
             Set(day, "_rewardDescription", Label("Description", day.transform, ""));
-            Set(day, "_rewardImage", UI("Image", day.transform, typeof(Image)).GetComponent<Image>());
-            Set(day, "_background", UI("Background", day.transform, typeof(Image)).GetComponent<Image>());
+            Set(day, "_rewardImage", UIImage("Image", day.transform));
+            Set(day, "_background", UIImage("Background", day.transform));
             Set(day, "_taken", UI("Taken", day.transform, typeof(Image)));
             Set(day, "_timer", Label("Timer", day.transform, ""));
             Set(day, "_backgroundInactive", Resources.Load<Sprite>("UI/DailyInactive"));
@@ -128,7 +128,7 @@ public static partial class GameHost
         Set(item, "_negativeText", no.GetComponentInChildren<TextMeshProUGUI>(true));
         Set(item, "_headerText", Label("Header", item.transform, ""));
         Set(item, "_contentText", Label("Content", item.transform, ""));
-        Set(item, "_contentImage", UI("Image", item.transform, typeof(Image)).GetComponent<Image>());
+        Set(item, "_contentImage", UIImage("Image", item.transform));
         Set(item, "_mainPanel", main);
         Set(item, "_dailyRewardsPanel", panel);
         Set(panel, "_dailyRewardsPopup", item);
@@ -144,7 +144,7 @@ public static partial class GameHost
         Set(streak, "_buttonClose", TextButton("ContinueStreakCloseButton", streak.transform, "X"));
         Set(streak, "_headerText", Label("Header", streak.transform, ""));
         Set(streak, "_contentText", Label("Content", streak.transform, ""));
-        Set(streak, "_contentImage", UI("Image", streak.transform, typeof(Image)).GetComponent<Image>());
+        Set(streak, "_contentImage", UIImage("Image", streak.transform));
         Set(streak, "_mainPanel", main);
         Set(streak, "_dailyRewardsPanel", panel);
         Set(panel, "_dailyRewardsContinueStreakPopup", streak);
@@ -233,8 +233,8 @@ public static partial class GameHost
             var price = UI("Price", element.transform);
             Set(element, "_priceGo", price);
             Set(element, "_priceLabel", Label("Label", price.transform, ""));
-            Set(element, "_locationImage", UI("Image", element.transform, typeof(Image)).GetComponent<Image>());
-            Set(element, "_frame", UI("Frame", element.transform, typeof(Image)).GetComponent<Image>());
+            Set(element, "_locationImage", UIImage("Image", element.transform));
+            Set(element, "_frame", UIImage("Frame", element.transform));
             Set(element, "_button", element.GetComponent<Button>());
             Set(element, "_inactiveMaterial", Resources.Load<Material>("UI/Inactive"));
             return element.gameObject;
@@ -274,7 +274,7 @@ public static partial class GameHost
     {
         var bar = UI(name, parent, typeof(ProgressBar)).GetComponent<ProgressBar>();
         bar._text = Label("Label", bar.transform, "");
-        bar._fillMask = UI("Fill", bar.transform, typeof(Image)).GetComponent<Image>();
+        bar._fillMask = UIImage("Fill", bar.transform);
         return bar;
     }
 
@@ -292,7 +292,7 @@ public static partial class GameHost
         var next = TextButton("CustomizationNextButton", shop.transform, ">");
         var prev = TextButton("CustomizationPrevButton", shop.transform, "<");
         var label = Label("ItemName", shop.transform, "");
-        var background = UI("Background", shop.transform, typeof(Image)).GetComponent<Image>();
+        var background = UIImage("Background", shop.transform);
         Action<Component> cycle = list =>
         {
             ((Behaviour)list).enabled = false;
@@ -340,7 +340,7 @@ public static partial class GameHost
     {
         var tab = TextButton(name, parent, name.Replace("TabButton", ""));
         var radio = (RadioButton)tab.gameObject.AddComponent(type);
-        Set(radio, "_selectionImage", UI("Selection", tab.transform, typeof(Image)).GetComponent<Image>());
+        Set(radio, "_selectionImage", UIImage("Selection", tab.transform));
         return radio;
     }
 
@@ -362,7 +362,7 @@ public static partial class GameHost
             window.AddComponent<Panel>();
         }
         var icon = UI("BuffIcon", window.transform, typeof(BuffIcon)).GetComponent<BuffIcon>();
-        Set(icon, "_image", UI("Image", icon.transform, typeof(Image)).GetComponent<Image>());
+        Set(icon, "_image", UIImage("Image", icon.transform));
         Set(icon, "_label", Label("Label", icon.transform, ""));
         var buffs = window.AddComponent<BuffDetailWindow>();
         Set(buffs, "_buffIconPrototype", icon);
@@ -392,7 +392,7 @@ public static partial class GameHost
             var row = UI("QuestRow", null, typeof(QuestUIElement)).GetComponent<QuestUIElement>();
             row.Description = Label("Description", row.transform, "");
             row.ProgressLabel = Label("Progress", row.transform, "");
-            row.ProgressSlider = UI("ProgressBar", row.transform, typeof(Image)).GetComponent<Image>();
+            row.ProgressSlider = UIImage("ProgressBar", row.transform);
             var skip = TextButton("SkipQuestButton", row.transform, "Skip");
             MenuCall(skip, row, "RemoveQuest");
             return row.gameObject;

@@ -48,10 +48,10 @@ public static partial class GameHost
         UI("ScoreLabel", hud, typeof(TextMeshProUGUI), typeof(ScoreLabel)).GetComponent<ScoreLabel>().frenzyColor = new Color(1f, 0.8f, 0.2f);
 
         var tap = UI("TapIndicator", hud, typeof(TapIndicator)).GetComponent<TapIndicator>();
-        tap.leftTap = RoundImage("LeftTap", tap.transform);
-        tap.rightTap = RoundImage("RightTap", tap.transform);
-        tap.leftCircle = RoundImage("LeftCircle", tap.transform);
-        tap.rightCircle = RoundImage("RightCircle", tap.transform);
+        tap.leftTap = UIImage("LeftTap", tap.transform);
+        tap.rightTap = UIImage("RightTap", tap.transform);
+        tap.leftCircle = UIImage("LeftCircle", tap.transform);
+        tap.rightCircle = UIImage("RightCircle", tap.transform);
         tap.handUp = Resources.Load<Sprite>("UI/HandUp");
         tap.handDown = Resources.Load<Sprite>("UI/HandDown");
 
@@ -81,7 +81,7 @@ public static partial class GameHost
         var focus = UI("FocusGUI", hud, typeof(CanvasGroup), typeof(FocusGUI)).GetComponent<FocusGUI>();
         focus.frenzyGroup = UI("Frenzy", focus.transform, typeof(CanvasGroup)).GetComponent<CanvasGroup>();
         focus.frenzyLevelLabel = Label("FrenzyLevel", focus.frenzyGroup.transform, "x2");
-        focus.frenzyTimers = new[] { RoundImage("FrenzyTimer", focus.frenzyGroup.transform) };
+        focus.frenzyTimers = new[] { UIImage("FrenzyTimer", focus.frenzyGroup.transform) };
         focus.focusFill = new[] { (RectTransform)UI("FocusFill", focus.transform, typeof(Image)).transform };
         focus.burstParticles = Obj("BurstParticles", focus.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
     }
@@ -99,7 +99,7 @@ public static partial class GameHost
         multiplier.starIcons = new System.Collections.Generic.List<GameObject>();
         for (int i = 0; i < 3; i++)
         {
-            multiplier.starIcons.Add(RoundImage("Star" + i, multiplier.transform).gameObject);
+            multiplier.starIcons.Add(UIImage("Star" + i, multiplier.transform).gameObject);
         }
         multiplier.text = Label("Label", multiplier.transform, "x{0}");
     }
@@ -125,7 +125,7 @@ public static partial class GameHost
         var revive = UI("RevivePanel", parent, typeof(CanvasGroup), typeof(RevivePanel)).GetComponent<RevivePanel>();
         revive.gameObject.SetActive(false);
         revive.canvasGroup = revive.GetComponent<CanvasGroup>();
-        revive.timerImage = RoundImage("Timer", revive.transform);
+        revive.timerImage = UIImage("Timer", revive.transform);
         revive.gemsButton = TextButton("ReviveGemsButton", revive.transform, "Revive");
         var price = Label("Price", revive.gemsButton.transform, "").gameObject.AddComponent<PriceLabel>();
         Set(price, "_label", price.GetComponent<TextMeshProUGUI>());
@@ -152,17 +152,12 @@ public static partial class GameHost
         frame._scoreLabel = Label("Score", frame.transform, "0");
         frame._coinsLabel = Label("Coins", frame.transform, "+0");
         frame._expLabel = Label("Experience", frame.transform, "+0");
-        frame._doubleCoinsIcon = RoundImage("DoubleCoinsIcon", frame.transform).transform;
+        frame._doubleCoinsIcon = UIImage("DoubleCoinsIcon", frame.transform).transform;
         Label("BestScoreLabel", result.transform, "New best score!").gameObject.AddComponent<BestScoreLabel>();
         var doubleCoins = TextButton("DoubleCoinsButton", result.transform, "Double coins");
         doubleCoins.gameObject.AddComponent<DoubleCoinsButton>();
         doubleCoins.gameObject.SetActive(false);
         TextButton("ReplayButton", result.transform, "Replay").gameObject.AddComponent<StartRoundButton>();
         TextButton("MenuButton", result.transform, "Menu").gameObject.AddComponent<PlayButton>().state = GameState.MainMenu;
-    }
-
-    static Image RoundImage(string name, Transform parent)
-    {
-        return UI(name, parent, typeof(Image)).GetComponent<Image>();
     }
 }

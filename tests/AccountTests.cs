@@ -76,14 +76,14 @@ namespace Tests
             Do("wait 1");
             var rewarded = (CurrencyManager.Coins + reward.softCurrency, CurrencyManager.Gems + reward.hardCurrency);
             Do("click ConnectFacebookButton");
-            DismissAlerts();
+            CloseAlerts();
             Assert.False(connect.GetComponent<Button>().interactable);
             Assert.Equal(FB.StandIn.UserId, Manager<UserManager>.Instance.LoggedUser.FacebookId);
             Assert.Equal(rewarded, (CurrencyManager.Coins, CurrencyManager.Gems));
 
             Container.Resolve<FacebookUtil>().Logout();
             Do("click ConnectFacebookButton");
-            DismissAlerts();
+            CloseAlerts();
             Assert.True(Manager<UserManager>.Instance.IsLoggedInToFb);
             Assert.Equal(rewarded, (CurrencyManager.Coins, CurrencyManager.Gems));
         }
@@ -196,7 +196,7 @@ namespace Tests
             var polls = 0;
             chat.MessagesDownloadedSuccessfully.Add(() => polls++);
             Container.Resolve<GameStateService>().SetState(GameState.MainMenu);
-            WaitUntil(() => polls >= 1);
+            StepUntil(() => polls >= 1);
 
             chat.Send("hello team");
             Assert.True(chat.Messages[0].IsSending);
@@ -207,7 +207,7 @@ namespace Tests
             var downloaded = 0;
             chat.NewMessagesDownloaded.Add(m => downloaded++);
             Post("ChatService/SendNew", new { userId = b, channelId = teams.CurrentTeamId, message = "hi back" });
-            WaitUntil(() => polls >= 3);
+            StepUntil(() => polls >= 3);
             Assert.Equal(new[] { "hi back", "hello team" }, chat.Messages.Select(m => m.Body));
             Assert.Equal(("Bee", 1), (chat.Messages[0].UserName, downloaded));
         }
@@ -245,17 +245,7 @@ namespace Tests
             Answered(() => Manager<TeamManager>.Instance.CreateTeam(name, null, false, () => created = true));
             Assert.True(created);
             ModalManager.CloseAllModals();
-            DismissAlerts();
-        }
-
-        // Taps through the alert splashes on screen, as the player does.
-        static void DismissAlerts()
-        {
-            for (int i = 0; i < 20; i++)
-            {
-                Do("wait 30");
-                if (Do("click AlertContinueButton").StartsWith("no ") && Do("click AlertOpenPackButton").StartsWith("no ")) return;
-            }
+            CloseAlerts();
         }
 
         // A request through the game's code, stepped until its answer has arrived (a request takes two frames or more).
@@ -263,11 +253,6 @@ namespace Tests
         {
             request();
             Do("wait 10");
-        }
-
-        static void WaitUntil(Func<bool> done)
-        {
-            for (int i = 0; i < 1000 && !done(); i++) Engine.Step();
         }
 
         // Another player's device: its own token, posted straight to the server as its game would.

@@ -83,15 +83,7 @@ namespace Tests
 
         static void CloseAlerts()
         {
-            Do("wait 60");
-            for (int i = 0; i < 10 && !ShrekinhioAlertManager.Instance.IsEmpty; i++)
-            {
-                foreach (var name in new[] { "AlertOpenPackButton", "AlertContinueButton" })
-                {
-                    Do("click " + name);
-                }
-                Do("wait 60");
-            }
+            GameRun.CloseAlerts();
             Assert.True(ShrekinhioAlertManager.Instance.IsEmpty);
         }
 

@@ -63,6 +63,27 @@ namespace Tests
             }
         }
 
+        public static void StepUntil(Func<bool> done, int frames = 600)
+        {
+            for (int i = 0; i < frames && !done(); i++)
+            {
+                Engine.Step();
+            }
+        }
+
+        // Taps through the alert splashes on screen, as the player does, until none is left.
+        public static void CloseAlerts()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                Do("wait 30");
+                if (Do("click AlertContinueButton").StartsWith("no ") && Do("click AlertOpenPackButton").StartsWith("no "))
+                {
+                    return;
+                }
+            }
+        }
+
         // A tap on both sides half a second before the next contact: a miss.
         public static void Miss()
         {

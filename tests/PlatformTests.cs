@@ -37,7 +37,6 @@ namespace Tests
         static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
         static bool Booting => Object.FindObjectOfType<BootStrapper>() != null;
         static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"))).FullName;
-        static void StepUntil(Func<bool> done, int frames = 600) { for (int i = 0; i < frames && !done(); i++) Engine.Step(); }
 
         // A game restart (J02) has run its new boot to the end.
         static void WaitForRestart(Contexts before)
