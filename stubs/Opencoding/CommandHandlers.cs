@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 public static class CommandHandlers
 {
@@ -59,8 +58,9 @@ public static class CommandHandlers
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
+                // The console logs a failing command and goes on.
+                UnityEngine.Debug.LogException(e.InnerException);
+                return "Error: " + words[0] + ": " + e.InnerException.Message;
             }
             return handler.Value.ReturnType == typeof(void) ? "OK" : Convert.ToString(result, CultureInfo.InvariantCulture);
         }
