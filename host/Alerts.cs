@@ -223,6 +223,8 @@ public static partial class GameHost
     {
         var wait = AlertStep<WaitForClick>(root, "WaitForClick");
         wait.clickable = clickable;
+        // A tap while the splash still moves in counts, as the alert's own click does.
+        wait.canClickEarly = true;
         return wait;
     }
 

@@ -63,9 +63,10 @@ public static partial class GameHost
         BuildQuests(missions.transform);
     }
 
-    // The Play page: customization, the daily calendar, the notifications question and the initial offer's reminder (Play itself is CoreLayer's).
+    // The Play page: Play (into Endless), customization, the daily calendar, the notifications question and the initial offer's reminder.
     static void BuildPlayPage(Transform play, Panel daily)
     {
+        TextButton("PlayButton", play, "Play").gameObject.AddComponent<PlayButton>();
         TextButton("CustomizeButton", play, "Customize").gameObject.AddComponent<PlayButton>().state = GameState.Customization;
         MenuCall(TextButton("DailyRewardsButton", play, "Daily"), daily, "Open");
         var notifications = TextButton("NotificationsButton", play, "Notifications");

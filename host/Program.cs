@@ -26,6 +26,11 @@ public static class Program
                 }
                 Console.WriteLine("> " + line);
                 Console.WriteLine(GameHost.Command(line));
+                // The game's own Application.Quit (the exit dialog's yes, the update popup) ends the program.
+                if (UnityEngine.Engine.QuitRequested)
+                {
+                    break;
+                }
             }
             GameHost.Quit();
         }

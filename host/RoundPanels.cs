@@ -12,11 +12,9 @@ using Zalvevex.GUI.Awards;
 
 public static partial class GameHost
 {
-    // The interface sounds that the powerup buttons and the life indicator play, and the popup that
-    // offers powerups to buy when a powerup button is clicked with none owned.
+    // The popup that offers powerups to buy when a powerup button is clicked with none owned.
     static partial void BuildRoundScene(Transform game)
     {
-        Obj("UISound", game, typeof(AudioSource), typeof(SoundPlayer), typeof(UISound));
         Obj("PurchaseBoosterPopupManager", game, typeof(PurchaseBoosterPopupManager));
     }
 
@@ -104,10 +102,13 @@ public static partial class GameHost
         multiplier.text = Label("Label", multiplier.transform, "x{0}");
     }
 
-    // The powerup list shown while the round is Idle: one button per powerup with its owned count.
+    // The powerup list shown while the round is Idle: one button per powerup with its owned count, and the
+    // start button; "tap anywhere to start" fades in while the round waits.
     static void BuildPowerups(Transform hud)
     {
+        Label("TapAnywhereToStart", hud, "Tap anywhere to start").gameObject.AddComponent<TapAnywhereToStart>();
         var list = UI("Powerups", hud, typeof(CanvasGroup), typeof(HorizontalLayoutGroup), typeof(ConsumableConsumeList));
+        TextButton("StartRoundButton", list.transform, "Start").gameObject.AddComponent<StartRoundButton>();
         foreach (var id in new[] { "life", "multiplier", "focus" })
         {
             var name = "Powerup" + char.ToUpper(id[0]) + id.Substring(1) + "Button";

@@ -430,6 +430,7 @@ namespace Tests
             Meta.ReplaceOnboardingState(OnboardingState.Done);
             var ads = new List<AdProvider.AdType>();
             Meta.GetGroup(MetaMatcher.AdStart).OnEntityAdded += (g, e, i, c) => ads.Add(e.adStart.adType);
+            ToMainMenu();
             Do("click PlayButton");
             Do("wait 60");
             Run(5);
@@ -478,6 +479,7 @@ namespace Tests
             Boot();
             Meta.ReplaceOnboardingState(OnboardingState.Done);
             Do("LevelUpTo 3");
+            ToMainMenu();
             Do("click PlayButton");
             Do("wait 60");
             foreach (var tricks in new[] { 2, 15, 15 })

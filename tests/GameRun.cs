@@ -36,8 +36,29 @@ namespace Tests
             return GameHost.Command(line);
         }
 
+        // A new player goes on from the start screen to the main menu, as the tutorial's end takes them; there the
+        // offer that the menu shows first is closed, and the day's reward of the calendar claimed.
+        public static void ToMainMenu()
+        {
+            if (Meta.gameState.current == GameState.CharacterSelection)
+            {
+                UnityEngine.Object.FindObjectOfType<Zenject.SceneContext>().Container.Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            }
+            Do("wait 30");
+            if (UnityEngine.Object.FindObjectOfType<Zalvevex.Common.GUI.ModalWindow>() != null)
+            {
+                Do("click CloseButton");
+            }
+            if (!Do("click DailyRewardsClaimButton").StartsWith("no "))
+            {
+                CloseAlerts();
+                Do("click DailyRewardsHomeButton");
+            }
+        }
+
         public static void EnterEndlessAndStartRound()
         {
+            ToMainMenu();
             Do("click PlayButton");
             Do("wait 60");
             Do("tap left");

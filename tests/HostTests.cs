@@ -57,7 +57,7 @@ namespace Tests
             Assert.True(Meta.playerExperience.value.Value > 0);
             Assert.Equal(score, Manager<UserManager>.Instance.HighScore.Value);
 
-            Do("click StartRoundButton");
+            Do("click ReplayButton");
             Do("wait 60");
             Do("tap left");
             Assert.Equal(RoundState.Running, Round);
@@ -141,7 +141,7 @@ namespace Tests
             Do("tap both");
             Do("wait 300");
             Assert.Equal(8, Meta.playerLevel.value);
-            Do("click StartRoundButton");
+            Do("click ReplayButton");
             Do("wait 60");
             // The new-trick tutorial's message: closed by a tap on it, then the round starts.
             Assert.True(TalkingHeadManager.IsDisplayed);
@@ -201,7 +201,8 @@ namespace Tests
         {
             Boot();
             var before = Contexts.sharedInstance;
-            GameHost.Command("click PlayButton");
+            ToMainMenu();
+            Do("click PlayButton");
             Do("SimulateCloudSaveSyncCompleted");
             for (int i = 0; i < 300 && (Contexts.sharedInstance == before || Object.FindObjectOfType<BootStrapper>() != null || !Meta.hasGameState); i++)
             {

@@ -49,6 +49,8 @@ namespace Tests
             Boot();
             Do("wait 2");
             Do("click StartTutorialButton");
+            // The offer shown on the way in is closed first.
+            Do("click CloseButton");
         }
 
         [Fact]
@@ -128,6 +130,7 @@ namespace Tests
             Do("wait 30");
             var hand = Object.FindObjectOfType<Zalvevex.Onboarding.CollectExp.CollectExpTutorialHandPointerView>().GetComponent<CanvasGroup>();
             Assert.True(hand.alpha > 0.9f);
+            ToMainMenu();
             CloseMessages();
             Assert.True(hand.alpha < 0.1f);
 
@@ -139,7 +142,7 @@ namespace Tests
             Assert.Equal(OnboardingState.StallTrickTutorial, Meta.onboardingState.value);
             CloseMessages();
 
-            Do("click StartRoundButton");
+            Do("click ReplayButton");
             Do("wait 60");
             var neckStall = GameConfig.Instance.trickConfig.GetTrickForLevel(2);
             Assert.Equal(neckStall.TrickHash, Meta.newTrickTutorial.trickId);
@@ -166,6 +169,7 @@ namespace Tests
         public void ThePowerupTutorialGivesCashPointsAtTheBuyAndUseAndEndsAfterARun()
         {
             BootAt(OnboardingState.Powerup);
+            ToMainMenu();
             var coins = CurrencyManager.Coins;
             Do("click PlayButton");
             Assert.Equal(LocalizationManager.GetLocalizedText("powerup_tutorial_initial"), Bubble());
@@ -201,6 +205,7 @@ namespace Tests
         public void LeavingThePowerupTutorialBeforeBuyingTakesTheFreeCashBack()
         {
             BootAt(OnboardingState.Powerup);
+            ToMainMenu();
             var coins = CurrencyManager.Coins;
             Do("click PlayButton");
             CloseMessages();

@@ -51,12 +51,14 @@ namespace Tests
         public void AnOwnedLifeSpentBeforeTheRunAbsorbsAMissAndNoneOwnedOffersToBuyOne()
         {
             Boot();
+            ToMainMenu();
             Do("click PlayButton");
             Do("wait 60");
             Assert.Null(Object.FindObjectOfType<ModalWindow>());
             Do("click PowerupLifeButton");
             Assert.Equal(0, ConsumableManager.GetItemById("life").Level);
             Assert.NotNull(Object.FindObjectOfType<ModalWindow>());
+            Do("click CloseButton");
 
             Do("BuyItem life");
             Do("click PowerupLifeButton");

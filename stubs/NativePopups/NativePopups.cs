@@ -1,6 +1,6 @@
 // Stand-in for the native popup plugin (global namespace; not served by any registry): a shown
 // popup is logged and kept in NativePopup.Shown; the host or a test presses a button with
-// NativePopup.Press(state), which raises the plugin's completion event.
+// NativePopup.Press(state) or Press(label), which raises the plugin's completion event.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -48,6 +48,26 @@ public abstract class NativePopup
         return true;
     }
 
+    // Answers the newest open popup that has a button with this label; false when none has.
+    public static bool Press(string label)
+    {
+        Func<NativePopup, int> index = p => Array.FindIndex(p.Buttons, b => string.Equals(b, label, StringComparison.OrdinalIgnoreCase));
+        var popup = Shown.FindLast(p => !p.Answered && index(p) >= 0);
+        if (popup == null)
+        {
+            return false;
+        }
+        popup.Answered = true;
+        popup.Complete(popup.StateOf(index(popup)));
+        return true;
+    }
+
+    // A dialog's buttons answer ActionOne, ActionTwo, ActionThree in their order.
+    protected virtual MessageState StateOf(int button)
+    {
+        return (MessageState)(button + 1);
+    }
+
     protected abstract void Complete(MessageState state);
 }
 
@@ -56,6 +76,11 @@ public class NativeMessage : NativePopup
     public NativeMessage(string title, string message, string ok) : base(title, message, ok)
     {
         Show();
+    }
+
+    protected override MessageState StateOf(int button)
+    {
+        return MessageState.MESSAGE_SHOW_OK;
     }
 
     protected override void Complete(MessageState state)
