@@ -121,10 +121,15 @@ namespace Tests
             Assert.Equal((int)MainMenuPanels.Play, TabPanelsContainer.currentlyFocusedPanel);
             Back();
             Assert.Equal(2, ModalButtons().Length);
-            CloseModals();
+            Do("click ModalButton(Clone)#2");
+            Assert.Null(ModalHeader());
             Do("LevelUpTo 3");
             Reenter(10);
             Assert.Equal(0f, lockGroup.alpha);
+            Assert.False(Engine.QuitRequested);
+            Back();
+            Do("click " + LocalizationManager.GetLocalizedText("YES"));
+            Assert.True(Engine.QuitRequested);
         }
 
         [Fact]
@@ -489,7 +494,7 @@ namespace Tests
             Assert.Null(ModalHeader());
             Run(15);
             Assert.Equal(LocalizationManager.GetLocalizedText("Rate_Header"), ModalHeader());
-            ModalClick(0);
+            Do("click " + LocalizationManager.GetLocalizedText("RATE_US_POPUP_RATE"));
             Assert.Contains(Engine.OpenedUrls, u => u.Contains(Application.identifier));
             Assert.True(PersistentStorage.GetBool("tbs.rateUs.ratedUs", false));
         }

@@ -125,6 +125,7 @@ namespace Tests
             BootAt(OnboardingState.CollectExp);
             Assert.Equal(GameState.MainMenu, Meta.gameState.current);
             Assert.Equal(LocalizationManager.GetLocalizedText("collect_exp_onboarding_prompt"), Bubble());
+            Assert.Contains(LocalizationManager.GetLocalizedText("collect_exp_onboarding_prompt"), Do("screen"));
             var bubble = Object.FindObjectOfType<TalkingHeadDisplay>();
             Assert.Same(Zalvevex.Common.GUI.PanelManager.Current, bubble.GetComponentInParent<Zalvevex.Common.GUI.PanelManager>());
             Do("wait 30");

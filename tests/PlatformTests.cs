@@ -206,7 +206,7 @@ namespace Tests
             Assert.Equal(3, GameConfig.Instance.reviveConfig.trickTreshold);
             Assert.Equal(LocalizationManager.GetLocalizedText("OUTDATED_VERSION_POPUP_TITLE"), Assert.Single(NativePopup.Shown).Title);
             Assert.False(Engine.QuitRequested);
-            NativePopup.Press(MessageState.MESSAGE_SHOW_OK);
+            Do("popup " + LocalizationManager.GetLocalizedText("OUTDATED_VERSION_POPUP_BUTTON"));
             Assert.Equal(new[] { "market://details?id=" + Application.identifier }, Engine.OpenedUrls);
             Assert.True(Engine.QuitRequested);
         }
@@ -236,7 +236,7 @@ namespace Tests
             network.pingAddress = _pingAddress;
             GameHost.StartServer(GameServer.GameServerStandIn.FreePort());
             before = Contexts.sharedInstance;
-            NativePopup.Press(MessageState.MESSAGE_SHOW_OK);
+            Do("popup " + LocalizationManager.GetLocalizedText("RetryLogin_Button"));
             WaitForRestart(before);
             Assert.Equal(GameState.CharacterSelection, Meta.gameState.current);
             Assert.True(Manager<UserManager>.Instance.IsLoggedIn);
@@ -268,6 +268,10 @@ namespace Tests
                 Assert.Empty(Engine.Exceptions);
             }
             Assert.StartsWith("Error:", Do("LevelUpTo three"));
+            // A command that throws is logged and answered, and the game goes on.
+            Assert.StartsWith("Error: BuyItem", Do("BuyItem rocket"));
+            Assert.Single(Engine.Exceptions);
+            Engine.Exceptions.Clear();
             WaitForRestart(before);
             Assert.Empty(Engine.Exceptions);
             Assert.Equal((1, coins), (Meta.playerLevel.value, CurrencyManager.Coins));
