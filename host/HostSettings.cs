@@ -1,4 +1,5 @@
 // The stand-ins' settings, read from host/settings.json (tests make their own).
+using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 
@@ -10,6 +11,9 @@ public class HostSettings
     public string localUserId = "local-user";         // the user that sign-in answers for
     public string localUserName = "Local Player";
     public int maxBootFrames = 3000;
+    public List<string> friendIds = new List<string>();   // the local user's Facebook friends
+    public double matchMinutes = 1440;                  // a team match's length on the server stand-in
+    public bool startServer = true;                     // false: no server stand-in (the game runs offline)
 
     public static HostSettings Read(string path)
     {

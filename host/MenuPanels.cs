@@ -25,6 +25,10 @@ public static partial class GameHost
         {
             BuildCustomization(manager);
         }
+        else if (state == GameState.Endless)
+        {
+            BuildRoundFriends(manager);
+        }
     }
 
     static void BuildMainMenu(PanelManager manager)
@@ -60,6 +64,8 @@ public static partial class GameHost
         BuildShop(shop.transform, manager);
         BuildTricks(tricks.transform, manager, container);
         BuildSocialLock(social.transform);
+        BuildSocialPage(social.transform, manager, container);
+        BuildAccount(play.transform, manager);
         BuildQuests(missions.transform);
     }
 

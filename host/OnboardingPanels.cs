@@ -19,6 +19,7 @@ public static partial class GameHost
                 BuildTalkingHeadButton();
                 var panel = UI("CharacterSelectionPanel", manager.transform, typeof(CanvasGroup), typeof(Panel)).GetComponent<Panel>();
                 TextButton("StartTutorialButton", panel.transform, "Play").gameObject.AddComponent<StartTutorialButton>();
+                BuildCreateUser(panel.transform);
                 if (manager.FirstOpen == null)
                 {
                     Set(manager, "_firstOpen", panel);

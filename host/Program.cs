@@ -7,7 +7,15 @@ public static class Program
     public static int Main(string[] args)
     {
         var settings = HostSettings.Read(Path.Combine(AppContext.BaseDirectory, "settings.json"));
-        GameHost.StartServer(settings.serverPort);
+        if (settings.startServer)
+        {
+            GameHost.StartServer(settings.serverPort);
+            GameHost.Server.MatchLength = TimeSpan.FromMinutes(settings.matchMinutes);
+        }
+        else
+        {
+            Zalvevex.Http.RequestRunner.BaseUrl = "http://127.0.0.1:" + settings.serverPort + "/";
+        }
         try
         {
             GameHost.Boot(settings);

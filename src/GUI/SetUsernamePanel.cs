@@ -50,7 +50,10 @@ namespace Zalvevex.GUI
             {
                 PersistentStorage.SetBool(SaveKeys.hasPlayerSetNickname, true);
                 Close();
-                _usernameSet?.Invoke();
+                if (_usernameSet != null)
+                {
+                    _usernameSet();
+                }
                 return;
             }
 

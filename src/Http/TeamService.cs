@@ -18,6 +18,11 @@ namespace Zalvevex.Http
                 callback);
         }
 
+        public void JoinTeam(long teamId, RequestRunner.RequestFinishedHandler<Team> callback)
+        {
+            Run("JoinTeam", new JoinTeamParams { teamId = teamId, token = Token }, callback);
+        }
+
         public void LeaveTeam(long teamId, RequestRunner.RequestFinishedHandler<User> callback)
         {
             Run("LeaveTeam", new LeaveTeamParams { teamId = teamId, token = Token }, callback);
