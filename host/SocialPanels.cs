@@ -288,13 +288,14 @@ public static partial class GameHost
     {
         var chat = UI("ChatPanel", parent, typeof(ChatPanel)).GetComponent<ChatPanel>();
         chat.gameObject.SetActive(false);
-        var window = UI("ChatWindow", chat.transform);
+        // The messages list is the chat window itself: shown and hidden with it.
+        var window = UI("ChatWindow", chat.transform, typeof(ScrollRect));
         Set(chat, "_chatWindow", window.transform);
         Set(chat, "_inputField", UI("ChatInput", window.transform, typeof(Image), typeof(InputField)).GetComponent<InputField>());
         Set(chat, "_sendButton", TextButton("ChatSendButton", window.transform, "Send"));
         Set(chat, "_noMessages", Label("NoMessages", chat.transform, ""));
         Set(chat, "_loadingIndicator", UI("ChatIndicator", chat.transform, typeof(LoadingIndicator)).GetComponent<LoadingIndicator>());
-        var list = UI("ChatMessageList", chat.transform, typeof(ScrollRect), typeof(ChatMessageList)).GetComponent<ChatMessageList>();
+        var list = window.AddComponent<ChatMessageList>();
         foreach (var filter in new[] { "SystemMessages", "MatchResultMessages", "UserMessages" })
         {
             Set(list, "_toggle" + filter, UI("Hide" + filter, chat.transform, typeof(Toggle)).GetComponent<Toggle>());

@@ -3,14 +3,13 @@ using System.Linq;
 using System.Net.Http;
 using Facebook.Unity;
 using Newtonsoft.Json.Linq;
+using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Zalvevex;
 using Zalvevex.Common;
 using Zalvevex.Common.GUI;
-using Zalvevex.GUI;
 using Zalvevex.Http;
 using Zenject;
 using static Tests.GameRun;
@@ -18,7 +17,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    // The online jobs (J34-J39) through the game's REST client, each test on a fresh game server stand-in;
+    // The online jobs (J34-J39) through the host's screens, each test on a fresh game server stand-in;
     // other players are other devices posting to the server directly.
     [Collection("Engine")]
     public class AccountTests : IDisposable
@@ -30,54 +29,67 @@ namespace Tests
             GameHost.StopServer();
             GameHost.StartServer(GameServer.GameServerStandIn.FreePort());
             FB.LogOut();
-            FB.StandIn.FriendIds.Clear();
         }
 
         public void Dispose() => GameHost.ShutDown();
 
+        // J34: the first screen asks for a name: too short can't be sent, a taken one is refused with the server's word.
         [Fact]
-        public void AUsernameIsValidatedThenSetOnTheServerAndATakenOneIsRefused()
+        public void ANameIsValidatedThenSetOnTheServerAndATakenOneIsRefused()
         {
             OtherPlayer("device-b", "Taken Name");
             Boot();
-            var panel = new GameObject("CreateUserPanel", typeof(RectTransform));
-            var creation = Child("Creation", panel);
-            var input = Child("NameInput", creation, typeof(InputField), typeof(InputFieldValidator)).GetComponent<InputField>();
-            var button = Child("CreateButton", creation, typeof(Image), typeof(Button)).GetComponent<Button>();
-            var create = panel.AddComponent<CreateUserButton>();
-            Set(create, "_createButton", button);
-            Set(create, "_creationPanel", creation);
-            Set(create, "_indicator", Child("Indicator", panel, typeof(LoadingIndicator)).GetComponent<LoadingIndicator>());
-            Container.InjectGameObject(panel);
             Do("wait 1");
-            input.text = "ab";
-            Assert.False(button.interactable);
-            button.OnPointerClick(new PointerEventData(null));
-            input.text = "taken name";
-            Assert.True(button.interactable);
-            Answered(() => button.OnPointerClick(new PointerEventData(null)));
-            Assert.Equal((true, null), (creation.activeSelf, Manager<UserManager>.Instance.UserName));
+            Do("type NameInput ab");
+            Assert.StartsWith("no button", Do("click CreateUserButton"));
+            Do("type NameInput taken name");
+            Do("click CreateUserButton");
+            Do("wait 10");
+            Assert.Equal((GameState.CharacterSelection, null), (Meta.gameState.current, Manager<UserManager>.Instance.UserName));
             Assert.Contains(ModalTexts(), t => t.EndsWith("USERNAME_TAKEN"));
-            ModalManager.CloseAllModals();
+            CloseModals();
 
-            input.text = "Kicker One";
-            Answered(() => button.OnPointerClick(new PointerEventData(null)));
-            var stored = (string)Post("UserService/GetUserStats", new { userId = Manager<UserManager>.Instance.UserId })["Name"];
-            Assert.Equal(("Kicker One", "Kicker One", GameState.MainMenu), (Manager<UserManager>.Instance.UserName, stored, Meta.gameState.current));
+            Do("type NameInput Kicker One");
+            Do("click CreateUserButton");
+            Do("wait 10");
+            var id = Manager<UserManager>.Instance.UserId;
+            Assert.Equal(("Kicker One", GameState.MainMenu), ((string)Post("UserService/GetUserStats", new { userId = id })["Name"], Meta.gameState.current));
+            Do("click AccountButton");
+            Assert.Equal(("Hello! , Kicker One", "Player ID: " + id, "Version " + Application.version),
+                (Text("UserName"), Text("UserIdLabel"), Text("VersionLabel")));
         }
 
+        // J34 with the server gone: the name isn't set, the entry comes back, and works once the server is back.
+        [Fact]
+        public void WithTheServerDownTheNameFailsAndTheEntryComesBack()
+        {
+            Boot();
+            GameHost.Server.Stop();
+            Do("wait 1");
+            Do("type NameInput Offline One");
+            Do("click CreateUserButton");
+            Do("wait 10");
+            Assert.Equal(GameState.CharacterSelection, Meta.gameState.current);
+            Assert.Contains(ModalTexts(), t => t.StartsWith(LocalizationManager.GetLocalizedText("fb_username_error")));
+            CloseModals();
+            GameHost.Server.Start();
+            Do("click CreateUserButton");
+            Do("wait 10");
+            Assert.Equal(("Offline One", GameState.MainMenu), (Manager<UserManager>.Instance.UserName, Meta.gameState.current));
+        }
+
+        // J35: the account panel's connect button; the first connect's reward reaches the wallet once.
         [Fact]
         public void ConnectingFacebookSendsTheIdAndGivesTheFirstConnectRewardOnce()
         {
-            Boot();
+            EnterMenu("Kicker One");
             var reward = Resources.Load<GameConfig>("GameConfig").connectFbRewardConfig;
-            var connect = new GameObject("ConnectFacebookButton", typeof(RectTransform), typeof(Image), typeof(Button), typeof(ConnectFacebookButton));
-            Container.InjectGameObject(connect);
-            Do("wait 1");
             var rewarded = (CurrencyManager.Coins + reward.softCurrency, CurrencyManager.Gems + reward.hardCurrency);
+            Do("click AccountButton");
+            Assert.Equal("+500<sprite name=\"Coin\">", Text("Reward"));
             Do("click ConnectFacebookButton");
             CloseAlerts();
-            Assert.False(connect.GetComponent<Button>().interactable);
+            Assert.StartsWith("no button", Do("click ConnectFacebookButton"));
             Assert.Equal(FB.StandIn.UserId, Manager<UserManager>.Instance.LoggedUser.FacebookId);
             Assert.Equal(rewarded, (CurrencyManager.Coins, CurrencyManager.Gems));
 
@@ -88,174 +100,250 @@ namespace Tests
             Assert.Equal(rewarded, (CurrencyManager.Coins, CurrencyManager.Gems));
         }
 
+        // J36: friends (the Facebook stand-in's friend ids) with their high scores on the Social page and after a round.
         [Fact]
-        public void FacebookFriendsHighScoresAreListedAndTheNextOneToBeatIsKnown()
+        public void FacebookFriendsHighScoresAreListedOnTheSocialPageAndAfterARound()
         {
-            FB.StandIn.FriendIds.AddRange(new[] { "fb-best", "fb-second" });
             OtherPlayer("device-best", "Best", "fb-best", 5000);
             OtherPlayer("device-second", "Second", "fb-second", 300);
             OtherPlayer("device-stranger", "Stranger", "fb-stranger", 9000);
-            Boot();
-            Manager<FacebookManager>.Instance.Login();
+            EnterMenu("Kicker One", social: true);
+            Do("click FriendsTabButton");
+            Assert.Equal(new[] { "Kicker One" }, Rows("FriendRow(Clone)", "Name"));
+            FB.StandIn.FriendIds.AddRange(new[] { "fb-best", "fb-second" });
+            Do("click FriendsConnectFacebookButton");
+            CloseAlerts();
             Do("wait 20");
-            var listed = Meta.GetGroup(MetaMatcher.FriendsListElement).GetEntities().Select(e => e.friendsListElement.user).OrderBy(u => u.placeOnFriendsList);
-            Assert.Equal(new[] { ("Best", 5000, 1), ("Second", 300, 2) }, listed.Select(u => (u.Name, u.HighScore, u.placeOnFriendsList)));
-            var next = 0;
-            Manager<FriendsManager>.Instance.GetAvatarForHighScore(100, ref next);
-            Assert.Equal(300, next);
+            Assert.Equal(new[] { "Best", "Second" }, Rows("FriendRow(Clone)", "Name"));
+            Assert.Equal(new[] { "5000", "300" }, Rows("FriendRow(Clone)", "Score"));
+
+            EnterEndlessAndStartRound();
+            Miss();
+            Do("wait 300");
+            Assert.Equal(new[] { "5000", "300", "0" }, Rows("FacebookFriend(Clone)", "Score"));
+            Assert.StartsWith("no button", Do("click ResultConnectFacebookButton"));
         }
 
+        // J37: a team is found and joined from the Social page (a friend's private one refuses), the join reward comes once;
+        // a leader promotes, demotes and kicks from a member's details, and leaves.
         [Fact]
-        public void ATeamIsCreatedFoundJoinedAndLedByRankThenLeft()
+        public void ATeamIsJoinedFromTheSearchAPrivateOneRefusesAndALeaderManagesItsMembers()
         {
-            var b = OtherPlayer("device-b", "Bee");
-            var c = OtherPlayer("device-c", "Cee");
-            Boot();
+            OtherPlayer("device-s", "Shy", "fb-shy");
+            OtherPlayer("device-r", "Rex");
+            Post("TeamService/CreateTeam", new { token = "device-s", teamName = "Secret", isPrivate = true });
+            Post("TeamService/CreateTeam", new { token = "device-r", teamName = "Rivals" });
+            EnterMenu("Kicker One", social: true);
             var teams = Manager<TeamManager>.Instance;
-            CreateTeam("Kickers");
-            Assert.Equal((true, "Kickers", false), (teams.IsTeamAdmin, Manager<UserManager>.Instance.LoggedUser.TeamName, Meta.flagTeamJoinedRewardAvailable));
-            var kickers = teams.CurrentTeamId;
-            FindTeamsResult found = null;
-            Answered(() => Manager<TeamService>.Instance.FindTeams("kick", 4, (e, r) => found = r));
-            Assert.Equal("Kickers", found.Results.Single().Name);
-            foreach (var token in new[] { "device-b", "device-c" }) Post("TeamService/JoinTeam", new { token, teamId = kickers });
-            Answered(() => teams.RefreshUserTeam());
-            Assert.Equal(3, teams.UserTeam.Scores.Length);
-            string error = "unset";
-            Answered(() => teams.PromotePlayer(b, (e, t) => error = e));
-            Assert.Equal((null, UserRank.Elder), (error, teams.GetTeamMember(b).Role));
-            Answered(() => teams.DemotePlayer(b, (e, t) => { }));
-            Assert.Equal(UserRank.Member, teams.GetTeamMember(b).Role);
-            Answered(() => teams.KickPlayer(c, (e, t) => { }));
-            Assert.Equal(new[] { b, Manager<UserManager>.Instance.UserId }, teams.UserTeam.Scores.Select(m => m.UserId).OrderBy(id => id));
+            FB.StandIn.FriendIds.Add("fb-shy");
+            Do("click SocialConnectFacebookButton");
+            CloseAlerts();
+            Do("wait 20");
+            Do("click FriendsTeam(Clone)");
+            Do("wait 10");
+            Assert.Contains("Could not join the team: TEAM_PRIVATE", ModalTexts());
+            Do("click ModalButton(Clone)");
 
-            Answered(() => teams.LeaveTeam());
+            Do("type FindTeamInput riv");
+            Do("click FindTeamButton");
+            Do("wait 10");
+            Do("click FoundTeam(Clone)");
+            Do("wait 10");
+            Assert.Equal(("Rivals", true), (Manager<UserManager>.Instance.LoggedUser.TeamName, teams.UserInTeam));
+            Assert.StartsWith("no button", Do("click FindResultsCloseButton"));
+            Assert.True(Meta.flagTeamJoinedRewardAvailable);
+            Do("click ModalButton(Clone)");
+            Do("wait 5");
+            Assert.False(Meta.flagTeamJoinedRewardAvailable);
+            CloseAlerts();
+
+            var me = Manager<UserManager>.Instance.UserId;
+            Do("click Member" + me);
+            Do("wait 10");
+            Do("click LeaveTeamButton");
+            Do("wait 10");
             Assert.Equal((false, 0L), (teams.UserInTeam, Manager<UserManager>.Instance.LoggedUser.TeamId));
-            var afterLeave = ModalTexts();
-            var matchAfterLeave = Manager<MatchManager>.Instance.MatchId;
-            ModalManager.CloseAllModals();
+            Assert.Contains(LocalizationManager.GetLocalizedText(TeamManager.TEAM_LEAVING_OK_CODE), ModalTexts());
+            CloseModals();
 
-            // The name is taken now that Bee leads Kickers: the server's refusal reaches the player, who stays out.
-            var created = false;
-            Answered(() => teams.CreateTeam("KICKERS", null, false, () => created = true));
-            Assert.False(created || teams.UserInTeam);
-            Assert.Contains(LocalizationManager.GetLocalizedText(TeamManager.TEAM_CREATING_ERROR_CODE), ModalTexts());
-            ModalManager.CloseAllModals();
-
-            // A join made on the server (src has no client call for it) is picked up at the next login.
-            Post("TeamService/JoinTeam", new { token = Manager<UserManager>.Instance.Token, teamId = kickers });
-            Answered(() => Manager<UserManager>.Instance.Login());
-            Assert.Equal(b, teams.UserTeam.Admin);
-
-            // Leaving told the player and forgot the match.
-            Assert.Contains(LocalizationManager.GetLocalizedText(TeamManager.TEAM_LEAVING_OK_CODE), afterLeave);
-            Assert.Equal(-1, matchAfterLeave);
+            CreateTeam("Kickers");
+            var b = OtherPlayer("device-b", "Bee");
+            Post("TeamService/JoinTeam", new { token = "device-b", teamId = teams.CurrentTeamId });
+            EnterMenuAgain();
+            foreach (var step in new[] { ("PromoteButton", UserRank.Elder), ("DemoteButton", UserRank.Member) })
+            {
+                Do("click Member" + b);
+                Do("wait 10");
+                Do("click " + step.Item1);
+                Do("click ModalButton(Clone)");
+                Do("wait 10");
+                Assert.Equal(step.Item2, teams.GetTeamMember(b).Role);
+                CloseModals();
+                Do("click UserDetailsCloseButton");
+            }
+            Do("click Member" + b);
+            Do("wait 10");
+            Do("click KickButton");
+            Do("click ModalButton(Clone)");
+            Do("wait 10");
+            Assert.Equal(new[] { me }, teams.UserTeam.Scores.Select(m => m.UserId));
         }
 
+        // J37: creating a team: a taken name is refused by the server and nothing is paid; a new player without a name is asked for one.
+        [Fact]
+        public void CreatingATeamWithATakenNameIsRefusedAndUnpaid()
+        {
+            OtherPlayer("device-b", "Bee");
+            Post("TeamService/CreateTeam", new { token = "device-b", teamName = "Kickers" });
+            EnterMenu("Kicker One", social: true);
+            var coins = CurrencyManager.Coins;
+            Do("type TeamNameInput KICKERS");
+            Do("click CreateTeamButton");
+            Do("click ModalButton(Clone)");
+            Do("wait 10");
+            Assert.Contains(LocalizationManager.GetLocalizedText(TeamManager.TEAM_CREATING_ERROR_CODE), ModalTexts());
+            Assert.Equal((false, coins), (Manager<TeamManager>.Instance.UserInTeam, CurrencyManager.Coins));
+        }
+
+        // J38: the round's score goes to the team's match on the match frames; at the match's end the match alert shows.
         [Fact]
         public void ARoundsScoreGoesToTheTeamsMatchAndTheMatchEndShowsTheMatchAlert()
         {
-            Boot();
-            var teams = Manager<TeamManager>.Instance;
+            EnterMenu("Kicker One", social: true);
             CreateTeam("Strikers");
+            GameHost.Server.MatchLength = TimeSpan.FromSeconds(5);
             OtherPlayer("device-b", "Bee");
             Post("TeamService/CreateTeam", new { token = "device-b", teamName = "Rivals" });
-            Answered(() => teams.RefreshUserTeam());
-            Assert.True(teams.CurrentMatchId > 0);
-            Assert.Equal(teams.CurrentMatchId, Manager<MatchManager>.Instance.MatchId);
+            EnterMenuAgain();
 
-            CurrentMatchResult update = null;
-            Manager<MatchManager>.Instance.MatchResultsUpdated.Add(r => update = r);
             EnterEndlessAndStartRound();
             PlayTrick();
             PlayTrick();
             Miss();
             Do("wait 200");
-            Assert.Equal(RoundState.Finished, Round);
             Assert.True(RoundManager.Score.Value > 0);
-            Assert.Equal((RoundManager.Score.Value, 0), (update.GetTeamScore(teams.CurrentTeamId).Score, update.GetTeamScore(teams.CurrentTeamId, true).Score));
+            Do("click MenuButton");
+            Do("wait 30");
+            Do("click SocialTabButton");
+            Assert.Equal(("Strikers", "Rivals", RoundManager.Score.Value + "<sprite name=\"Point\">"),
+                (Text("MyTeamFrame/Name"), Text("OpponentTeamFrame/Name"), Text("MyTeamFrame/Points")));
 
-            var ended = 0;
-            Manager<MatchManager>.Instance.MatchEnded += () => ended++;
-            GameHost.Server.EndCurrentMatches();
-            Answered(() => teams.RefreshUserTeam());
-            Assert.Equal((1, 1, false), (ended, teams.UserTeam.Stars, ShrekinhioAlertManager.Instance.IsEmpty));
-            Answered(() => Container.Resolve<GameStateService>().SetState(GameState.MainMenu));
+            // The match's time runs out on the server; the game refreshes the team when it ends, and the match alert comes among the menu's alerts.
+            System.Threading.Thread.Sleep(5000);
+            StepUntil(() => Manager<TeamManager>.Instance.UserTeam.Stars == 1, 1200);
+            for (int i = 0; i < 10 && Object.FindObjectOfType<MatchAlertAnimation>() == null; i++)
+            {
+                Do("click AlertContinueButton");
+                Do("wait 30");
+            }
             Assert.NotNull(Object.FindObjectOfType<MatchAlertAnimation>());
         }
 
+        // J39: the chat tab: an empty message isn't sent, a message is, and a teammate's is read back with the tab's mark.
         [Fact]
         public void ChatMessagesAreSentAndTeammatesMessagesReadBack()
         {
-            Boot();
-            var teams = Manager<TeamManager>.Instance;
+            EnterMenu("Kicker One", social: true);
             CreateTeam("Talkers");
+            var teams = Manager<TeamManager>.Instance;
             var b = OtherPlayer("device-b", "Bee");
             Post("TeamService/JoinTeam", new { token = "device-b", teamId = teams.CurrentTeamId });
-            var chat = Manager<ChatManager>.Instance;
-            var polls = 0;
-            chat.MessagesDownloadedSuccessfully.Add(() => polls++);
-            Container.Resolve<GameStateService>().SetState(GameState.MainMenu);
-            StepUntil(() => polls >= 1);
+            EnterMenuAgain();
+            Do("click ChatTabButton");
+            StepUntil(() => Manager<ChatManager>.Instance.OldMessagesDownloaded);
+            Do("click ChatSendButton");
+            Assert.Equal((0, LocalizationManager.GetLocalizedText("chat_bait")), (Rows("ChatMessage(Clone)", "MyMessage/Message").Length, Text("NoMessages")));
 
-            chat.Send("hello team");
-            Assert.True(chat.Messages[0].IsSending);
-            Do("wait 5");
-            Assert.False(chat.Messages[0].IsSending || chat.Messages[0].SendingFailed);
+            Do("type ChatInput hello team");
+            Do("click ChatSendButton");
+            Do("wait 10");
+            Assert.Equal(new[] { "hello team" }, Rows("ChatMessage(Clone)", "MyMessage/Message"));
             Assert.Contains(Post("ChatService/GetMessagesByCount", new { channelId = teams.CurrentTeamId, count = 10 }), m => (string)m["Body"] == "hello team");
 
-            var downloaded = 0;
-            chat.NewMessagesDownloaded.Add(m => downloaded++);
+            Do("click TeamTabButton");
             Post("ChatService/SendNew", new { userId = b, channelId = teams.CurrentTeamId, message = "hi back" });
-            StepUntil(() => polls >= 3);
-            Assert.Equal(new[] { "hi back", "hello team" }, chat.Messages.Select(m => m.Body));
-            Assert.Equal(("Bee", 1), (chat.Messages[0].UserName, downloaded));
-        }
-
-        [Fact]
-        public void WithTheServerDownRequestsFailToTheCallerAndWorkAgainOnceItIsBack()
-        {
-            Boot();
-            var users = Manager<UserManager>.Instance;
-            bool? loggedIn = null;
-            string error = null;
-            GameHost.StopServer();
-            try
-            {
-                users.Login(ok => loggedIn = ok);
-                Answered(() => users.SetUsername("Offline", (e, u) => error = e));
-                Assert.NotNull(error);
-                Assert.Equal((false, false, false), (loggedIn.Value, Manager<RequestRunner>.Instance.ServerRunning, Meta.currentNetworkStatus.status.ServerAvailable));
-            }
-            finally
-            {
-                GameHost.StartServer(GameServer.GameServerStandIn.FreePort());
-            }
-            Answered(() => users.Login(ok => loggedIn = ok));
-            Assert.Equal((true, true, true), (loggedIn.Value, Manager<RequestRunner>.Instance.ServerRunning, Meta.currentNetworkStatus.status.ServerAvailable));
+            StepUntil(() => Shown("ChatAchtung"), 1200);
+            Do("click ChatTabButton");
+            Assert.Equal(new[] { "hi back" }, Rows("ChatMessage(Clone)", "OtherMessage/Message"));
+            Assert.Equal(new[] { "Bee" }, Rows("ChatMessage(Clone)", "OtherMessage/Author"));
+            Assert.False(Shown("ChatAchtung"));
         }
 
         static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
         static string[] ModalTexts() => Object.FindObjectsOfType<ModalLayout>().Select(l => l._content.text).ToArray();
 
-        // Creates the player's team through TeamManager and taps through the "created" modal and the join reward.
+        // A new player names itself on the first screen and enters the main menu; for the Social page it reaches its level.
+        static void EnterMenu(string name, bool social = false)
+        {
+            Boot();
+            Do("wait 1");
+            Do("type NameInput " + name);
+            Do("click CreateUserButton");
+            Do("wait 10");
+            CloseModals();
+            if (social)
+            {
+                Do("LevelUpTo 3");
+                CloseAlerts();
+                Do("click SocialTabButton");
+            }
+        }
+
+        // Taps the close button of each modal window on the screen.
+        static void CloseModals()
+        {
+            for (int i = 0; i < 5 && !Do("click CloseButton").StartsWith("no "); i++)
+            {
+            }
+        }
+
+        // Creates the player's team on the Social page and taps through the "created" modal and the join reward.
         static void CreateTeam(string name)
         {
-            var created = false;
-            Answered(() => Manager<TeamManager>.Instance.CreateTeam(name, null, false, () => created = true));
-            Assert.True(created);
-            ModalManager.CloseAllModals();
+            Do("type TeamNameInput " + name);
+            Do("click CreateTeamButton");
+            Do("click ModalButton(Clone)");
+            Do("wait 10");
+            Assert.Equal(name, Manager<TeamManager>.Instance.UserTeam.Name);
+            Do("click ModalButton(Clone)");
             CloseAlerts();
         }
 
-        // A request through the game's code, stepped until its answer has arrived (a request takes two frames or more).
-        static void Answered(Action request)
+        // Out to the customization screen and back: the main menu's Social page updates the team as it is entered.
+        static void EnterMenuAgain()
         {
-            request();
-            Do("wait 10");
+            Do("click CustomizeButton");
+            Do("wait 30");
+            Do("click CustomizationDoneButton");
+            Do("wait 30");
         }
 
-        // Another player's device: its own token, posted straight to the server as its game would.
+        static Transform[] All(string name) =>
+            Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.name == name && t.gameObject.activeInHierarchy).ToArray();
+
+        static bool Shown(string name) => All(name).Length > 0;
+
+        // The text of a shown label (a path from a shown object's name).
+        static string Text(string path)
+        {
+            var parts = path.Split('/');
+            var root = All(parts[0]).First();
+            return Text(parts.Length > 1 ? root.Find(string.Join("/", parts.Skip(1))) : root);
+        }
+
+        // A label of each shown row of a list, in the list's order.
+        static string[] Rows(string row, string label)
+        {
+            var parent = All(row).Select(t => t.parent).FirstOrDefault();
+            return parent == null ? new string[0] : Enumerable.Range(0, parent.childCount).Select(parent.GetChild)
+                .Where(t => t.gameObject.name == row && t.gameObject.activeInHierarchy && t.Find(label).gameObject.activeInHierarchy)
+                .Select(t => Text(t.Find(label))).ToArray();
+        }
+
+        static string Text(Transform label) =>
+            label.GetComponent<TextMeshProUGUI>() != null ? label.GetComponent<TextMeshProUGUI>().text : label.GetComponent<Text>().text;
+
+        // Another player's device: its own token, posted straight to the server as its game would; returns its token's user id.
         static long OtherPlayer(string token, string name, string fbId = null, int highscore = 0)
         {
             var id = (long)Post("UserService/Login", new { token })["UserId"];
@@ -270,15 +358,5 @@ namespace Tests
             var content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body), System.Text.Encoding.UTF8, "application/json");
             return JToken.Parse(Http.PostAsync(GameHost.Server.Url + path, content).Result.Content.ReadAsStringAsync().Result);
         }
-
-        static GameObject Child(string name, GameObject parent, params Type[] components)
-        {
-            var go = new GameObject(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
-
-        static void Set(object target, string field, object value) =>
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
     }
 }

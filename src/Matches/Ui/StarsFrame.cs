@@ -52,7 +52,7 @@ namespace Zalvevex.Matches.Ui
         {
             if (_starsElements == null)
             {
-                _starsElements = GetComponentsInChildren<StarElement>();
+                _starsElements = GetComponentsInChildren<StarElement>(true);
             }
         }
         
