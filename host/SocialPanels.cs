@@ -161,9 +161,13 @@ public static partial class GameHost
         var indicator = UI(name + "Indicator", indicatorParent ?? list.transform, typeof(LoadingIndicator));
         indicator.SetActive(false);
         Set(list, "_loadingIndicator", indicator.GetComponent<LoadingIndicator>());
-        Set(list, "_noTeamsPanel", Label(name + "None", list.transform, "No teams").transform);
-        Set(list, "_errorPanel", Label(name + "Error", list.transform, "Could not load the teams").transform);
-        Set(list, "_moreTeamsPanel", Label(name + "More", list.transform, "More teams match").transform);
+        // The notes start hidden; the list shows the one that applies.
+        foreach (var note in new[] { ("_noTeamsPanel", "None", "No teams"), ("_errorPanel", "Error", "Could not load the teams"), ("_moreTeamsPanel", "More", "More teams match") })
+        {
+            var label = Label(name + note.Item2, list.transform, note.Item3);
+            label.gameObject.SetActive(false);
+            Set(list, note.Item1, label.transform);
+        }
         var row = name.Replace("Teams", "Team");
         Set(list, "_elementPrefab", Engine.Prefab(() =>
         {
@@ -326,7 +330,9 @@ public static partial class GameHost
             Set(element, "_systemMessage", UI("Message", system, typeof(Text)).GetComponent<Text>());
             Set(element, "_systemSentAt", Label("SentAt", system, ""));
             Set(element, "_icon", UIImage("Icon", system));
-            Set(element, "_matchResultMsgTemplate", UI("MatchResultMessage", element.transform).transform);
+            var matchResult = UI("MatchResultMessage", element.transform);
+            matchResult.SetActive(false);
+            Set(element, "_matchResultMsgTemplate", matchResult.transform);
             return element.gameObject;
         }).GetComponent<ChatMessageElement>());
         Set(chat, "_messagesList", list);
@@ -421,6 +427,7 @@ public static partial class GameHost
             Manager<TeamManager>.Instance.TeamUpdated += Rebuild;
             Manager<MatchManager>.Instance.MatchResultsUpdated.Add(ShowMatch);
             Rebuild();
+            ShowMatch(Manager<MatchManager>.Instance.LastMatchResultsUpdate);
         }
 
         void OnDestroy()

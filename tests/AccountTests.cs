@@ -189,18 +189,36 @@ namespace Tests
             Assert.Equal(new[] { me }, teams.UserTeam.Scores.Select(m => m.UserId));
         }
 
-        // J37: creating a team: a taken name is refused by the server and nothing is paid; a new player without a name is asked for one.
+        // J37: creating a team: a player who never set a name (the tutorial's way into the menu) is asked for one first;
+        // a taken team name is refused by the server and nothing is paid.
         [Fact]
-        public void CreatingATeamWithATakenNameIsRefusedAndUnpaid()
+        public void CreatingATeamAsksForANameFirstAndATakenTeamNameIsRefusedUnpaid()
         {
             OtherPlayer("device-b", "Bee");
             Post("TeamService/CreateTeam", new { token = "device-b", teamName = "Kickers" });
-            EnterMenu("Kicker One", social: true);
+            Boot();
+            Meta.ReplaceOnboardingState(OnboardingState.Done);
+            Container.Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 30");
+            CloseModals();
+            Do("click DailyRewardsClaimButton");
+            CloseAlerts();
+            Do("click DailyRewardsHomeButton");
+            Do("LevelUpTo 3");
+            CloseAlerts();
+            Do("click SocialTabButton");
             var coins = CurrencyManager.Coins;
             Do("type TeamNameInput KICKERS");
             Do("click CreateTeamButton");
             Do("click ModalButton(Clone)");
+            Do("type SetUsernameInput ab");
+            Assert.StartsWith("no button", Do("click SetUsernameButton"));
+            Do("type SetUsernameInput Kicker One");
+            Do("click SetUsernameButton");
             Do("wait 10");
+            Assert.False(Shown("SetUsernamePanel"));
+            Do("wait 10");
+            Assert.Equal("Kicker One", Manager<UserManager>.Instance.UserName);
             Assert.Contains(LocalizationManager.GetLocalizedText(TeamManager.TEAM_CREATING_ERROR_CODE), ModalTexts());
             Assert.Equal((false, coins), (Manager<TeamManager>.Instance.UserInTeam, CurrencyManager.Coins));
         }
