@@ -113,8 +113,8 @@ public static partial class GameHost
         league.gameObject.SetActive(false);
         var outside = UI("NotInTeam", league.transform, typeof(ScrollRect), typeof(LeagueUserNotInTeam)).GetComponent<LeagueUserNotInTeam>();
         Set(league, "_userNotInTeamView", outside);
-        var friends = TeamList("FriendsTeams", outside.transform, TeamsSourceType.Friends, null);
-        Set(outside, "_randomTeams", TeamList("RandomTeams", outside.transform, TeamsSourceType.Random, null));
+        var friends = TeamList("FriendsTeams", outside.transform, TeamsSourceType.Friends);
+        Set(outside, "_randomTeams", TeamList("RandomTeams", outside.transform, TeamsSourceType.Random));
         Set(outside, "_friendsTeams", friends);
         var facebook = TextButton("SocialConnectFacebookButton", outside.transform, "Connect Facebook").gameObject.AddComponent<SocialPanelConnectToFacebookButton>();
         facebook.friends = friends.gameObject;
@@ -127,7 +127,7 @@ public static partial class GameHost
         Set(find, "_findButton", TextButton("FindTeamButton", find.transform, "Find"));
         Set(find, "_findResultPanel", results);
         Set(outside, "_findTeam", find);
-        Set((TeamJoinScrollList)Get(results, "_teamList"), "_teamName", findInput);
+        Set(results.GetComponentInChildren<TeamJoinScrollList>(true), "_teamName", findInput);
 
         var create = UI("CreateTeam", outside.transform, typeof(CreateTeamPanel)).GetComponent<CreateTeamPanel>();
         var teamName = NameInput("TeamNameInput", create.transform);
@@ -154,11 +154,11 @@ public static partial class GameHost
     }
 
     // A list of teams to join; a tap on one joins it.
-    static TeamJoinScrollList TeamList(string name, Transform parent, TeamsSourceType source, Transform indicatorParent)
+    static TeamJoinScrollList TeamList(string name, Transform parent, TeamsSourceType source)
     {
         var list = UI(name, parent, typeof(VerticalLayoutGroup), typeof(TeamJoinScrollList)).GetComponent<TeamJoinScrollList>();
         list.TeamsSource = source;
-        var indicator = UI(name + "Indicator", indicatorParent ?? list.transform, typeof(LoadingIndicator));
+        var indicator = UI(name + "Indicator", list.transform, typeof(LoadingIndicator));
         indicator.SetActive(false);
         Set(list, "_loadingIndicator", indicator.GetComponent<LoadingIndicator>());
         // The notes start hidden; the list shows the one that applies.
@@ -185,7 +185,7 @@ public static partial class GameHost
         var results = UI("FindResultsPanel", manager.transform, typeof(CanvasGroup), typeof(FindResultsPanel)).GetComponent<FindResultsPanel>();
         results.gameObject.SetActive(false);
         Set(results, "_closeButton", TextButton("FindResultsCloseButton", results.transform, "X"));
-        Set(results, "_teamList", TeamList("FoundTeams", results.transform, TeamsSourceType.SearchResults, results.transform));
+        Set(results, "_teamList", TeamList("FoundTeams", results.transform, TeamsSourceType.SearchResults));
         return results;
     }
 
@@ -391,16 +391,6 @@ public static partial class GameHost
         }).GetComponent<FacebookListElement>());
         UI("FriendsListLoadingIndicator", result, typeof(FriendsListLoadingIndicator)).SetActive(false);
         TextButton("ResultConnectFacebookButton", result, "Connect Facebook").gameObject.AddComponent<FriendsListConnectToFacebookButton>();
-    }
-
-    static object Get(object target, string field)
-    {
-        var type = target.GetType();
-        while (type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) == null)
-        {
-            type = type.BaseType;
-        }
-        return type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
     }
 
     // Shows a part whose scripts read injected services as they wake, once the scene is injected.
