@@ -54,6 +54,7 @@ namespace Tests
             Do("wait 10");
             var id = Manager<UserManager>.Instance.UserId;
             Assert.Equal(("Kicker One", GameState.MainMenu), ((string)Post("UserService/GetUserStats", new { userId = id })["Name"], Meta.gameState.current));
+            ToMainMenu();
             Do("click AccountButton");
             Assert.Equal(("Hello! , Kicker One", "Player ID: " + id, "Version " + Application.version),
                 (Text("UserName"), Text("UserIdLabel"), Text("VersionLabel")));
