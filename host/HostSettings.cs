@@ -10,6 +10,19 @@ public class HostSettings
     public string localUserId = "local-user";         // the user that sign-in answers for
     public string localUserName = "Local Player";
     public int maxBootFrames = 3000;
+    public Device device = new Device();                // the device the game runs on
+    public string storePricesFile = "store-prices.json"; // the store's price of each product
+
+    public class Device
+    {
+        public string model = "Stand-in Device";
+        public UnityEngine.RuntimePlatform platform = UnityEngine.RuntimePlatform.Android;
+        public int processorCount = 4;
+        public int processorFrequency = 2000;         // MHz
+        public int systemMemorySize = 4096;           // MB
+        public int screenWidth = 1080;
+        public int screenHeight = 1920;
+    }
 
     public static HostSettings Read(string path)
     {
@@ -17,6 +30,7 @@ public class HostSettings
         var dir = Path.GetDirectoryName(Path.GetFullPath(path));
         settings.dataFolder = Path.Combine(dir, settings.dataFolder);
         settings.remoteSettingsFile = Path.Combine(dir, settings.remoteSettingsFile);
+        settings.storePricesFile = Path.Combine(dir, settings.storePricesFile);
         return settings;
     }
 }

@@ -193,7 +193,9 @@ public static partial class GameHost
         var gems = section(ShopSections.gems);
         foreach (var pack in GameConfig.Instance.inAppConfig.hcInApps)
         {
-            MenuCall(TextButton("GemPack" + pack.amount + "Button", gems, pack.amount.ToString()), null, "BuyInApp", pack.productId);
+            var button = TextButton("GemPack" + pack.amount + "Button", gems, pack.amount.ToString());
+            MenuCall(button, null, "BuyInApp", pack.productId);
+            Label("Price", button.transform, "").gameObject.AddComponent<StorePriceLabel>().productId = pack.productId;
         }
 
         var coins = section(ShopSections.coins);

@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing; not available here). The store answers UNPAID:
 // every purchase fails with StandInStore.FailureReason, unless a test's own call to
 // StandInStore.CompleteNextPurchaseForTest(productId) completes the next purchase of that product.
-// Only tests may call that method; the game and the host never do. Callbacks run at once.
+// Only tests may call that method; the game and the host never do. Callbacks run at once. Prices come from a settings file.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -166,6 +166,18 @@ namespace UnityEngine.Purchasing
         public static PurchaseFailureReason FailureReason = PurchaseFailureReason.PaymentDeclined;
 
         static readonly List<string> _toComplete = new List<string>();
+
+        // The prices of the products, from a settings file: {"currency": "USD", "prices": {"productId": 0.99}}.
+        public static void LoadPrices(string jsonPath)
+        {
+            var data = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(jsonPath));
+            Prices.Clear();
+            foreach (var price in (Newtonsoft.Json.Linq.JObject)data["prices"])
+            {
+                Prices[price.Key] = (decimal)price.Value;
+            }
+            CurrencyCode = (string)data["currency"] ?? CurrencyCode;
+        }
 
         // Tests only: the next purchase of productId is paid.
         public static void CompleteNextPurchaseForTest(string productId)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Screen, SystemInfo and Handheld facts (the Unity engine is not available here): plain values, size from Engine settings.
+// Stand-in for UnityEngine.Screen, SystemInfo and Handheld facts (the Unity engine is not available here): plain values; the device's model, processor, memory and screen size from Engine settings.
 namespace UnityEngine
 {
     public static class SleepTimeout
@@ -15,13 +15,13 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceModel => "Stand-in Device";
+        public static string deviceModel => Engine.DeviceModel;
         public static string deviceName => "stand-in";
         public static string deviceUniqueIdentifier => Engine.DeviceId;
         public static string operatingSystem => "Android OS 9 / API-28";
-        public static int processorCount => 4;
-        public static int processorFrequency => 2000;
-        public static int systemMemorySize => 4096;
+        public static int processorCount => Engine.ProcessorCount;
+        public static int processorFrequency => Engine.ProcessorFrequency;
+        public static int systemMemorySize => Engine.SystemMemorySize;
         public static int graphicsMemorySize => 1024;
         public static bool graphicsMultiThreaded => true;
     }
