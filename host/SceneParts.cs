@@ -120,9 +120,9 @@ public static partial class GameHost
     static void ConnectionIndicator(GameObject indicator)
     {
         var view = indicator.GetComponent<ConnectionErrorIndicator>();
-        Set(view, "NoInternetLabel", Label("NoInternetLabel", indicator.transform, LocalizationManager.GetLocalizedText("no_internet")).transform);
+        Set(view, "NoInternetLabel", Label("NoInternetLabel", indicator.transform, "No internet connection").transform);
         Set(view, "ServerErrorLabel", Label("ServerErrorLabel", indicator.transform, LocalizationManager.GetLocalizedText("SERVER_ERROR")).transform);
-        Set(view, "CreatingMatchesLabel", Label("CreatingMatchesLabel", indicator.transform, LocalizationManager.GetLocalizedText("creating_matches")).transform);
+        Set(view, "CreatingMatchesLabel", Label("CreatingMatchesLabel", indicator.transform, LocalizationManager.GetLocalizedText("server_error.CREATING_MATCHES")).transform);
     }
 
     // The settings panel, opened from the Play page: "sync this device" (it refreshes each time the panel shows,
