@@ -29,6 +29,8 @@ public static partial class GameHost
         targets.side = Obj("Side", targets.transform).transform;
         targets.side.localPosition = new Vector3(2, 1.5f, 0);
         kicker.GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Scene/KickerAnimator");
+        // The walk back ends within the agent's stopping distance (KickerMotor.MoveRoutine).
+        kicker.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 0.05f;
 
         camera.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
         camera.AddComponent<RenderBlurTexture>();

@@ -9,7 +9,7 @@ namespace Tests
     // Boots the game as the program does (GameHost.Boot) and plays it through the host's typed lines.
     public static class GameRun
     {
-        public static string Boot(string dataFolder = null)
+        public static string Boot(string dataFolder = null, HostSettings.Device device = null)
         {
             if (GameHost.Server == null)
             {
@@ -19,6 +19,8 @@ namespace Tests
             {
                 dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")),
                 remoteSettingsFile = Path.Combine(AppContext.BaseDirectory, "remote-settings.json"),
+                storePricesFile = Path.Combine(AppContext.BaseDirectory, "store-prices.json"),
+                device = device ?? new HostSettings.Device(),
             };
             // A new device for a new save folder: a new user on the server.
             Engine.DeviceId = Path.GetFileName(settings.dataFolder);

@@ -90,20 +90,22 @@ namespace Tests
             Assert.Contains(round, wrapper.UploadedEvents);
         }
 
-        // The "sync this device" button (signed in to Play Games at boot), tapped: choice, then Ok.
+        // The settings' "sync this device" button (signed in to Play Games at boot), tapped: choice, then Ok.
+        // The settings panel opens from the main menu's Play page, so the button refreshes after the sign-in.
         static Button SyncThisDevice(string choice)
         {
-            // Shown again, as when its settings panel opens after the sign-in, it refreshes.
-            var go = GameObject.Find("SyncDeviceButton");
-            go.SetActive(false);
-            go.SetActive(true);
-            Do("wait 2");
-            Assert.True(go.GetComponent<Button>().interactable);
-            go.GetComponent<Button>().onClick.Invoke();
-            Do("wait 2");
+            Meta.ReplaceOnboardingState(OnboardingState.Done);
+            Container.Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 30");
+            Do("click DailyRewardsClaimButton");
+            Do("wait 30");
+            ModalManager.CloseAllModals();
+            Do("click DailyRewardsHomeButton");
+            Assert.StartsWith("game=MainMenu", Do("click SettingsButton"));
+            Assert.StartsWith("game=MainMenu", Do("click SyncDeviceButton"));
             ModalClick(choice);
             ModalClick("Ok");
-            return go.GetComponent<Button>();
+            return GameObject.Find("SyncDeviceButton").GetComponent<Button>();
         }
 
         // Taps the button of the top modal window whose label is the text of key.
@@ -122,8 +124,8 @@ namespace Tests
             var a = Boot();
             Do("AddCoins 500");
             Do("LevelUpTo 3");
-            var coins = CurrencyManager.Coins;
             var sync = SyncThisDevice("CloudSync_btn_local");
+            var coins = CurrencyManager.Coins;
             Assert.True(CloudSaveManager.IsDeviceSynced);
             Assert.False(sync.interactable);
             Do("AddCoins 7");
@@ -281,7 +283,6 @@ namespace Tests
             Boot();
             var image = GameObject.Find("BlurredBackground");
             var renderer = Object.FindObjectOfType<RenderBlurTexture>();
-            var position = renderer.transform.position;
             var beach = LocationManager.GetLocationById("Beach");
             beach.SetOwned();
             LocationManager.LoadLocation(beach);
@@ -291,7 +292,8 @@ namespace Tests
             Assert.Equal("Beach", Meta.currentLocation.value.id);
             Assert.Same(texture, image.GetComponent<RawImage>().texture);
             Assert.Same(texture, renderer.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().LastDestination);
-            Assert.Equal(position, renderer.transform.position);
+            // It renders with the main camera, the one it moves to the anchor.
+            Assert.Same(Camera.main, renderer.GetComponent<Camera>());
         }
 
         // Loading the world that is already loaded waits for its unload, then loads it anew.
@@ -333,36 +335,20 @@ namespace Tests
             Assert.Equal(-80f, sfx());
         }
 
-        // J58: the quality tier from the CPU (SystemInfo: 4 cores at 2000 MHz gives MED), objects of a
-        // higher tier switched off, and the iPhone X layout by aspect on iOS only.
+        // J58: the device of host/settings.json: the quality tier from its CPU (4 cores at 2000 MHz give MED, 8 give
+        // HIGH) switches the location's HIGH-tier particles; an iOS screen narrower than 0.47 gets the iPhone X layout.
         [Fact]
         public void TheDeviceSetsTheQualityTierAndTheIPhoneXLayout()
         {
-            Engine.Platform = RuntimePlatform.IPhonePlayer;
-            (Engine.ScreenWidth, Engine.ScreenHeight) = (1125, 2436);
-            Boot();
-            Assert.Equal((QualityManager.QualityLevel.MED, 1), (QualityManager.Level, QualitySettings.GetQualityLevel()));
-            var heavy = new[] { QualityManager.QualityLevel.MED, QualityManager.QualityLevel.HIGH }.Select(level =>
-            {
-                var go = new GameObject("Heavy" + level);
-                go.SetActive(false);
-                go.AddComponent<DisableBelowQuality>().minLevel = level;
-                go.SetActive(true);
-                return go.activeSelf;
-            });
-            Assert.Equal(new[] { true, false }, heavy);
+            Func<bool> particles = () => GameObject.Find("AmbientParticles") != null;
+            Boot(device: new HostSettings.Device { platform = RuntimePlatform.IPhonePlayer, screenWidth = 1125, screenHeight = 2436 });
+            Assert.Equal((QualityManager.QualityLevel.MED, 1, false), (QualityManager.Level, QualitySettings.GetQualityLevel(), particles()));
+            Assert.Equal(new Vector2(800, 947), GameObject.Find("TopBarCanvas").GetComponent<CanvasScaler>().referenceResolution);
+            Assert.Equal(new Vector2(0, -72.5f), ((RectTransform)GameObject.Find("SafeArea").transform).sizeDelta);
 
-            var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(CanvasScaler));
-            canvas.SetActive(false);
-            canvas.AddComponent<Zalvevex.GUI.iPhoneXCanvas>();
-            Container.InjectGameObject(canvas);
-            canvas.SetActive(true);
-            Assert.Equal(new Vector2(800, 947), canvas.GetComponent<CanvasScaler>().referenceResolution);
-            var checker = Container.Resolve<Zalvevex.GUI.iPhoneXChecker>();
-            (Engine.ScreenWidth, Engine.ScreenHeight) = (1242, 2208);
-            Assert.False(checker.Check());
-            (Engine.Platform, Engine.ScreenWidth, Engine.ScreenHeight) = (RuntimePlatform.Android, 1125, 2436);
-            Assert.False(checker.Check());
+            Boot(device: new HostSettings.Device { processorCount = 8, screenWidth = 1125, screenHeight = 2436 });
+            Assert.Equal((QualityManager.QualityLevel.HIGH, true), (QualityManager.Level, particles()));
+            Assert.NotEqual(new Vector2(800, 947), GameObject.Find("TopBarCanvas").GetComponent<CanvasScaler>().referenceResolution);
         }
     }
 }

@@ -1,0 +1,150 @@
+using System;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Zalvevex;
+using Zalvevex.Common;
+using Zalvevex.Common.GUI;
+using Zalvevex.GUI;
+using Zenject;
+using static Tests.GameRun;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    // The scene's platform and presentation objects (host/SceneParts.cs) as a player meets them.
+    [Collection("Engine")]
+    public class SceneTests : IDisposable
+    {
+        public void Dispose()
+        {
+            if (GameHost.Server == null) GameHost.StartServer(GameServer.GameServerStandIn.FreePort());
+            GameHost.ShutDown();
+        }
+
+        static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
+        static float Alpha(string name) => GameObject.Find(name).GetComponent<CanvasGroup>().alpha;
+        static string Text(string button, string label) => GameObject.Find(button).transform.Find(label).GetComponent<TextMeshProUGUI>().text;
+
+        // A returning player in the main menu, the day's reward claimed.
+        static void EnterMenu()
+        {
+            Boot();
+            Meta.ReplaceOnboardingState(OnboardingState.Done);
+            Container.Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 30");
+            Do("click DailyRewardsClaimButton");
+            Do("wait 30");
+            ModalManager.CloseAllModals();
+            Do("click DailyRewardsHomeButton");
+            Assert.Equal("MainPanel", PanelManager.Current.CurrentPanel.name);
+        }
+
+        // J04, J48: the talking head hides the menu's tabs; the back key closes the open popup through its
+        // back button, which also sends the talking head away, and the tabs come back.
+        [Fact]
+        public void TheBackKeyClosesThePopupAndTheTalkingHeadThatHidTheTabs()
+        {
+            EnterMenu();
+            Do("click BallShopButton");
+            Assert.Equal("BallShopPanel", PanelManager.Current.CurrentPanel.name);
+            TalkingHeadManager.Show("collect_exp_onboarding_prompt", null, 0, false);
+            Do("wait 60");
+            Assert.Equal(0f, Alpha("Tabs"));
+
+            Do("back");
+            Do("wait 60");
+            Assert.Equal("MainPanel", PanelManager.Current.CurrentPanel.name);
+            Assert.Equal(1f, Alpha("Tabs"));
+        }
+
+        // J51: the settings panel's reset clears the saved progress: the next start is a new player's.
+        [Fact]
+        public void TheSettingsResetClearsTheSavedGame()
+        {
+            EnterMenu();
+            var folder = Engine.PersistentDataPath;
+            Do("LevelUpTo 3");
+            Do("Save");
+            Do("click SettingsButton");
+            Do("click ResetGameButton");
+            GameHost.Quit();
+            Boot(folder);
+            Assert.Equal((1, GameState.CharacterSelection), (Meta.playerLevel.value, Meta.gameState.current));
+        }
+
+        // J54: with the server gone, the Social page's team view hides and the result screen names the server error.
+        [Fact]
+        public void WithTheServerDownTheTeamViewHidesAndTheResultShowsTheServerError()
+        {
+            Boot();
+            GameHost.StopServer();
+            Manager<UserManager>.Instance.Login(ok => { });
+            StepUntil(() => !Meta.currentNetworkStatus.status.ServerAvailable);
+            EnterEndlessAndStartRound();
+            Miss();
+            StepUntil(() => GameObject.Find("EndlessResultPanel") != null, 1200);
+
+            Assert.Null(GameObject.Find("TeamView"));
+            var indicator = Object.FindObjectOfType<Zalvevex.GUI.NoInternetEndlessIndicator>();
+            Assert.True(indicator.transform.Find("ServerErrorLabel").gameObject.activeSelf);
+        }
+
+        // J57: the music plays its clip in a loop; the low-pass starts open, closes in a round and opens again in the menu.
+        [Fact]
+        public void TheMusicLoopsAndItsLowPassFollowsTheRound()
+        {
+            Boot();
+            var music = Object.FindObjectOfType<Music>();
+            var source = music.GetComponent<AudioSource>();
+            var mixer = (UnityEngine.Audio.AudioMixer)typeof(Music).GetField("_audioMixer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(music);
+            Func<float> lowPass = () => mixer.GetFloat("musicLowPass", out var v) ? v : float.NaN;
+            Assert.True(source.clip != null && source.loop && source.isPlaying);
+            Assert.Equal(22000f, lowPass());
+
+            EnterEndlessAndStartRound();
+            Do("wait 30");
+            Assert.Equal(800f, lowPass());
+            Container.Resolve<GameStateService>().RequestStateChange(GameState.MainMenu);
+            Do("wait 60");
+            Assert.Equal(22000f, lowPass());
+        }
+
+        // J11: the kicker's animator states run their scripts: off centre before a round, he walks back (input off,
+        // looking at the ground) and then looks at the ball again with input on.
+        [Fact]
+        public void TheKickerWalksBackToTheCentreAndLooksAtTheBallAgain()
+        {
+            Boot();
+            Do("click PlayButton");
+            var kicker = KickerController.Instance;
+            Do("wait 30");
+            Assert.Same(BallController.Instance.LookTarget, kicker.CurrentIKProvider.GetLookTarget());
+            kicker.transform.localPosition = new Vector3(1.5f, 0, 0);
+            StepUntil(() => kicker.IsMoving, 400);
+            Do("wait 5");
+            Assert.False(KickerinhoInput.IsActive);
+            Assert.Same(LookTargets.Instance.ground, kicker.CurrentIKProvider.GetLookTarget());
+
+            StepUntil(() => !kicker.IsMoving && KickerinhoInput.IsActive, 1200);
+            Do("wait 5");
+            Assert.True(kicker.transform.localPosition.magnitude < 0.5f);
+            Assert.Same(BallController.Instance.LookTarget, kicker.CurrentIKProvider.GetLookTarget());
+        }
+
+        // J29, texts: the gem shop shows the store's prices from the settings file; quests and worlds read as text, not keys.
+        [Fact]
+        public void TheShopShowsStorePricesAndTheMenuShowsTextsNotKeys()
+        {
+            EnterMenu();
+            Assert.Equal("0.99 USD", Text("GemPack100Button", "Price"));
+            var quests = Object.FindObjectsOfType<QuestUIElement>().Select(q => q.Description.text).ToArray();
+            var worlds = Object.FindObjectsOfType<LocationUIElement>().Select(l => l.GetComponentInChildren<TextMeshProUGUI>().text).ToArray();
+            Assert.NotEmpty(quests);
+            Assert.DoesNotContain(quests, t => t.StartsWith("quest_"));
+            Assert.Contains("Park", worlds);
+        }
+    }
+}
