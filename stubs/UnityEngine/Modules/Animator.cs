@@ -65,7 +65,7 @@ namespace UnityEngine
             }
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => _states.TryGetValue(layerIndex, out var info) ? info : default(AnimatorStateInfo);
+        AnimatorStateInfo Info(int layerIndex) => _states.TryGetValue(layerIndex, out var info) ? info : default(AnimatorStateInfo);
 
         // The animation pass of a frame (after Update): every live animator moves between its states, runs their
         // scripts' update and then its IK pass (OnAnimatorIK on the scripts beside it).
@@ -93,7 +93,7 @@ namespace UnityEngine
                 {
                     Enter(layer, current, next);
                 }
-                var info = GetCurrentAnimatorStateInfo(layer);
+                var info = Info(layer);
                 foreach (var b in _scripts[_current[layer]]) b.OnStateUpdate(this, info, layer);
             }
             foreach (var script in GetComponents<MonoBehaviour>())
@@ -106,13 +106,13 @@ namespace UnityEngine
         {
             if (from != null)
             {
-                foreach (var b in _scripts[from]) b.OnStateExit(this, GetCurrentAnimatorStateInfo(layer), layer);
+                foreach (var b in _scripts[from]) b.OnStateExit(this, Info(layer), layer);
             }
             foreach (var c in to.when.Where(c => _triggers.Contains(StringToHash(c)))) _bools[StringToHash(c)] = false;
             _current[layer] = to;
             _enteredAt[layer] = Time.time;
             Play(to.name, layer);
-            foreach (var b in _scripts[to]) b.OnStateEnter(this, GetCurrentAnimatorStateInfo(layer), layer);
+            foreach (var b in _scripts[to]) b.OnStateEnter(this, Info(layer), layer);
         }
 
         // A condition on a parameter; triggers count only when entering.
