@@ -142,7 +142,7 @@ namespace Tests
             Do("wait 20");
             Do("click FriendsTeam(Clone)");
             Do("wait 10");
-            Assert.Contains("Could not join the team: TEAM_PRIVATE", ModalTexts());
+            Assert.Contains("Could not join the team: " + LocalizationManager.GetLocalizedText("server_error.TEAM_PRIVATE"), ModalTexts());
             Do("click ModalButton(Clone)");
 
             Do("type FindTeamInput riv");
