@@ -6,7 +6,8 @@ namespace Zalvevex
 {
     /// <summary>
     /// While a strategy override is set (a tutorial's script), the trick manager picks tricks with
-    /// it; once it is removed, with its default strategy again.
+    /// it; once it is removed, with its default strategy again. The start state picked its first
+    /// trick when it was entered, so it is entered again to pick with the strategy now in force.
     /// </summary>
     public class ApplyTrickStrategyOverrideSystem : ReactiveSystem<MetaEntity>
     {
@@ -29,9 +30,14 @@ namespace Zalvevex
 
         protected override void Execute(List<MetaEntity> entities)
         {
-            Manager<TrickManager>.Instance.Strategy = _contexts.meta.hasTrickStrategyOverride
+            var manager = Manager<TrickManager>.Instance;
+            manager.Strategy = _contexts.meta.hasTrickStrategyOverride
                 ? _contexts.meta.trickStrategyOverride.instance
                 : TrickManager.DefaultStateStrategy;
+            if (TrickManager.CurrentState.Definition == manager.startState)
+            {
+                manager.Restart();
+            }
         }
     }
 }

@@ -94,6 +94,9 @@ namespace Tests
             Assert.Equal(OnboardingState.CollectExp, Meta.onboardingState.value);
             Assert.Equal(GameState.MainMenu, (GameState)PersistentStorage.GetInt("tbs.startingGameState", 1));
             Assert.False(Meta.hasGameplayTutorialStep);
+            // The tutorial's last event (the return to the menu) ran to its end.
+            Assert.True(Meta.gameplayTutorialEventChain.queue.IsEmpty);
+            Assert.Empty(Engine.Exceptions);
         }
     
         // A returning user: the tutorial is behind them, the save holds the onboarding stage and the main menu as start.
@@ -148,11 +151,13 @@ namespace Tests
             Do("tap left");
             var played = new System.Collections.Generic.List<string>();
             RoundManager.TrickMade.Add(m => played.Add(m.state.Definition.Id));
-            for (int i = 0; i < 8 && played.Count(id => id == neckStall.TrickId) < 3; i++)
+            for (int i = 0; i < 3; i++)
             {
                 PlayTrick();
             }
-            Assert.True(played.Count <= 5, string.Join(",", played));
+            Do("wait 10");
+            // The showcase plays the script's tricks from the first one.
+            Assert.Equal(new[] { neckStall.TrickId, neckStall.TrickId, neckStall.TrickId }, played);
             Miss();
             Do("wait 200");
             Assert.Equal(LocalizationManager.GetLocalizedText("new_trick_tutorial_completed_message"), Bubble());

@@ -53,14 +53,14 @@ namespace Zalvevex.Onboarding.GameplayTutorial
 
         /// <summary>
         /// Makes the main menu the start state so a restart does not go back into the tutorial,
-        /// then advances onboarding and removes the scripted strategy override.
+        /// then advances onboarding. The scripted strategy override is already gone: the last step
+        /// completes with its mirrored new-trick tutorial, whose completion removes it.
         /// </summary>
         private void Complete(System.Action callback)
         {
             _gameStateService.SetStartState(GameState.MainMenu);
             _gameStateService.SetState(GameState.MainMenu);
             _util.AdvanceOnboardingState();
-            _contexts.meta.RemoveTrickStrategyOverride();
             // The queue waits for this callback before the next event runs.
             callback();
         }
