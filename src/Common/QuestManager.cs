@@ -37,20 +37,15 @@ namespace Zalvevex.Common
             get { return _running; }
         }
 
+        /// <summary>
+        /// The saved quests start once every manager of the scene is awake: their goals hook into
+        /// the round's events and read the user's values.
+        /// </summary>
         protected override void Initialize()
         {
             base.Initialize();
             PersistentStorage.Loaded.Add(LoadQuests);
-            LoadQuests();
-        }
-
-        /// <summary>
-        /// Runs once the services are injected, which may come after Initialize.
-        /// </summary>
-        [Inject]
-        protected void OnInjected()
-        {
-            LoadQuests();
+            Invoke("LoadQuests", 0f);
         }
 
         protected override void OnDestroy()
