@@ -30,11 +30,13 @@ namespace Zalvevex
 
         protected override void Execute(System.Collections.Generic.List<MetaEntity> entities)
         {
-            // Copies the group so a listener may remove itself while being notified.
+            // Copies the group so a listener may remove itself while being notified; one that an
+            // earlier listener removed is not notified.
             var listeners = _listenerGroup.GetEntities();
             GameStateComponent gameStateComponent = _contexts.meta.gameState;
             foreach (var listenerHolder in listeners)
             {
+                if (!listenerHolder.hasGameStateListener) continue;
                 listenerHolder.gameStateListener.listener.StateChanged
                     (gameStateComponent.previous, gameStateComponent.current);
             }

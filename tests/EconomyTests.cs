@@ -373,6 +373,19 @@ namespace Tests
             Assert.Contains(Meta.GetEntities(MetaMatcher.GameStateListener), e => e.gameStateListener.listener is PointBuff);
         }
 
+        // An unowned ball tried on and left with Done is taken off (its buff's listener goes as the menu is told) and play goes on.
+        [Fact]
+        public void AnUnownedBallTriedOnAndLeftWithDoneIsTakenOffAndPlayGoesOn()
+        {
+            EnterMenu(500, 0, false, true);
+            var classic = BallController.Instance.EquippedBall;
+            Click("CustomizeButton", "BallTabButton", "CustomizationNextButton", "CustomizationNextButton", "CustomizationDoneButton");
+            Assert.Same(classic, BallController.Instance.EquippedBall);
+            Click("PlayButton");
+            Assert.Equal(GameState.Endless, Meta.gameState.current);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         // The shop page's ball list: a tap tries a ball on and a confirm buys it; too few gems open the gem shop and
         // a cancel puts the old ball back; a bought ball stays on, and an owned one is equipped by a tap.
         [Fact]
