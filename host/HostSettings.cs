@@ -10,6 +10,7 @@ public class HostSettings
     public string localUserId = "local-user";         // the user that sign-in answers for
     public string localUserName = "Local Player";
     public int maxBootFrames = 3000;
+    public string version;                            // the application's version (Application.version); unset: the engine's
 
     public static HostSettings Read(string path)
     {

@@ -163,6 +163,18 @@ namespace Tests
             Assert.Equal(text, merger.MergeString("local", "remote", localVersion, remoteVersion));
         }
 
+        // J52: a new player's first start is a first session; the save it made marks the next start as none.
+        [Fact]
+        public void OnlyTheFirstStartIsAFirstSession()
+        {
+            var folder = Boot();
+            Assert.True(Meta.isFirstSession);
+            Do("Save");
+            GameHost.Quit();
+            Boot(folder);
+            Assert.False(Meta.isFirstSession);
+        }
+
         // J52: a save older than the migrations' version 1.3.28 (its tricks by item key, level 3 with no
         // experience) is upgraded at boot; a save of that version is left as it is. Both get this version.
         [Theory]

@@ -7,9 +7,12 @@ namespace Zalvevex.Common
     /// <summary>
     /// Store front for the configured in-app products. Purchase results arrive through the
     /// static events, with the product id; a store that is not ready fails every purchase.
+    /// Whether the player has paid is kept in the save (tbs.isPayingUser), written with every save.
     /// </summary>
     public class InAppManager : Manager<InAppManager>, IStoreListener
     {
+        const string PayingUserKey = "tbs.isPayingUser";
+
         public static BetterEvent<string> OnPurchase = new BetterEvent<string>();
         public static BetterEvent<string> OnPurchaseFailed = new BetterEvent<string>();
 
@@ -28,6 +31,18 @@ namespace Zalvevex.Common
                 builder.AddProduct(inApp.productId, ProductType.Consumable);
             }
             UnityPurchasing.Initialize(this, builder);
+            PersistentStorage.Saving.Add(SavePayingUser);
+        }
+
+        protected override void OnDestroy()
+        {
+            PersistentStorage.Saving.Remove(SavePayingUser);
+            base.OnDestroy();
+        }
+
+        void SavePayingUser()
+        {
+            PersistentStorage.SetBool(PayingUserKey, PersistentStorage.GetBool(PayingUserKey));
         }
 
         public void BuyInApp(string productId)
@@ -61,6 +76,7 @@ namespace Zalvevex.Common
 
         PurchaseProcessingResult IStoreListener.ProcessPurchase(PurchaseEventArgs e)
         {
+            PersistentStorage.SetBool(PayingUserKey, true);
             OnPurchase.Invoke(e.purchasedProduct.definition.id);
             return PurchaseProcessingResult.Complete;
         }
