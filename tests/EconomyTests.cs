@@ -266,9 +266,9 @@ namespace Tests
             Assert.Equal(unlocked[0].DataCache.LocalizedName, Object.FindObjectOfType<TrickPopup>()._trickName.text);
         }
 
-        // The store stand-in declines: gems and remove-ads stay unbought; the remove-ads purchase hides its stub.
+        // The store stand-in declines: gems and remove-ads stay unbought; remove-ads paid (a test completes it) hides its stub.
         [Fact]
-        public void GemPacksAndRemoveAdsGoToTheStoreWhichDeclinesAndABoughtRemoveAdsHidesItsOffer()
+        public void GemPacksAndRemoveAdsGoToTheStoreWhichDeclinesAndAPaidRemoveAdsHidesItsOffer()
         {
             EnterMenu(0, 0, false, true);
             var failed = new System.Collections.Generic.List<string>();
@@ -278,7 +278,9 @@ namespace Tests
             Assert.False(Manager<RemoveAdsManager>.Instance.MicropaymentPurchased);
             Assert.Equal(2, failed.Count);
             Assert.True(Active("RemoveAdsButton"));
-            Do("BuyDisableAds");
+            UnityEngine.Purchasing.StandInStore.CompleteNextPurchaseForTest("com.zalvevexinteractive.kickerinhoworld.disableads");
+            Click("RemoveAdsButton");
+            Assert.True(Manager<RemoveAdsManager>.Instance.MicropaymentPurchased && PersistentStorage.GetBool("tbs.isPayingUser"));
             Assert.False(Active("RemoveAdsButton"));
         }
 

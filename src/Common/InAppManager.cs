@@ -5,13 +5,15 @@ using Zenject;
 namespace Zalvevex.Common
 {
     /// <summary>
-    /// Store front for the configured in-app products. Purchase results arrive through the
+    /// Store front for the configured in-app products and the remove-ads offer. Purchase results arrive through the
     /// static events, with the product id; a store that is not ready fails every purchase.
     /// Whether the player has paid is kept in the save (tbs.isPayingUser), written with every save.
     /// </summary>
     public class InAppManager : Manager<InAppManager>, IStoreListener
     {
         const string PayingUserKey = "tbs.isPayingUser";
+        // RemoveAdsManager's store code: the remove-ads offer, bought once.
+        const string RemoveAdsProductId = "com.zalvevexinteractive.kickerinhoworld.disableads";
 
         public static BetterEvent<string> OnPurchase = new BetterEvent<string>();
         public static BetterEvent<string> OnPurchaseFailed = new BetterEvent<string>();
@@ -30,6 +32,7 @@ namespace Zalvevex.Common
             {
                 builder.AddProduct(inApp.productId, ProductType.Consumable);
             }
+            builder.AddProduct(RemoveAdsProductId, ProductType.NonConsumable);
             UnityPurchasing.Initialize(this, builder);
             PersistentStorage.Saving.Add(SavePayingUser);
         }
