@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Zalvevex;
 using Zalvevex.Common;
@@ -142,9 +143,13 @@ namespace Tests
             Assert.IsType<EndlessResultPanel>(PanelManager.Current.CurrentPanel);
 
             var coins = CurrencyManager.Coins;
+            UnityEngine.Analytics.Experimental.AnalyticsEvent.Sent.Clear();
             Do("click DoubleCoinsButton");
             Do("wait 120");
             Assert.Equal(coins + gained, CurrencyManager.Coins);
+            // The ad's start and end reach analytics.
+            Assert.Equal(new[] { "ad_start True", "ad_complete True" }, UnityEngine.Analytics.Experimental.AnalyticsEvent.Sent
+                .Where(r => r.Name.StartsWith("ad_")).Select(r => r.Name + " " + r.Data["rewarded"]));
             Assert.Equal("+" + gained * 2, frame._coinsLabel.text);
             Assert.StartsWith("no button named", Do("click DoubleCoinsButton"));
 

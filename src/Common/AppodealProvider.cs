@@ -8,10 +8,12 @@ namespace Zalvevex.Common
     /// <summary>
     /// Appodeal binding. The ad network behind it is a plain stand-in: an ad is loaded at once
     /// after start or after the previous one closed, and a shown ad closes as watched on the next
-    /// frame. Ad start, end and ready are reported through AdService.
+    /// frame. Ad start, end and ready are reported through AdService; start and end reach analytics.
     /// </summary>
     public class AppodealProvider : AdProvider
     {
+        private const string Network = "appodeal";
+
         [Inject] private AdService _adService;
 
         private bool _rewardedReady;
@@ -61,10 +63,12 @@ namespace Zalvevex.Common
         private IEnumerator ShowAd(AdType type, string placement, Action<bool> callback)
         {
             _adService.CreateAdStart(type);
+            Manager<NewUnityAnalyticsManager>.Instance.AdStart(type == AdType.Rewarded, Network);
             yield return null;
 
             _shownAds++;
-            _adService.CreateAdEnd("appodeal-" + _shownAds, type, AdStatus.Watched, placement);
+            _adService.CreateAdEnd(Network + "-" + _shownAds, type, AdStatus.Watched, placement);
+            Manager<NewUnityAnalyticsManager>.Instance.AdComplete(type == AdType.Rewarded, Network);
             callback?.Invoke(true);
             LoadAd(type);
         }
