@@ -10,7 +10,7 @@ public class HostSettings
     public string localUserId = "local-user";         // the user that sign-in answers for
     public string localUserName = "Local Player";
     public int maxBootFrames = 3000;
-    public string version;                            // the application's version (Application.version); unset: the engine's
+    public string version = "1.4.0";                  // the application's (Application.version): not below the save migrations' 1.3.28
 
     public static HostSettings Read(string path)
     {

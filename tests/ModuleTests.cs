@@ -194,7 +194,7 @@ namespace Tests
         [Fact]
         public void FinishedAdAndFacebookConnectReachTheTreasureDataWrapper()
         {
-            var container = Boot(typeof(AppodealProvider), typeof(UserManager));
+            var container = Boot(typeof(AppodealProvider), typeof(UserManager), typeof(NewUnityAnalyticsManager));
             var systems = new TreasureDataSystem(_contexts, _config);
             systems.IncjectSelfAndChildren(container);
             systems.Initialize();
@@ -227,7 +227,7 @@ namespace Tests
         [Fact]
         public void RewardedAdIsReadyFromStartAndEndsWatchedWithTheReward()
         {
-            var container = Boot(typeof(AppodealProvider));
+            var container = Boot(typeof(AppodealProvider), typeof(NewUnityAnalyticsManager));
             var ads = container.Resolve<AdFlowController>();
             var loaded = 0;
             ads.OnRewardedVideoLoaded.Add(() => loaded++);

@@ -210,7 +210,7 @@ namespace Tests
         {
             var folder = NewFolder();
             var file = Path.Combine(folder, "remote-settings.json");
-            File.WriteAllText(file, "{ \"checkVersion.lastSupportedVersion.android\": \"1.2.0\", \"reviveTrickTreshold\": 3 }");
+            File.WriteAllText(file, "{ \"checkVersion.lastSupportedVersion.android\": \"9.2.0\", \"reviveTrickTreshold\": 3 }");
             Engine.DeviceId = Path.GetFileName(folder);
             GameHost.Boot(new HostSettings { dataFolder = folder, remoteSettingsFile = file, maxBootFrames = 600 });
 
