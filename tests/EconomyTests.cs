@@ -375,6 +375,18 @@ namespace Tests
             Assert.Contains(Meta.GetEntities(MetaMatcher.GameStateListener), e => e.gameStateListener.listener is PointBuff);
         }
 
+        // Coins got in the menu are kept when the app is paused, with no save: the returning player starts with them.
+        [Fact]
+        public void CoinsGotInTheMenuAreKeptThroughAPauseForTheNextStart()
+        {
+            EnterMenu(100, 0, false, true);
+            var folder = Engine.PersistentDataPath;
+            Do("AddCoins 50");
+            Do("pause");
+            Boot(folder);
+            Assert.Equal(150, CurrencyManager.Coins);
+        }
+
         // An unowned ball tried on and left with Done is taken off (its buff's listener goes as the menu is told) and play goes on.
         [Fact]
         public void AnUnownedBallTriedOnAndLeftWithDoneIsTakenOffAndPlayGoesOn()

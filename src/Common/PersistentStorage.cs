@@ -11,7 +11,8 @@ using UnityEngine;
 namespace Zalvevex.Common
 {
     /// <summary>
-    /// The game's save: typed values by key, kept in memory and written to PlayerPrefs by Save.
+    /// The game's save: typed values by key, kept in memory and written to PlayerPrefs by Save,
+    /// and when the application is paused or quits, as Unity keeps its stored values then.
     /// Objects are kept by reference and turned into JSON (Unity rules: public and [SerializeField]
     /// fields) only when saved, so changes made to them after SetObject are saved too.
     /// </summary>
@@ -26,6 +27,7 @@ namespace Zalvevex.Common
         static readonly HashSet<string> _writtenKeys = new HashSet<string>();
         static readonly Dictionary<string, Action> _registered = new Dictionary<string, Action>();
         static bool _isRead;
+        static Listener _listener;
 
         /// <summary>
         /// Raised after a Load, so holders read their values again.
@@ -319,6 +321,12 @@ namespace Zalvevex.Common
         static void ReadLocal()
         {
             _isRead = true;
+            if (_listener == null)
+            {
+                var go = new GameObject("PersistentStorage");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                _listener = go.AddComponent<Listener>();
+            }
             _values.Clear();
             _objects.Clear();
             _dontSync.Clear();
@@ -366,6 +374,20 @@ namespace Zalvevex.Common
             catch (JsonException)
             {
                 return new List<string>();
+            }
+        }
+
+        class Listener : MonoBehaviour
+        {
+            void OnApplicationPause(bool paused)
+            {
+                if (paused)
+                    Save(false);
+            }
+
+            void OnApplicationQuit()
+            {
+                Save(false);
             }
         }
 
