@@ -11,6 +11,7 @@ public class HostSettings
     public string localUserId = "local-user";         // the user that sign-in answers for
     public string localUserName = "Local Player";
     public int maxBootFrames = 3000;
+    public string version = "1.4.0";                  // the application's (Application.version): not below the save migrations' 1.3.28
     public List<string> friendIds = new List<string>();   // the local user's Facebook friends
     public double matchMinutes = 1440;                  // a team match's length on the server stand-in
     public bool startServer = true;                     // false: no server stand-in (the game runs offline)

@@ -271,9 +271,9 @@ namespace Tests
             Assert.Equal(unlocked[0].DataCache.LocalizedName, Object.FindObjectOfType<TrickPopup>()._trickName.text);
         }
 
-        // The store stand-in declines: gems and remove-ads stay unbought; the remove-ads purchase hides its stub.
+        // The store stand-in declines: gems and remove-ads stay unbought; remove-ads paid (a test completes it) hides its stub.
         [Fact]
-        public void GemPacksAndRemoveAdsGoToTheStoreWhichDeclinesAndABoughtRemoveAdsHidesItsOffer()
+        public void GemPacksAndRemoveAdsGoToTheStoreWhichDeclinesAndAPaidRemoveAdsHidesItsOffer()
         {
             EnterMenu(0, 0, false, true);
             var failed = new System.Collections.Generic.List<string>();
@@ -283,7 +283,9 @@ namespace Tests
             Assert.False(Manager<RemoveAdsManager>.Instance.MicropaymentPurchased);
             Assert.Equal(2, failed.Count);
             Assert.True(Active("RemoveAdsButton"));
-            Do("BuyDisableAds");
+            UnityEngine.Purchasing.StandInStore.CompleteNextPurchaseForTest("com.zalvevexinteractive.kickerinhoworld.disableads");
+            Click("RemoveAdsButton");
+            Assert.True(Manager<RemoveAdsManager>.Instance.MicropaymentPurchased && PersistentStorage.GetBool("tbs.isPayingUser"));
             Assert.False(Active("RemoveAdsButton"));
         }
 
@@ -376,6 +378,31 @@ namespace Tests
             Click("CustomizationDoneButton");
             Assert.Same(fire, BallController.Instance.EquippedBall);
             Assert.Contains(Meta.GetEntities(MetaMatcher.GameStateListener), e => e.gameStateListener.listener is PointBuff);
+        }
+
+        // Coins got in the menu are kept when the app is paused, with no save: the returning player starts with them.
+        [Fact]
+        public void CoinsGotInTheMenuAreKeptThroughAPauseForTheNextStart()
+        {
+            EnterMenu(100, 0, false, true);
+            var folder = Engine.PersistentDataPath;
+            Do("AddCoins 50");
+            Do("pause");
+            Boot(folder);
+            Assert.Equal(150, CurrencyManager.Coins);
+        }
+
+        // An unowned ball tried on and left with Done is taken off (its buff's listener goes as the menu is told) and play goes on.
+        [Fact]
+        public void AnUnownedBallTriedOnAndLeftWithDoneIsTakenOffAndPlayGoesOn()
+        {
+            EnterMenu(500, 0, false, true);
+            var classic = BallController.Instance.EquippedBall;
+            Click("CustomizeButton", "BallTabButton", "CustomizationNextButton", "CustomizationNextButton", "CustomizationDoneButton");
+            Assert.Same(classic, BallController.Instance.EquippedBall);
+            Click("PlayButton");
+            Assert.Equal(GameState.Endless, Meta.gameState.current);
+            Assert.Empty(Engine.Exceptions);
         }
 
         // The shop page's ball list: a tap tries a ball on and a confirm buys it; too few gems open the gem shop and

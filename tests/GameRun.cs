@@ -114,10 +114,10 @@ namespace Tests
             Do("tap both");
         }
 
-        // Frames to the next contact's perfect moment: a bounce trick's next bounce, else the timing window's middle.
+        // Frames to the next contact's perfect moment (one less than a frame away is the one being played): a bounce trick's next bounce, else the timing window's middle.
         public static int FramesToPerfect()
         {
-            for (int i = 0; i < 600 && PerfectTime() <= Time.time; i++)
+            for (int i = 0; i < 600 && PerfectTime() < Time.time + Engine.FrameLength; i++)
             {
                 Engine.Step();
             }

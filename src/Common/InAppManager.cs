@@ -5,11 +5,16 @@ using Zenject;
 namespace Zalvevex.Common
 {
     /// <summary>
-    /// Store front for the configured in-app products. Purchase results arrive through the
+    /// Store front for the configured in-app products and the remove-ads offer. Purchase results arrive through the
     /// static events, with the product id; a store that is not ready fails every purchase.
+    /// Whether the player has paid is kept in the save (tbs.isPayingUser), written with every save.
     /// </summary>
     public class InAppManager : Manager<InAppManager>, IStoreListener
     {
+        const string PayingUserKey = "tbs.isPayingUser";
+        // RemoveAdsManager's store code: the remove-ads offer, bought once.
+        const string RemoveAdsProductId = "com.zalvevexinteractive.kickerinhoworld.disableads";
+
         public static BetterEvent<string> OnPurchase = new BetterEvent<string>();
         public static BetterEvent<string> OnPurchaseFailed = new BetterEvent<string>();
 
@@ -27,7 +32,20 @@ namespace Zalvevex.Common
             {
                 builder.AddProduct(inApp.productId, ProductType.Consumable);
             }
+            builder.AddProduct(RemoveAdsProductId, ProductType.NonConsumable);
             UnityPurchasing.Initialize(this, builder);
+            PersistentStorage.Saving.Add(SavePayingUser);
+        }
+
+        protected override void OnDestroy()
+        {
+            PersistentStorage.Saving.Remove(SavePayingUser);
+            base.OnDestroy();
+        }
+
+        void SavePayingUser()
+        {
+            PersistentStorage.SetBool(PayingUserKey, PersistentStorage.GetBool(PayingUserKey));
         }
 
         public void BuyInApp(string productId)
@@ -61,6 +79,7 @@ namespace Zalvevex.Common
 
         PurchaseProcessingResult IStoreListener.ProcessPurchase(PurchaseEventArgs e)
         {
+            PersistentStorage.SetBool(PayingUserKey, true);
             OnPurchase.Invoke(e.purchasedProduct.definition.id);
             return PurchaseProcessingResult.Complete;
         }

@@ -11,7 +11,8 @@ using UnityEngine;
 namespace Zalvevex.Common
 {
     /// <summary>
-    /// The game's save: typed values by key, kept in memory and written to PlayerPrefs by Save.
+    /// The game's save: typed values by key, kept in memory and written to PlayerPrefs by Save,
+    /// and when the application is paused or quits, as Unity keeps its stored values then.
     /// Objects are kept by reference and turned into JSON (Unity rules: public and [SerializeField]
     /// fields) only when saved, so changes made to them after SetObject are saved too.
     /// </summary>
@@ -26,6 +27,8 @@ namespace Zalvevex.Common
         static readonly HashSet<string> _writtenKeys = new HashSet<string>();
         static readonly Dictionary<string, Action> _registered = new Dictionary<string, Action>();
         static bool _isRead;
+        static Listener _listener;
+        static bool _cleared;
 
         /// <summary>
         /// Raised after a Load, so holders read their values again.
@@ -231,6 +234,8 @@ namespace Zalvevex.Common
             _objects.Clear();
             _dontSync.Clear();
             WriteLocal();
+            // A cleared save stays cleared until it is read again: the next start is a new player's.
+            _cleared = true;
         }
 
         #endregion
@@ -319,6 +324,13 @@ namespace Zalvevex.Common
         static void ReadLocal()
         {
             _isRead = true;
+            _cleared = false;
+            if (_listener == null)
+            {
+                var go = new GameObject("PersistentStorage");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                _listener = go.AddComponent<Listener>();
+            }
             _values.Clear();
             _objects.Clear();
             _dontSync.Clear();
@@ -366,6 +378,21 @@ namespace Zalvevex.Common
             catch (JsonException)
             {
                 return new List<string>();
+            }
+        }
+
+        class Listener : MonoBehaviour
+        {
+            void OnApplicationPause(bool paused)
+            {
+                if (paused && !_cleared)
+                    Save(false);
+            }
+
+            void OnApplicationQuit()
+            {
+                if (!_cleared)
+                    Save(false);
             }
         }
 
