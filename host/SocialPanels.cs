@@ -363,7 +363,7 @@ public static partial class GameHost
         return tab;
     }
 
-    // In the round: the friend to beat next on the HUD; on the result panel the friends' list, its loading indicator and the connect button.
+    // In the round: the friend to beat next on the HUD; on the result panel the friends' list (shown while online), its loading indicator and the connect button.
     static void BuildRoundFriends(PanelManager manager)
     {
         var hud = manager.transform.Find("GamePlayPanel");
@@ -372,7 +372,7 @@ public static partial class GameHost
         Set(beat, "_friendHighScoreAvatar", UIImage("Avatar", beat.transform));
 
         var result = manager.transform.Find("EndlessResultPanel");
-        var list = UI("FacebookList", result, typeof(HorizontalLayoutGroup), typeof(FacebookList)).GetComponent<FacebookList>();
+        var list = UI("FacebookList", result, typeof(HorizontalLayoutGroup), typeof(FacebookList), typeof(InternetDependentView)).GetComponent<FacebookList>();
         Set(list, "_elementPrefab", Engine.Prefab(() =>
         {
             var element = UI("FacebookFriend", null, typeof(FacebookListElement)).GetComponent<FacebookListElement>();

@@ -70,7 +70,7 @@ namespace Tests
             Assert.Equal((1, GameState.CharacterSelection), (Meta.playerLevel.value, Meta.gameState.current));
         }
 
-        // J54: with the server gone, the Social page's team view hides and the result screen names the server error.
+        // J54: with the server gone, the Social page's team view and the result's friends list hide and the result screen names the server error.
         [Fact]
         public void WithTheServerDownTheTeamViewHidesAndTheResultShowsTheServerError()
         {
@@ -83,6 +83,7 @@ namespace Tests
             StepUntil(() => GameObject.Find("EndlessResultPanel") != null, 1200);
 
             Assert.Null(GameObject.Find("TeamView"));
+            Assert.Null(GameObject.Find("FacebookList"));
             var indicator = Object.FindObjectOfType<Zalvevex.GUI.NoInternetEndlessIndicator>();
             Assert.True(indicator.transform.Find("ServerErrorLabel").gameObject.activeSelf);
         }

@@ -8,7 +8,7 @@ namespace Zalvevex.GUI
     /// <summary>
     /// Active only while the server, and if required the team service, is reachable.
     /// </summary>
-    public class InternetDependentView : Base, INetworkStatusListener
+    public class InternetDependentView : Base, INetworkStatusListener, IInternetDependentView
     {
         public bool NeedsTeamService;
         [Inject]
@@ -22,6 +22,18 @@ namespace Zalvevex.GUI
             // Starts hidden until a network status is known.
             var active = _networkStatus.HasNetworkStatus() ? ShouldBeActive(_networkStatus.GetCurrent()) : false;
             gameObjectCached.SetActive(active);
+            // HideIfNoInternetSystem shows or hides it as a round finishes.
+            contexts.ui.CreateEntity().AddInternetDependentView(this);
+        }
+
+        public void Hide()
+        {
+            gameObjectCached.SetActive(false);
+        }
+
+        public void Show()
+        {
+            gameObjectCached.SetActive(true);
         }
 
         public void NetworkStatusChanged(NetworkStatus status)
