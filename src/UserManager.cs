@@ -27,9 +27,12 @@ namespace Zalvevex
         private Action<bool> _loginCallbacks;
 
         /// <summary>
-        /// Null until the first successful login.
+        /// The player, known to the server from the first successful login; until then a blank
+        /// user, as the views read it offline too.
         /// </summary>
-        public User LoggedUser { get; private set; }
+        public User LoggedUser { get; private set; } = new User();
+
+        private bool _isLoggedIn;
 
         /// <summary>
         /// The device token that identifies the player on the server.
@@ -50,7 +53,7 @@ namespace Zalvevex
 
         public bool IsLoggedIn
         {
-            get { return LoggedUser != null; }
+            get { return _isLoggedIn; }
         }
 
         public bool IsLoggedInToFb
@@ -129,6 +132,7 @@ namespace Zalvevex
             if (success)
             {
                 LoggedUser = result;
+                _isLoggedIn = true;
                 SyncWithServer();
                 // Until Facebook friends arrive, the friends list holds the player alone.
                 if (FriendsManager.HasInstance && Manager<FriendsManager>.Instance.FriendsCache == null)

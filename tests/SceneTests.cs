@@ -88,6 +88,18 @@ namespace Tests
             Assert.True(indicator.transform.Find("ServerErrorLabel").gameObject.activeSelf);
         }
 
+        // J54: a player whose start finds no server (never logged in) still reaches the main menu and plays a round.
+        [Fact]
+        public void WithoutTheServerAtTheStartTheMenuAndARoundStillWork()
+        {
+            var folder = Boot();
+            GameHost.Quit();
+            GameHost.StopServer();
+            GameHost.Boot(new HostSettings { dataFolder = folder, remoteSettingsFile = GameHost.Settings.remoteSettingsFile });
+            Assert.False(Manager<UserManager>.Instance.IsLoggedIn);
+            EnterEndlessAndStartRound();
+        }
+
         // J57: the music plays its clip in a loop; the low-pass starts open, closes in a round and opens again in the menu.
         [Fact]
         public void TheMusicLoopsAndItsLowPassFollowsTheRound()
