@@ -41,6 +41,7 @@ namespace Tests
             Boot();
             Do("wait 1");
             Do("type NameInput ab");
+            Assert.Contains("fields: NameInput \"ab\"", Do("screen"));
             Assert.StartsWith("no button", Do("click CreateUserButton"));
             Do("type NameInput taken name");
             Do("click CreateUserButton");
