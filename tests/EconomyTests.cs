@@ -180,13 +180,13 @@ namespace Tests
             Assert.False(Active("DailyRewardsClaimButton"));
             Click("DailyRewardsHomeButton");
             Assert.True(Active("ShopTabButton"));
-            UnbiasedTime.Offset = TimeSpan.FromDays(1);
+            Do("clock 1440");
             Reenter(5);
             var experience = Meta.playerExperience.value.Value;
             Click("DailyRewardsClaimButton");
             Assert.Equal(experience + 50, Meta.playerExperience.value.Value);
             Assert.Equal(3, daily.RewardNum);
-            UnbiasedTime.Offset = TimeSpan.FromDays(4);
+            Do("clock 4320");
             Reenter(5);
             Assert.True(daily.IsRewardMissed());
             Click("ContinueStreakGemsButton");
@@ -199,7 +199,7 @@ namespace Tests
             Assert.True(daily.IsRewardReady && !daily.IsRewardMissed());
             Click("DailyRewardsClaimButton");
             Assert.Equal(100 + 250, CurrencyManager.Coins);
-            UnbiasedTime.Offset = TimeSpan.FromDays(8);
+            Do("clock 5760");
             Reenter(5);
             Click("ContinueStreakCloseButton");
             Assert.Equal(1, daily.RewardNum);
@@ -222,10 +222,10 @@ namespace Tests
             CloseAlerts();
             Assert.StartsWith("no button named", Do("click FreeGiftButton"));
             Assert.Equal(0, gifts.FreeAwardsCount);
-            UnbiasedTime.Offset = TimeSpan.FromSeconds(2 * period + 5);
+            Do("clock " + ((2 * period + 5) / 60f).ToString(System.Globalization.CultureInfo.InvariantCulture));
             Do("wait 70");
             Assert.Equal(2, gifts.FreeAwardsCount);
-            UnbiasedTime.Offset = TimeSpan.FromSeconds(10 * period);
+            Do("clock " + ((8 * period - 5) / 60f).ToString(System.Globalization.CultureInfo.InvariantCulture));
             Do("wait 70");
             Assert.Equal(GameConfig.Instance.freeAwardsConfig.maxNumberOfAwards, gifts.FreeAwardsCount);
         }
@@ -493,9 +493,9 @@ namespace Tests
             Assert.Null(ModalHeader());
             Do("ScheduleQuests 60");
             var service = Resolve<NotificationService>();
-            Engine.SendApplicationPause(true);
+            Do("pause");
             Assert.Contains(AndroidNotifications.Scheduled, n => n.Id == GameConfig.Instance.notificationConfig.GetByName("Quests").id);
-            Engine.SendApplicationPause(false);
+            Do("resume");
             Assert.Empty(AndroidNotifications.Scheduled);
             var night = new DateTime(2030, 1, 1, 23, 0, 0);
             service.ScheduleNotification(night, "Match");

@@ -84,7 +84,7 @@ namespace Tests
             Assert.Equal(("endless", "Park", false), (round["gameType"], round["worldId"], round["arEnabled"]));
             Assert.Contains(Manager<AnalyticsManager>.Instance.Events, e => e.name == SpecificEvents.CURRENCY_GAIN && Equals(e.parameters["Coins"], CurrencyManager.Coins - coins));
             Assert.Contains(AnalyticsEvent.Sent, r => r.Name == "level_up");
-            Engine.SendApplicationPause(true);
+            Do("pause");
             Do("wait 2");
             Assert.Empty(wrapper.PendingEvents);
             Assert.Contains(round, wrapper.UploadedEvents);
