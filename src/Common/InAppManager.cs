@@ -9,7 +9,7 @@ namespace Zalvevex.Common
     /// static events, with the product id; a store that is not ready fails every purchase.
     /// Whether the player has paid is kept in the save (tbs.isPayingUser), written with every save.
     /// </summary>
-    public class InAppManager : Manager<InAppManager>, IStoreListener
+    public class InAppManager : Manager<InAppManager>, IStoreListener, IGameRestart
     {
         const string PayingUserKey = "tbs.isPayingUser";
         // RemoveAdsManager's store code: the remove-ads offer, bought once.
@@ -41,6 +41,13 @@ namespace Zalvevex.Common
         {
             PersistentStorage.Saving.Remove(SavePayingUser);
             base.OnDestroy();
+        }
+
+        public void OnGameRestart()
+        {
+            // The restarted game's InAppSystem adds its handler anew and never removes the old one: the events start empty.
+            OnPurchase = new BetterEvent<string>();
+            OnPurchaseFailed = new BetterEvent<string>();
         }
 
         void SavePayingUser()
