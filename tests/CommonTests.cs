@@ -8,14 +8,13 @@ using Xunit;
 
 namespace Tests
 {
-    // Each test starts on a reset engine with an empty save in its own folder.
+    // The game's own classes: pure logic on a reset engine with an empty save in its own folder, the alert queue on the booted game.
     [Collection("Engine")]
     public class CommonTests : IDisposable
     {
         readonly string _oldDataPath = Engine.PersistentDataPath;
         readonly float _oldFrameLength = Engine.FrameLength;
         readonly string _dataPath = Path.Combine(Path.GetTempPath(), "common-tests-" + Guid.NewGuid().ToString("N"));
-        readonly List<CurrencyManager> _wallets = new List<CurrencyManager>();
 
         public CommonTests()
         {
@@ -26,80 +25,18 @@ namespace Tests
 
         public void Dispose()
         {
-            // As a game restart does, so the static save events stop calling these wallets.
-            foreach (var wallet in _wallets)
-                wallet.OnGameRestart();
-            Engine.Reset();
+            GameHost.ShutDown();
             Engine.FrameLength = _oldFrameLength;
             Engine.PersistentDataPath = _oldDataPath;
             if (Directory.Exists(_dataPath))
                 Directory.Delete(_dataPath, true);
         }
 
-        // The scene's managers the wallet calls, one object each, as the host spawns them.
-        void SpawnWallet()
-        {
-            new GameObject("AnalyticsManager").AddComponent<AnalyticsManager>();
-            _wallets.Add(new GameObject("CurrencyManager").AddComponent<CurrencyManager>());
-            Engine.Step();
-        }
-
         // Engine memory and PlayerPrefs dropped: only what was written to disk comes back.
-        void Reload()
+        static void Reload()
         {
-            foreach (var wallet in _wallets)
-                wallet.OnGameRestart();
-            _wallets.Clear();
             Engine.Reset();
             PersistentStorage.Load(false);
-        }
-
-        [Fact]
-        public void J19_CoinsAndGemsAddedSurviveSaveAndFreshLoad()
-        {
-            SpawnWallet();
-            Assert.Equal(888888888, CurrencyManager.Coins);
-            Assert.Equal(888888888, CurrencyManager.Gems);
-            CurrencyManager.AddCoins(250);
-            CurrencyManager.AddGems(7, GainSource.Default);
-            PersistentStorage.Save();
-
-            Reload();
-            SpawnWallet();
-
-            Assert.Equal(888888888 + 250, CurrencyManager.Coins);
-            Assert.Equal(888888888 + 7, CurrencyManager.Gems);
-        }
-
-        // Pack 2 of the real GameConfig: 1500 coins for 50 gems. Exactly enough gems buys it; one
-        // gem short adds no coins, takes no gems and marks the request NotEnoughMoney.
-        [Theory]
-        [InlineData(50, PurchaseStatus.Completed, 1500, 0)]
-        [InlineData(49, PurchaseStatus.NotEnoughMoney, 0, 49)]
-        public void J19_GemsToCoinsExchangeThroughTheCurrencySystem(int gems, PurchaseStatus status, int coinsGained, int gemsLeft)
-        {
-            SpawnWallet();
-            var config = Resources.Load<GameConfig>("GameConfig");
-            var contexts = new Contexts();
-            Contexts.sharedInstance = contexts;
-            var systems = new CurrencySystem(contexts, config);
-            Assert.True(CurrencyManager.MakePurchase(new Price { gems = CurrencyManager.Gems - gems }));
-            int coins = CurrencyManager.Coins;
-            var changes = new List<string>();
-            CurrencyManager.ValueChanged.Add(d => changes.Add(d.currencyType + " " + d.delta + " " + d.newValue));
-
-            var request = contexts.meta.CreateEntity();
-            request.AddConvertCurrencyRequest(2);
-            systems.Execute();
-
-            Assert.Equal(status, request.purchaseStatus.value);
-            Assert.True(request.flagDestroy);
-            Assert.Equal(coins + coinsGained, CurrencyManager.Coins);
-            Assert.Equal(gemsLeft, CurrencyManager.Gems);
-            var expected = status == PurchaseStatus.Completed
-                ? new[] { "Gems -50 0", "Coins 1500 " + (coins + 1500) }
-                : new string[0];
-            Assert.Equal(expected, changes);
         }
 
         [Fact]
@@ -221,7 +158,8 @@ namespace Tests
         [Fact]
         public void AlertManagerShowsQueuedAlertsOneAfterAnother()
         {
-            var manager = new GameObject("AlertManager").AddComponent<AlertManager>();
+            GameRun.Boot();
+            var manager = Manager<AlertManager>.Instance;
             var log = new List<string>();
             var first = new WaitingAlert("queued1", log);
             var second = new WaitingAlert("queued2", log);

@@ -271,7 +271,8 @@ namespace Tests
             Assert.Equal(unlocked[0].DataCache.LocalizedName, Object.FindObjectOfType<TrickPopup>()._trickName.text);
         }
 
-        // The store stand-in declines: gems and remove-ads stay unbought; remove-ads paid (a test completes it) hides its stub.
+        // The store stand-in declines: gems and remove-ads stay unbought; a paid gem pack (a test completes it) gives its gems once,
+        // a paid remove-ads hides its stub.
         [Fact]
         public void GemPacksAndRemoveAdsGoToTheStoreWhichDeclinesAndAPaidRemoveAdsHidesItsOffer()
         {
@@ -283,6 +284,9 @@ namespace Tests
             Assert.False(Manager<RemoveAdsManager>.Instance.MicropaymentPurchased);
             Assert.Equal(2, failed.Count);
             Assert.True(Active("RemoveAdsButton"));
+            UnityEngine.Purchasing.StandInStore.CompleteNextPurchaseForTest("gems_100");
+            Click("GemPack100Button", "GemPack100Button");
+            Assert.Equal(100, CurrencyManager.Gems);
             UnityEngine.Purchasing.StandInStore.CompleteNextPurchaseForTest("com.zalvevexinteractive.kickerinhoworld.disableads");
             Click("RemoveAdsButton");
             Assert.True(Manager<RemoveAdsManager>.Instance.MicropaymentPurchased && PersistentStorage.GetBool("tbs.isPayingUser"));
