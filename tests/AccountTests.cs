@@ -221,7 +221,7 @@ namespace Tests
             Assert.False(Shown("SetUsernamePanel"));
             Do("wait 10");
             Assert.Equal("Kicker One", Manager<UserManager>.Instance.UserName);
-            Assert.Contains(LocalizationManager.GetLocalizedText(TeamManager.TEAM_CREATING_ERROR_CODE), ModalTexts());
+            Assert.Contains(string.Format(LocalizationManager.GetLocalizedText(TeamManager.TEAM_CREATING_ERROR_CODE), LocalizationManager.GetLocalizedText("server_error.TEAM_NAME_TAKEN")), ModalTexts());
             Assert.Equal((false, coins), (Manager<TeamManager>.Instance.UserInTeam, CurrencyManager.Coins));
         }
 

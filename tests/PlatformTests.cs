@@ -111,6 +111,7 @@ namespace Tests
 
         // J51: device A syncs its progress to its saved game (a later local Save stays local); device B, a
         // new install on the same account, takes the cloud copy: Facebook logs out, the game restarts with it.
+        // Started again, each is still past the tutorial.
         [Fact]
         public void SyncingADeviceUploadsItsSaveAndASecondDeviceTakingTheCloudCopyRestartsWithIt()
         {
@@ -141,6 +142,14 @@ namespace Tests
             Assert.True(CloudSaveManager.IsDeviceSynced);
             Assert.False(Facebook.Unity.FB.IsLoggedIn);
             Assert.Equal((coins, 3), (CurrencyManager.Coins, Meta.playerLevel.value));
+
+            // Both synced devices start again past the tutorial: no migration resets the onboarding.
+            foreach (var folder in new[] { b, a })
+            {
+                GameHost.Quit();
+                Boot(folder);
+                Assert.Equal(OnboardingState.Done, Meta.onboardingState.value);
+            }
         }
 
         // The merge rules of cloud and local values: numbers rise to the larger (MaxMerger), else the

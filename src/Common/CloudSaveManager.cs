@@ -26,13 +26,15 @@ namespace Zalvevex.Common
         }
 
         /// <summary>
-        /// Marks this device as synced. Keeping the local data (fromCloud false) uploads it now;
-        /// after a cloud load the cloud copy is already current.
+        /// Marks this device as synced, its save version standing under the cloud key (read at the next
+        /// start). Keeping the local data (fromCloud false) uploads it now; after a cloud load the cloud
+        /// copy is already current.
         /// </summary>
         public static void SyncThisDevice(bool fromCloud)
         {
             PlayerPrefs.SetInt(DeviceSyncedKey, 1);
             PlayerPrefs.Save();
+            PersistentStorage.SetInt(SaveKeys.cloudSaveVersion, PersistentStorage.GetInt(SaveKeys.localSaveVersion));
             if (!fromCloud)
                 PersistentStorage.Save(true);
             Synced();
