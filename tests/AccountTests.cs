@@ -225,6 +225,27 @@ namespace Tests
             Assert.Equal((false, coins), (Manager<TeamManager>.Instance.UserInTeam, CurrencyManager.Coins));
         }
 
+        // J37: a player without a name creates a team: the name prompt closes back onto the main menu, not a blank one.
+        [Fact]
+        public void ANamelessPlayerCreatingATeamIsBackOnTheMainMenu()
+        {
+            Boot();
+            ToMainMenu();
+            Do("LevelUpTo 3");
+            CloseAlerts();
+            Do("click SocialTabButton");
+            Do("type TeamNameInput Kickers");
+            Do("click CreateTeamButton");
+            Do("click ModalButton(Clone)");
+            Do("type SetUsernameInput Kicker_One");
+            Do("click SetUsernameButton");
+            Do("wait 10");
+            Assert.Equal("Kickers", Manager<TeamManager>.Instance.UserTeam.Name);
+            Do("click ModalButton(Clone)");
+            CloseAlerts();
+            Assert.Contains("PlayTabButton", Do("screen"));
+        }
+
         // J38: the round's score goes to the team's match on the match frames; at the match's end the match alert shows.
         [Fact]
         public void ARoundsScoreGoesToTheTeamsMatchAndTheMatchEndShowsTheMatchAlert()

@@ -340,6 +340,20 @@ namespace Tests
             Assert.True(endless.CurrentProgress >= progress + 2 || !quests.ActiveQuests.Contains(endless), endless.CurrentProgress + "/" + endless.GoalProgress);
         }
 
+        // A returning player's saved quests fill the slots before the boot's first quest update: a pause then posts no new-quest reminder.
+        [Fact]
+        public void AReturningPlayerWithFullQuestSlotsGetsNoNewQuestReminderAtPause()
+        {
+            EnterMenu(0, 0, false, true);
+            Assert.True(Manager<QuestManager>.Instance.IsMaxQuestNumber());
+            var folder = Engine.PersistentDataPath;
+            GameHost.Quit();
+            Boot(folder);
+            AndroidNotifications.Scheduled.Clear();
+            Do("pause");
+            Assert.DoesNotContain(AndroidNotifications.Scheduled, n => n.Id == GameConfig.Instance.notificationConfig.GetByName("Quests").id);
+        }
+
         // Items are previewed by category; bought with coins or gems they stay on, too few coins are refused and the preview reverts.
         [Fact]
         public void CustomizationItemsAreBoughtForCoinsOrGemsAndTooFewCoinsAreRefused()

@@ -42,6 +42,7 @@ namespace Zalvevex.Common
 
         void Start()
         {
+            LoadQuests();
             _gameStateService.AddGameStateListener(this);
         }
         #endregion

@@ -37,15 +37,10 @@ namespace Zalvevex.Common
             get { return _running; }
         }
 
-        /// <summary>
-        /// The saved quests start once every manager of the scene is awake: their goals hook into
-        /// the round's events and read the user's values.
-        /// </summary>
         protected override void Initialize()
         {
             base.Initialize();
             PersistentStorage.Loaded.Add(LoadQuests);
-            Invoke("LoadQuests", 0f);
         }
 
         protected override void OnDestroy()
@@ -121,9 +116,11 @@ namespace Zalvevex.Common
         }
 
         /// <summary>
-        /// Restarts the saved quests; the running ones stop first.
+        /// Restarts the saved quests; the running ones stop first. At the start it runs in Start, once
+        /// every manager of the scene is awake (the goals hook into the round's events and read the
+        /// user's values), and before the first quest update.
         /// </summary>
-        void LoadQuests()
+        protected void LoadQuests()
         {
             if (_questsData == null || _factory == null)
                 return;

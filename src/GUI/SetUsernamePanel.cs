@@ -21,6 +21,12 @@ namespace Zalvevex.GUI
 
         private Action _usernameSet;
 
+        // Opened over the screen it is asked from, so closing it returns there.
+        public override void Open()
+        {
+            Push();
+        }
+
         public void LoadView(Action usernameSet)
         {
             _usernameSet = usernameSet;
