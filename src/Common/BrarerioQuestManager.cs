@@ -42,7 +42,6 @@ namespace Zalvevex.Common
 
         void Start()
         {
-            LoadQuests();
             _gameStateService.AddGameStateListener(this);
         }
         #endregion

@@ -31,6 +31,7 @@ namespace Zalvevex.Common
         protected QuestImplementationFactory _factory;
 
         readonly List<QuestImplementation> _running = new List<QuestImplementation>();
+        bool _loaded;
 
         public List<QuestImplementation> ActiveQuests
         {
@@ -41,6 +42,7 @@ namespace Zalvevex.Common
         {
             base.Initialize();
             PersistentStorage.Loaded.Add(LoadQuests);
+            Invoke("StartSavedQuests", 0f);
         }
 
         protected override void OnDestroy()
@@ -54,6 +56,7 @@ namespace Zalvevex.Common
 
         public bool IsMaxQuestNumber()
         {
+            StartSavedQuests();
             return _running.Count >= maxQuestNumber;
         }
 
@@ -116,14 +119,23 @@ namespace Zalvevex.Common
         }
 
         /// <summary>
-        /// Restarts the saved quests; the running ones stop first. At the start it runs in Start, once
-        /// every manager of the scene is awake (the goals hook into the round's events and read the
-        /// user's values), and before the first quest update.
+        /// The saved quests start after every manager of the scene is awake (their goals hook into the
+        /// round's events and read the user's values): at the first quest update or on the first frame.
         /// </summary>
-        protected void LoadQuests()
+        void StartSavedQuests()
+        {
+            if (!_loaded)
+                LoadQuests();
+        }
+
+        /// <summary>
+        /// Restarts the saved quests; the running ones stop first.
+        /// </summary>
+        void LoadQuests()
         {
             if (_questsData == null || _factory == null)
                 return;
+            _loaded = true;
             foreach (var quest in _running)
                 quest.RemoveHandlers();
             _running.Clear();
