@@ -27,6 +27,7 @@ public class HostSettings
         public int systemMemorySize = 4096;           // MB
         public int screenWidth = 1080;
         public int screenHeight = 1920;
+        public string deviceId = "00000000-0000-0000-0000-000000000001";   // SystemInfo.deviceUniqueIdentifier: the login's token (one user on the server)
     }
 
     public static HostSettings Read(string path)

@@ -102,7 +102,10 @@ public static partial class GameHost
         tabs.firstTabOpen = tab("TeamTabButton", BuildLeague(content.transform, setUsername, results, details));
         tab("TopTeamsTabButton", BuildTopTeams(content.transform));
         var chat = tab("ChatTabButton", BuildChat(content.transform));
-        chat.gameObject.AddComponent<ChatAchtung>()._achtungImage = UIImage("ChatAchtung", chat.transform);
+        // The unread mark: its label makes it readable in `screen` while it is shown.
+        var achtung = UIImage("ChatAchtung", chat.transform);
+        Label("Label", achtung.transform, "new");
+        chat.gameObject.AddComponent<ChatAchtung>()._achtungImage = achtung;
         tab("FriendsTabButton", BuildFriends(content.transform, details));
     }
 

@@ -53,7 +53,7 @@ namespace Zalvevex
                     newMessage.IsSending = false;
                     if (string.IsNullOrEmpty(errorString))
                     {
-                        newMessage.SentAt = UnbiasedTime.Instance.Now().ToShortTimeString();
+                        newMessage.SentAt = UnbiasedTime.Instance.Now().ToString("o", System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else
                         newMessage.SendingFailed = true;

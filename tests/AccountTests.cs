@@ -289,6 +289,31 @@ namespace Tests
             Assert.False(Shown("ChatAchtung"));
         }
 
+        // J39: a teammate's messages before and after my own are each listed once.
+        [Fact]
+        public void ChatMessagesAroundMyOwnAreListedOnce()
+        {
+            EnterMenu("Alice", social: true);
+            CreateTeam("Chatters");
+            var team = Manager<TeamManager>.Instance.CurrentTeamId;
+            var b = OtherPlayer("device-b", "Bee");
+            Post("TeamService/JoinTeam", new { token = "device-b", teamId = team });
+            EnterMenuAgain();
+            Do("click ChatTabButton");
+            // Bee writes at the start of a second; the poll that fetches it and my reply come within that second.
+            System.Threading.Thread.Sleep(1000 - DateTime.Now.Millisecond);
+            Post("ChatService/SendNew", new { userId = b, channelId = team, message = "hi team" });
+            Post("ChatService/SendNew", new { userId = b, channelId = team, message = "second" });
+            StepUntil(() => Rows("ChatMessage(Clone)", "OtherMessage/Message").Length > 0);
+            Do("type ChatInput hello Bee");
+            Do("click ChatSendButton");
+            Do("wait 10");
+            Post("ChatService/SendNew", new { userId = b, channelId = team, message = "welcome Alice" });
+            StepUntil(() => Rows("ChatMessage(Clone)", "OtherMessage/Message").Contains("welcome Alice"), 1200);
+            Assert.Equal(new[] { "hi team", "second", "welcome Alice" }, Rows("ChatMessage(Clone)", "OtherMessage/Message"));
+            Assert.Equal(new[] { "hello Bee" }, Rows("ChatMessage(Clone)", "MyMessage/Message"));
+        }
+
         static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
         static string[] ModalTexts() => Object.FindObjectsOfType<ModalLayout>().Select(l => l._content.text).ToArray();
 

@@ -22,8 +22,11 @@ namespace Tests
                 storePricesFile = Path.Combine(AppContext.BaseDirectory, "store-prices.json"),
                 device = device ?? new HostSettings.Device(),
             };
-            // A new device for a new save folder: a new user on the server.
-            Engine.DeviceId = Path.GetFileName(settings.dataFolder);
+            // A new device for a new save folder: a new user on the server (unless the caller's device names its id).
+            if (settings.device.deviceId == new HostSettings.Device().deviceId)
+            {
+                settings.device.deviceId = Path.GetFileName(settings.dataFolder);
+            }
             GameHost.Boot(settings);
             return settings.dataFolder;
         }

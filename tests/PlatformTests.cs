@@ -206,8 +206,7 @@ namespace Tests
             var folder = NewFolder();
             var file = Path.Combine(folder, "remote-settings.json");
             File.WriteAllText(file, "{ \"checkVersion.lastSupportedVersion.android\": \"9.2.0\", \"reviveTrickTreshold\": 3 }");
-            Engine.DeviceId = Path.GetFileName(folder);
-            GameHost.Boot(new HostSettings { dataFolder = folder, remoteSettingsFile = file, maxBootFrames = 600 });
+            GameHost.Boot(new HostSettings { dataFolder = folder, remoteSettingsFile = file, maxBootFrames = 600, device = new HostSettings.Device { deviceId = Path.GetFileName(folder) } });
 
             Assert.True(Booting);
             Assert.Equal(3, GameConfig.Instance.reviveConfig.trickTreshold);
