@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Zalvevex;
 using Zalvevex.Common;
@@ -237,14 +236,12 @@ public static partial class GameHost
 
     static Clickable AlertButton(string name, Transform parent)
     {
-        var button = UI(name, parent, typeof(Image), typeof(Button), typeof(Clickable), typeof(AlertButtonCall));
-        button.GetComponent<AlertButtonCall>().Wire(button.GetComponent<Clickable>(), null);
+        var button = UI(name, parent, typeof(Image), typeof(Button), typeof(Clickable));
         return button.GetComponent<Clickable>();
     }
 
     // What the inspector wires on a prefab button and copies keep: a tap on the button calls the target's public
-    // method, or, for a Clickable on the same object, reaches it as the event system sends a tap to every click
-    // handler of the object. A button that is not interactable ignores the tap.
+    // method. A button that is not interactable ignores the tap.
     class AlertButtonCall : MonoBehaviour
     {
         [SerializeField]
@@ -267,14 +264,7 @@ public static partial class GameHost
                 {
                     return;
                 }
-                if (_target is Clickable clickable)
-                {
-                    clickable.OnPointerClick(new PointerEventData(EventSystem.current));
-                }
-                else
-                {
-                    _target.GetType().GetMethod(_method).Invoke(_target, null);
-                }
+                _target.GetType().GetMethod(_method).Invoke(_target, null);
             });
         }
     }

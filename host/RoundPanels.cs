@@ -1,5 +1,7 @@
 // The round's interface: the gameplay HUD with the powerup buttons, the revive panels and the endless
 // result screen, built under the PanelManager of their game mode (the scene's panels); art is blank.
+using System;
+using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -82,6 +84,15 @@ public static partial class GameHost
         focus.frenzyTimers = new[] { UIImage("FrenzyTimer", focus.frenzyGroup.transform) };
         focus.focusFill = new[] { (RectTransform)UI("FocusFill", focus.transform, typeof(Image)).transform };
         focus.burstParticles = Obj("BurstParticles", focus.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        // The badge's animation components: their tweens made paused and kept, played by FocusGUI by id.
+        Action<string, Tweener> animation = (id, tween) =>
+        {
+            tween.id = id;
+            focus.frenzyGroup.gameObject.AddComponent<DOTweenAnimation>().tween = tween.SetAutoKill(false).Pause();
+        };
+        animation("frenzy.in", focus.frenzyGroup.DOFade(1f, 0.3f));
+        animation("frenzy.out", focus.frenzyGroup.DOFade(0f, 0.3f));
+        animation("frenzy.up", focus.frenzyGroup.transform.DOPunchScale(Vector3.one * 0.2f, 0.3f));
     }
 
     static void BuildPowerupIndicators(Transform hud)

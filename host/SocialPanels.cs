@@ -87,7 +87,6 @@ public static partial class GameHost
             var button = TextButton(name, content.transform, name.Replace("TabButton", ""));
             var tabButton = button.gameObject.AddComponent<TabButton>();
             tabButton.tab = page;
-            button.onClick.AddListener(() => tabButton.OnPointerClick(null));
             return tabButton;
         };
         // The join frames look up their button at injection: they are shown from the start.
@@ -136,9 +135,8 @@ public static partial class GameHost
         var createButton = TextButton("CreateTeamButton", create.transform, "");
         Set(create, "_createButton", createButton);
         Set(create, "_createButtonLabel", createButton.GetComponentInChildren<TextMeshProUGUI>(true));
-        // A tap on the toggle flips it, as the engine's Toggle does.
+        // The button makes the toggle clickable; the toggle flips on the click, as the engine's Toggle does.
         var toggle = UI("PrivateToggle", create.transform, typeof(Image), typeof(Toggle), typeof(Button));
-        toggle.GetComponent<Button>().onClick.AddListener(() => toggle.GetComponent<Toggle>().isOn = !toggle.GetComponent<Toggle>().isOn);
         Label("Label", toggle.transform, "Private");
         Set(create, "_privateToggle", toggle.GetComponent<Toggle>());
         Set(create, "_setUsernamePanel", setUsername);

@@ -292,7 +292,8 @@ namespace Tests
         static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
         static string[] ModalTexts() => Object.FindObjectsOfType<ModalLayout>().Select(l => l._content.text).ToArray();
 
-        // A new player names itself on the first screen and enters the main menu; for the Social page it reaches its level.
+        // A new player names itself on the first screen and enters the main menu; for the Social page it reaches its level
+        // and enters the menu again, which lifts the page's lock.
         static void EnterMenu(string name, bool social = false)
         {
             Boot();
@@ -305,6 +306,7 @@ namespace Tests
             {
                 Do("LevelUpTo 3");
                 CloseAlerts();
+                EnterMenuAgain();
                 Do("click SocialTabButton");
             }
         }

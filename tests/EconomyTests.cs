@@ -132,6 +132,16 @@ namespace Tests
             Assert.True(Engine.QuitRequested);
         }
 
+        // J04: below its level the Social page lies under its lock (alpha 0, no raycasts): its buttons are neither listed nor clicked.
+        [Fact]
+        public void BelowItsLevelTheSocialPagesButtonsCannotBeClicked()
+        {
+            EnterMenu(0, 0, false, true);
+            Click("SocialTabButton");
+            Assert.DoesNotContain("TeamTabButton", Do("screen"));
+            Assert.StartsWith("no ", Do("click TeamTabButton"));
+        }
+
         [Fact]
         public void GemsBuyCoinPacksAfterConfirmingAndTooFewGemsShowTheNoGemsAlert()
         {

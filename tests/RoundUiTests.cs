@@ -48,6 +48,21 @@ namespace Tests
             Assert.IsType<GamePlayPanel>(PanelManager.Current.CurrentPanel);
         }
 
+        // J09: the frenzy badge fades in with the frenzy.
+        [Fact]
+        public void AFrenzyShowsItsBadge()
+        {
+            Boot();
+            EnterEndlessAndStartRound();
+            for (int i = 0; i < 12 && !FocusManager.IsFrenzy; i++)
+            {
+                PlayTrick();
+            }
+            Do("wait 20");
+
+            Assert.Equal(1f, Object.FindObjectOfType<FocusGUI>().frenzyGroup.alpha);
+        }
+
         [Fact]
         public void AnOwnedLifeSpentBeforeTheRunAbsorbsAMissAndNoneOwnedOffersToBuyOne()
         {

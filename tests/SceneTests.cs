@@ -55,6 +55,15 @@ namespace Tests
             Assert.Equal(1f, Alpha("Tabs"));
         }
 
+        // J57: a click on a button plays its sound through UISound.
+        [Fact]
+        public void AClickPlaysTheButtonsSoundThroughUISound()
+        {
+            EnterMenu();
+            Do("click SettingsButton");
+            Assert.Equal("Sounds/Click", UISound.Player.Audio.clip.name);
+        }
+
         // J51: the settings panel's reset clears the saved progress: the next start is a new player's.
         [Fact]
         public void TheSettingsResetClearsTheSavedGame()
