@@ -338,7 +338,8 @@ namespace Tests
         static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
         static string[] ModalTexts() => Object.FindObjectsOfType<ModalLayout>().Select(l => l._content.text).ToArray();
 
-        // A new player names itself on the first screen and enters the main menu; for the Social page it reaches its level.
+        // A new player names itself on the first screen and enters the main menu; for the Social page it reaches its level
+        // and enters the menu again, which lifts the page's lock.
         static void EnterMenu(string name, bool social = false)
         {
             Boot();
@@ -351,6 +352,7 @@ namespace Tests
             {
                 Do("LevelUpTo 3");
                 CloseAlerts();
+                EnterMenuAgain();
                 Do("click SocialTabButton");
             }
         }
