@@ -233,6 +233,7 @@ namespace Tests
             ToMainMenu();
             Do("LevelUpTo 3");
             CloseAlerts();
+            EnterMenuAgain();
             Do("click SocialTabButton");
             Do("type TeamNameInput Kickers");
             Do("click CreateTeamButton");
