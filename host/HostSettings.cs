@@ -21,6 +21,7 @@ public class HostSettings
     public class Device
     {
         public string model = "Stand-in Device";
+        public string operatingSystem = "Android OS 9 / API-28";
         public UnityEngine.RuntimePlatform platform = UnityEngine.RuntimePlatform.Android;
         public int processorCount = 4;
         public int processorFrequency = 2000;         // MHz

@@ -93,6 +93,8 @@ public static partial class GameHost
         animation("frenzy.in", focus.frenzyGroup.DOFade(1f, 0.3f));
         animation("frenzy.out", focus.frenzyGroup.DOFade(0f, 0.3f));
         animation("frenzy.up", focus.frenzyGroup.transform.DOPunchScale(Vector3.one * 0.2f, 0.3f));
+        // The hit sound of each frenzy level up (a blank placeholder clip).
+        Obj("FrenzySound", focus.transform, typeof(AudioSource), typeof(SoundPlayer), typeof(FrenzySound)).GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Sounds/FrenzyUp");
     }
 
     static void BuildPowerupIndicators(Transform hud)
@@ -113,13 +115,12 @@ public static partial class GameHost
         multiplier.text = Label("Label", multiplier.transform, "x{0}");
     }
 
-    // The powerup list shown while the round is Idle: one button per powerup with its owned count, and the
-    // start button; "tap anywhere to start" fades in while the round waits.
+    // The powerup list shown while the round is Idle: one button per powerup with its owned count;
+    // "tap anywhere to start" fades in while the round waits.
     static void BuildPowerups(Transform hud)
     {
         Label("TapAnywhereToStart", hud, "Tap anywhere to start").gameObject.AddComponent<TapAnywhereToStart>();
         var list = UI("Powerups", hud, typeof(CanvasGroup), typeof(HorizontalLayoutGroup), typeof(ConsumableConsumeList));
-        TextButton("StartRoundButton", list.transform, "Start").gameObject.AddComponent<StartRoundButton>();
         foreach (var id in new[] { "life", "multiplier", "focus" })
         {
             var name = "Powerup" + char.ToUpper(id[0]) + id.Substring(1) + "Button";

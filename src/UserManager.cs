@@ -162,6 +162,7 @@ namespace Zalvevex
             }
             else if (LoggedUser.HighScore < HighScore.Value)
             {
+                LoggedUser.HighScore = HighScore.Value;
                 SendHighscore();
             }
 

@@ -126,6 +126,28 @@ namespace Tests
             Assert.StartsWith("no button", Do("click ResultConnectFacebookButton"));
         }
 
+        // J35, J36: the Facebook login is kept on the device: started again, the player is still connected and his friends are listed.
+        [Fact]
+        public void AConnectedPlayerIsStillConnectedAtTheNextStart()
+        {
+            OtherPlayer("device-best", "Best", "fb-best", 5000);
+            EnterMenu("Kicker One", social: true);
+            var folder = Engine.PersistentDataPath;
+            Do("click FriendsTabButton");
+            Do("click FriendsConnectFacebookButton");
+            CloseAlerts();
+            Meta.ReplaceOnboardingState(OnboardingState.Done);
+            GameHost.Quit();
+
+            Boot(folder, null, "fb-best");
+            ToMainMenu();
+            Do("click SocialTabButton");
+            Do("click FriendsTabButton");
+            Do("wait 20");
+            Assert.StartsWith("no button", Do("click FriendsConnectFacebookButton"));
+            Assert.Equal(new[] { "Best", "Kicker One" }, Rows("FriendRow(Clone)", "Name"));
+        }
+
         // J37: a team is found and joined from the Social page (a friend's private one refuses), the join reward comes once;
         // a leader promotes, demotes and kicks from a member's details, and leaves.
         [Fact]

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using Facebook.Unity;
 using UnityEngine;
 using Zalvevex;
 using Zalvevex.Common;
@@ -9,7 +12,7 @@ namespace Tests
     // Boots the game as the program does (GameHost.Boot) and plays it through the host's typed lines.
     public static class GameRun
     {
-        public static string Boot(string dataFolder = null, HostSettings.Device device = null)
+        public static string Boot(string dataFolder = null, HostSettings.Device device = null, params string[] friendIds)
         {
             if (GameHost.Server == null)
             {
@@ -21,12 +24,18 @@ namespace Tests
                 remoteSettingsFile = Path.Combine(AppContext.BaseDirectory, "remote-settings.json"),
                 storePricesFile = Path.Combine(AppContext.BaseDirectory, "store-prices.json"),
                 device = device ?? new HostSettings.Device(),
+                friendIds = friendIds.ToList(),
             };
             // A new device for a new save folder: a new user on the server (unless the caller's device names its id).
             if (settings.device.deviceId == new HostSettings.Device().deviceId)
             {
                 settings.device.deviceId = Path.GetFileName(settings.dataFolder);
             }
+            // A start is a new process: the Facebook SDK and the game's wrapper of it begin uninitialized.
+            GameHost.ShutDown();
+            typeof(FacebookUtil).GetField("Initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            typeof(FB).GetProperty("IsInitialized").SetValue(null, false);
+            typeof(AccessToken).GetProperty("CurrentAccessToken").SetValue(null, null);
             GameHost.Boot(settings);
             return settings.dataFolder;
         }

@@ -156,6 +156,8 @@ namespace Tests
             }
             Assert.True(Round == RoundState.Running, string.Join(",", seen) + " " + RoundManager.LastFailReason + " " + TrickManager.CurrentState.Definition.Id);
             Assert.True(stalls > 0, string.Join(",", seen));
+            // The stall's balance sound.
+            Assert.Contains(Manager<KickerSounds>.Instance.GetComponent<AudioSource>().OneShots, s => s.Key.name == "Sounds/NeckTrickFeet");
         }
 
         [Fact]

@@ -90,6 +90,29 @@ namespace Tests
             Assert.Contains(round, wrapper.UploadedEvents);
         }
 
+        // J50: a returning player whose best is above the server's (a new server) sends it up at login, and his rows report it.
+        [Fact]
+        public void ARoundEndReportsTheBestScoreSentAtLogin()
+        {
+            var folder = Boot();
+            EnterEndlessAndStartRound();
+            PlayTrick();
+            PlayTrick();
+            Miss();
+            Do("wait 200");
+            var best = Manager<UserManager>.Instance.HighScore.Value;
+            Meta.ReplaceOnboardingState(OnboardingState.Done);
+            GameHost.Quit();
+            GameHost.StopServer();
+
+            Boot(folder);
+            EnterEndlessAndStartRound();
+            Miss();
+            Do("wait 200");
+            var round = Meta.treasureDataWrapper.wrapper.PendingEvents.Last(e => (string)e["eventName"] == "roundEnd");
+            Assert.Equal((object)best, round["bestScore"]);
+        }
+
         // The settings' "sync this device" button (signed in to Play Games at boot), tapped: choice, then Ok.
         // The settings panel opens from the main menu's Play page, so the button refreshes after the sign-in.
         static Button SyncThisDevice(string choice)
@@ -109,8 +132,8 @@ namespace Tests
             Assert.StartsWith("game=", Do("click " + LocalizationManager.GetLocalizedText(key)));
         }
 
-        // J51: device A syncs its progress to its saved game (a later local Save stays local); device B, a
-        // new install on the same account, takes the cloud copy: Facebook logs out, the game restarts with it.
+        // J51: device A syncs its progress to its saved game, and later play reaches it when the game is paused;
+        // device B, a new install on the same account, takes the cloud copy: Facebook logs out, the game restarts with it.
         // Started again, each is still past the tutorial.
         [Fact]
         public void SyncingADeviceUploadsItsSaveAndASecondDeviceTakingTheCloudCopyRestartsWithIt()
@@ -119,16 +142,16 @@ namespace Tests
             Do("AddCoins 500");
             Do("LevelUpTo 3");
             var sync = SyncThisDevice("CloudSync_btn_local");
-            var coins = CurrencyManager.Coins;
             Assert.True(CloudSaveManager.IsDeviceSynced);
             Assert.False(sync.interactable);
             Do("AddCoins 7");
-            Do("Save");
-            GameHost.Quit();
+            var coins = CurrencyManager.Coins;
+            Do("pause");
 
-            // Device B: a data folder holding only the account's saved game, and a new process.
+            // Device B: a data folder holding only the account's saved game as the pause left it, and a new process.
             var b = Directory.CreateDirectory(Path.Combine(NewFolder(), "SavedGames")).Parent.FullName;
             foreach (var file in Directory.GetFiles(Path.Combine(a, "SavedGames"))) File.Copy(file, Path.Combine(b, "SavedGames", Path.GetFileName(file)));
+            GameHost.Quit();
             typeof(CloudSaveManager).GetField("_cloud", Private).SetValue(null, null);
             Boot(b);
             Assert.NotEqual(coins, CurrencyManager.Coins);

@@ -48,11 +48,13 @@ namespace Tests
             Assert.IsType<GamePlayPanel>(PanelManager.Current.CurrentPanel);
         }
 
-        // J09: the frenzy badge fades in with the frenzy.
+        // J09, J57: the frenzy badge fades in with the frenzy, and its level-up sound plays (a second of silence here).
         [Fact]
-        public void AFrenzyShowsItsBadge()
+        public void AFrenzyShowsItsBadgeAndPlaysItsSound()
         {
             Boot();
+            var sound = Object.FindObjectOfType<FrenzySound>().GetComponent<AudioSource>();
+            sound.clip = AudioClip.Create("Sounds/FrenzyUp", 44100, 1, 44100, false);
             EnterEndlessAndStartRound();
             for (int i = 0; i < 12 && !FocusManager.IsFrenzy; i++)
             {
@@ -60,7 +62,7 @@ namespace Tests
             }
             Do("wait 20");
 
-            Assert.Equal(1f, Object.FindObjectOfType<FocusGUI>().frenzyGroup.alpha);
+            Assert.Equal((1f, true), (Object.FindObjectOfType<FocusGUI>().frenzyGroup.alpha, sound.isPlaying));
         }
 
         [Fact]

@@ -64,6 +64,22 @@ namespace Tests
             Assert.Equal("Sounds/Click", UISound.Player.Audio.clip.name);
         }
 
+        // J04, J55: a click handler that throws (the alert after a level-up's is a new trick that doesn't exist) is
+        // logged as Unity logs it, and the game goes on.
+        [Fact]
+        public void AClickHandlersExceptionIsLoggedAndTheGameGoesOn()
+        {
+            EnterMenu();
+            Do("LevelUpAlert");
+            Do("AddTrick NoSuchTrick");
+            Do("click CustomizeButton");
+            Do("click CustomizationDoneButton");
+            Do("wait 30");
+            Do("click AlertContinueButton");
+            Assert.Contains(Engine.Exceptions, e => e is NullReferenceException);
+            Assert.StartsWith("game=MainMenu", Do("wait 10"));
+        }
+
         // J51: the settings panel's reset clears the saved progress: the next start is a new player's.
         [Fact]
         public void TheSettingsResetClearsTheSavedGame()

@@ -386,13 +386,13 @@ namespace Zalvevex.Common
             void OnApplicationPause(bool paused)
             {
                 if (paused && !_cleared)
-                    Save(false);
+                    Save(true);
             }
 
             void OnApplicationQuit()
             {
                 if (!_cleared)
-                    Save(false);
+                    Save(true);
             }
         }
 

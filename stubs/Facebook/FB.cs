@@ -1,8 +1,10 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity; not served by any registry): sign-in
 // answers for the local user named in FB.StandIn, and Graph calls answer from that user's profile
-// and friend list. Nothing is sent over the network; callbacks run at once.
+// and friend list. Nothing is sent over the network; callbacks run at once. The access token is kept
+// on the device, in its own file under Application.persistentDataPath, as the SDK keeps it.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using MiniJSON;
 using UnityEngine;
@@ -40,8 +42,18 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
+        static string TokenPath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "facebook-access-token.txt"); }
+        }
+
+        // Restores the token a login kept (token, user id, permissions: a line each).
         public static void Init(InitDelegate onInitComplete)
         {
+            var kept = File.Exists(TokenPath) ? File.ReadAllLines(TokenPath) : null;
+            AccessToken.CurrentAccessToken = kept != null && kept.Length == 3
+                ? new AccessToken(kept[0], kept[1], kept[2].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList())
+                : null;
             IsInitialized = true;
             if (onInitComplete != null)
             {
@@ -60,6 +72,7 @@ namespace Facebook.Unity
             {
                 var granted = permissions != null ? new List<string>(permissions) : new List<string>();
                 AccessToken.CurrentAccessToken = new AccessToken("standin-" + StandIn.UserId, StandIn.UserId, granted);
+                File.WriteAllLines(TokenPath, new[] { AccessToken.CurrentAccessToken.TokenString, StandIn.UserId, string.Join(",", granted) });
                 result.AccessToken = AccessToken.CurrentAccessToken;
                 result.Set(new Dictionary<string, object> { { "user_id", StandIn.UserId }, { "access_token", AccessToken.CurrentAccessToken.TokenString }, { "granted_permissions", string.Join(",", granted) } });
             }
@@ -78,6 +91,10 @@ namespace Facebook.Unity
         public static void LogOut()
         {
             AccessToken.CurrentAccessToken = null;
+            if (File.Exists(TokenPath))
+            {
+                File.Delete(TokenPath);
+            }
         }
 
         public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)

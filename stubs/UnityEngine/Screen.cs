@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Screen, SystemInfo and Handheld facts (the Unity engine is not available here): plain values; the device's model, processor, memory and screen size from Engine settings.
+// Stand-in for UnityEngine.Screen, SystemInfo and Handheld facts (the Unity engine is not available here): plain values; the device's model, operating system, processor, memory and screen size from Engine settings.
 namespace UnityEngine
 {
     public static class SleepTimeout
@@ -18,7 +18,7 @@ namespace UnityEngine
         public static string deviceModel => Engine.DeviceModel;
         public static string deviceName => "stand-in";
         public static string deviceUniqueIdentifier => Engine.DeviceId;
-        public static string operatingSystem => "Android OS 9 / API-28";
+        public static string operatingSystem => Engine.OperatingSystem;
         public static int processorCount => Engine.ProcessorCount;
         public static int processorFrequency => Engine.ProcessorFrequency;
         public static int systemMemorySize => Engine.SystemMemorySize;

@@ -23,6 +23,7 @@ namespace UnityEngine.EventSystems
         public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
 
         // Calls the functor on every active, enabled component of target that handles T; true if any did.
+        // A handler's exception is logged and the other handlers still run.
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             if (target == null || !target.activeInHierarchy) return false;
@@ -34,7 +35,11 @@ namespace UnityEngine.EventSystems
                 if (b != null && !b.isActiveAndEnabled) continue;
                 handlers.Add((T)(object)c);
             }
-            foreach (var h in handlers) functor(h, eventData);
+            foreach (var h in handlers)
+            {
+                try { functor(h, eventData); }
+                catch (System.Exception e) { Debug.LogException(e); }
+            }
             return handlers.Count > 0;
         }
     }
