@@ -35,8 +35,8 @@ public class AchievementConfig : ScriptableObject {
 		}
 		AchievementConfig.Definition def;
 		if (achievementConfigMap.TryGetValue (achievementId, out def)) {
-			// Always returns the Android id; iosId is never read here.
-			return def.androidId;
+			// Returns iosId when running on iOS, otherwise the Android id.
+			return Application.platform == RuntimePlatform.IPhonePlayer ? def.iosId : def.androidId;
 		}
 		Debug.LogError ("Achievement: " + achievementId + " not found in definition!");
 		// Returns null for an unknown id, so callers must handle null before reporting.
