@@ -58,7 +58,7 @@ namespace Zalvevex
 
 		public static void SetEnabled(bool enabled)
 		{
-			SetState(enabled);
+			SetState?.Invoke(enabled);
 		}
 	}
 }
