@@ -36,7 +36,7 @@ namespace Zalvevex
 
         private void Awake()
         {
-            // A disabled component skips setup, leaving _renderer and _elements null.
+            // A disabled component skips setup here and runs it from Start once enabled.
             if (!enabled) return;
             _renderer = GetComponent<SkinnedMeshRenderer>();
             _transform = transform;
@@ -60,6 +60,7 @@ namespace Zalvevex
 
         private void Start()
         {
+            if (_renderer == null) Awake();
             if (!ValidateDefinition()) return;
             AppearanceManager.ItemEquipped += OnItemEquipped;
             // Marks the avatar for a first bake only when items are already worn.
@@ -164,8 +165,10 @@ namespace Zalvevex
             foreach (var bone in _renderer.bones)
             {
                 // Bind poses come from the cached T-pose rather than the current pose. A bone
-                // missing from the cache throws KeyNotFoundException.
-                bindPoses.Add(_bindPoseChached[bone] * _transform.worldToLocalMatrix);
+                // missing from the cache uses its current pose.
+                Matrix4x4 restPose;
+                if (!_bindPoseChached.TryGetValue(bone, out restPose)) restPose = bone.worldToLocalMatrix;
+                bindPoses.Add(restPose * _transform.worldToLocalMatrix);
             }
 
             // mergeSubMeshes is false, so each slot stays its own submesh, matching one material
