@@ -113,8 +113,8 @@ namespace Zalvevex
 			if (_velocity.sqrMagnitude < 0.1f && _isFailed)
 			{
 				_velocity = Vector3.zero;
-				// Snaps world height to 0 so the stopped ball rests on the ground plane.
-				_transform.position = new Vector3(_transform.position.x, 0, _transform.position.z);;
+				// Snaps local height to the kicker height so the stopped ball rests on the ground plane.
+				_transform.localPosition = new Vector3(_transform.localPosition.x, Common.Manager<KickerController>.Instance.transformCached.localPosition.y, _transform.localPosition.z);
 				_isMoving = false;
 			}
 			else
