@@ -28,6 +28,7 @@ namespace Zalvevex {
     int _clickCount;
     float _animationStartTime;
     float _bounceTime;
+    float _lastBounceTime;
     Vector3 _referencePosition;
     bool _inputDone;
     TrickState _nextState;
@@ -154,6 +155,7 @@ namespace Zalvevex {
 
     protected void DoBounce()
     {
+      _lastBounceTime = _bounceTime;
       _bouncesDone++;
 
       _timeoutTime = Time.time + BounceTrickState.timeout;
@@ -207,7 +209,7 @@ namespace Zalvevex {
       // Limits are divided by timeScale so windows stay the same length in real time when time is
       // scaled.
       float timescale = Time.timeScale; //@HACK: because the editor time is different than the state time
-      float timing = time - _bounceTime;
+      float timing = time - (_phase == Phase.waitForTimeout ? _lastBounceTime : _bounceTime);
 
       _cachedTiming = timing;
 
@@ -226,6 +228,8 @@ namespace Zalvevex {
 
         if(_bouncesDone >= _definition.BounceCount)
           TrickManager.TrickDone();
+        else if(_phase == Phase.waitForTimeout)
+          _phase = Phase.watForBounce;
         else
           _inputDone = true;
       }
@@ -244,7 +248,7 @@ namespace Zalvevex {
         return;
 
       float time = Time.time;
-      float timing = time - _bounceTime;
+      float timing = time - (_phase == Phase.waitForTimeout ? _lastBounceTime : _bounceTime);
 
       _cachedTiming = timing;
 
@@ -261,6 +265,8 @@ namespace Zalvevex {
 
         if(_bouncesDone >= _definition.BounceCount)
           TrickManager.TrickDone();
+        else if(_phase == Phase.waitForTimeout)
+          _phase = Phase.watForBounce;
         else
           _inputDone = true;
       }
