@@ -87,6 +87,12 @@ namespace Zalvevex
 
         public void ARStateChanged(bool newValue)
         {
+            // The service may outlive this component; a destroyed component compares equal to null.
+            if (this == null)
+            {
+                return;
+            }
+
             if (newValue == false)
             {
                 _camera.farClipPlane = _initialFar;
