@@ -66,6 +66,7 @@ namespace Zalvevex
         {
             _cachedMessages = new List<ChatMessage>();
             _lastUpdateCheck = new DateTime();
+            _oldMessagesDownloaded = false;
         }
 
         public List<ChatMessage> Messages
