@@ -221,7 +221,7 @@ namespace Zalvevex.Common
 
         public static bool IsCloudEmpty
         {
-            get { return storageProvider.HasKey(LAST_SYNC); }
+            get { return !storageProvider.HasKey(LAST_SYNC); }
         }
 
         public static string LastSyncDevice
