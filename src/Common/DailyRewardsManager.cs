@@ -67,7 +67,7 @@ namespace Zalvevex.Common {
     public void ResetStreak() {
       // Rewinds to the first day of the current week. RewardNum 11 → (10 / 7) * 7 + 1 = 8.
       RewardNum = ((RewardNum - 1) / 7) * 7 + 1;
-      LastRewardTime = UnbiasedTime.Instance.Now();
+      LastRewardTime = UnbiasedTime.Instance.Now().AddDays(-1);
       OnDailyRewardReady();
     }
 
