@@ -299,9 +299,15 @@ namespace Zalvevex.Common {
 
 
 		public void SavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game) {
+			// The flags clear first, even on failure, so a failed open needs a new Save or load to
+			// try again, and a callback that runs at once sees no stale request.
+			bool saving = _isSaving;
+			bool loading = _isLoading;
+			_isSaving = false;
+			_isLoading = false;
 			if (status == SavedGameRequestStatus.Success) {
                 // handle reading or writing of saved game.
-                if (_isSaving && !_isLoading) {
+                if (saving && !loading) {
 					Debug.Log("Saving Saved Games to " + game);
 
 					_syncInfo["__cloudSyncDate"] = DateTime.Now.ToOADate();
@@ -321,18 +327,18 @@ namespace Zalvevex.Common {
 					
 					((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(game, ssGameUpdateTest, SaveData(), SavedGameWritten);
 
-				} else if (!_isSaving && _isLoading) {
-		            // handle reading
-					((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, SavedGameLoaded);
+				} else if (loading) {
+		            // handle reading; a Save asked for meanwhile runs once the read is done
+					((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, (readStatus, readData) => {
+						SavedGameLoaded(readStatus, readData);
+						if (saving) {
+							Save();
+						}
+					});
 				}
 			} else {
 				Debug.LogWarning("Error opening game: " + status);
 			}
-
-			// The flags clear even on failure, so a failed open needs a new Save or load to try
-			// again.
-			_isSaving = false;
-			_isLoading = false;
 		}
 
 		public void SavedGameLoaded(SavedGameRequestStatus status, byte[] data) {
@@ -385,9 +391,9 @@ namespace Zalvevex.Common {
 		void OpenSavedFile () {
 			((PlayGamesPlatform)Social.Active).SavedGame.OpenWithManualConflictResolution("Kickerinho", GooglePlayGames.BasicApi.DataSource.ReadCacheOrNetwork, false, (resolver, original, originalData, unmerged, unmergedData) => {
 
-				// In a conflict the first copy is taken as the opened game, and the other copy is
+				// In a conflict the first copy is chosen as the opened game, and the other copy is
 				// not used.
-				SavedGameOpened(SavedGameRequestStatus.Success, original);
+				resolver.ChooseMetadata(original);
 
 			},SavedGameOpened);
 		}
