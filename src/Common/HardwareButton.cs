@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zalvevex.Common.GUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -13,24 +14,27 @@ namespace Zalvevex.Common
 		private Panel _parentPanel;
 		public static bool IsActive = true;
 		/// <summary>
-		/// Static, so the first instance on the current panel that handles a press in LateUpdate
-		/// consumes it for every other instance.
+		/// Static, keyed by key code, so the first instance on the current panel that handles a press
+		/// in LateUpdate consumes it for every other instance with that key.
 		/// </summary>
-		private static bool _pressed = false;
+		private static readonly HashSet<KeyCode> _pressedKeys = new HashSet<KeyCode>();
 		private bool _hasButton;
 		protected virtual void Awake()
 		{
 			_parentPanel = GetComponentInParent<Panel>();
 			_hasButton = (GetComponent<Button>() != null);
-			_pressed = false;
+			_pressedKeys.Remove(_buttonKeycode);
 		}
 
 		protected virtual void Update()
 		{
-			_pressed = false;
 			if (IsActive && Input.GetKeyDown(_buttonKeycode))
 			{
-				_pressed = true;
+				_pressedKeys.Add(_buttonKeycode);
+			}
+			else
+			{
+				_pressedKeys.Remove(_buttonKeycode);
 			}
 		}
 
@@ -39,9 +43,9 @@ namespace Zalvevex.Common
 		/// </summary>
 		protected virtual void LateUpdate()
 		{
-			if(_pressed && PanelManager.Current.CurrentPanel == _parentPanel)
+			if(_pressedKeys.Contains(_buttonKeycode) && PanelManager.Current.CurrentPanel == _parentPanel)
 			{
-				_pressed = false;
+				_pressedKeys.Remove(_buttonKeycode);
 				Clicked();
 			}
 		}
