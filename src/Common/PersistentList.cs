@@ -72,8 +72,8 @@ namespace Zalvevex.Common
                 if (_list == null) _list = new List<T>();
                 else _list.Clear();
 
-                // Runs backwards so RemoveAt does not skip indices; as a result the list comes out
-                // in reverse index order.
+                // Runs backwards so RemoveAt does not skip indices; entries are inserted at the front
+                // so the list keeps index order.
                 for (var i = _data.keys.Count - 1; i >= 0; i--)
                 {
                     var checkValue = PersistentStorage.GetObject<T>(_data.keys[i]);
@@ -87,7 +87,7 @@ namespace Zalvevex.Common
 
                     // Reads the object a second time; the entry added is this second read, not
                     // checkValue.
-                    _list.Add(PersistentStorage.GetObject<T>(_data.keys[i]));
+                    _list.Insert(0, PersistentStorage.GetObject<T>(_data.keys[i]));
                 }
             }
 
