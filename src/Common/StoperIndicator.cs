@@ -15,8 +15,13 @@ namespace Zalvevex.Common
 
 		void updateTimerText()
 		{
-			_minutes--;
+			_minutes = Math.Max(_minutes - 1, 0);
 			setTimerText(_minutes);
+			if (_minutes == 0)
+			{
+				_timerTask = null;
+				return;
+			}
 			// Schedules the next tick, so the display drops by one minute every 60 seconds.
 			_timerTask = Timer.InvokeDelayed(60, updateTimerText, true);
 		}
