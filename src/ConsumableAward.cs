@@ -30,26 +30,30 @@ namespace Zalvevex {
     }
 
     public override void Show(Action callback = null) {
-      // When the purchase flag is set, a second unit is granted before the normal one, and the
-      // description gets " x2".
+      // When the purchase flag is set, the amount is granted a second time before the normal one,
+      // and the description gets " x2".
       if (Common.Manager<Common.RemoveAdsManager>.Instance.MicropaymentPurchased) {
         Double();
       }
       
-      ConsumableManager.AddItem(_itemId);
+      for (int i = 0; i < _amount; i++) {
+        ConsumableManager.AddItem(_itemId);
+      }
 
       var count = ConsumableManager.ItemCount(_itemId);
-      Common.Manager<NewUnityAnalyticsManager>.Instance.AcquiredConsumable(_itemId, AcquisitionType.Soft, AcquisitionSource.Earned, 1, count);
+      Common.Manager<NewUnityAnalyticsManager>.Instance.AcquiredConsumable(_itemId, AcquisitionType.Soft, AcquisitionSource.Earned, _amount, count);
 
       SplashAnimation<Award>.CreateAndStart<OneAwardAnimation>(ShrekinhioAlertManager.Instance.oneAwardAnimationPrefab, this, callback);
     }
 
     public override void Double() {
       _isDoubled = true;
-      ConsumableManager.AddItem(_itemId);
+      for (int i = 0; i < _amount; i++) {
+        ConsumableManager.AddItem(_itemId);
+      }
         
       var count = ConsumableManager.ItemCount(_itemId);
-      Common.Manager<NewUnityAnalyticsManager>.Instance.AcquiredConsumable(_itemId, AcquisitionType.Soft, AcquisitionSource.RewardedAd, 1, count);
+      Common.Manager<NewUnityAnalyticsManager>.Instance.AcquiredConsumable(_itemId, AcquisitionType.Soft, AcquisitionSource.RewardedAd, _amount, count);
     }
 
     public override string ToString() {
