@@ -62,6 +62,11 @@ namespace Zalvevex.Endless.UI.ResultScreen.Facebook {
             _avatar.sprite = sprite;
         }
 
+        protected void OnDestroy() {
+            if (Manager<FriendsManager>.HasInstance)
+                Manager<FriendsManager>.Instance.OnAvatarsDownloaded.Remove(SetAvatarImage);
+        }
+
         private void SetScoreText(int highScore) {
             _scoreText.SetText("{0}", highScore);
         }
