@@ -65,10 +65,10 @@ namespace Zalvevex
 				return;
 			}
 
-			// hasGainedLevel reflects whether a level-up was already available before these points
-			// were added.
-			bool hasLevel = CanLevelUp;
+			// hasGainedLevel reflects whether a level-up is available once these points
+			// are added.
 			int prevExp = Points;
+			bool hasLevel = !(prevExp + additionalPoints < PointsForLevel(Level + 1));
 
 			ExpPointGainData data = new ExpPointGainData
 			{
