@@ -6,6 +6,7 @@ using UnityEngine;
 using Facebook.Unity;
 using MiniJSON;
 using System.Linq;
+using System.Globalization;
 
 namespace Zalvevex
 {
@@ -481,10 +482,14 @@ namespace Zalvevex
 				if (fbresult.ContainsKey ("birthday"))
 				{
 					var birthRaw = (string)fbresult ["birthday"];
-					// Convert.ToDateTime uses the current culture and throws on text it cannot
-					// parse.
-					year = Convert.ToDateTime (birthRaw).Year;
-					Manager<AnalyticsManager>.Instance.SetBirthYear (year);
+					// The birthday is month-first and may be partial, so it is parsed with the
+					// invariant culture. A value without a year is skipped.
+					DateTime birthDate;
+					if (DateTime.TryParseExact (birthRaw, new[] { "MM/dd/yyyy", "yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out birthDate))
+					{
+						year = birthDate.Year;
+						Manager<AnalyticsManager>.Instance.SetBirthYear (year);
+					}
 				}
             }
         }
