@@ -31,6 +31,11 @@ namespace Zalvevex.GUI
 			RefreshRequest += Refresh;
 		}
 
+		protected void OnDestroy()
+		{
+			RefreshRequest -= Refresh;
+		}
+
 		public override void SetData(BallAsset data, Transform parentTransform)
 		{
 			base.SetData(data, parentTransform);
