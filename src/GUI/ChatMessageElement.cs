@@ -93,9 +93,11 @@ namespace Zalvevex.GUI
 		{
 			_myMessage.text = msg.StrippedBody;
 			SetSentAt(_mySentAt, msg);
-			// Unlike the other-author path, this assumes the current user is found as a team
-			// member; a null result would throw here.
-			_myTitleIco.SetIcon(Manager<TeamManager>.Instance.GetTeamMember(msg.UserId).Role);
+			// As in the other-author path, the title icon is set only when the current user is
+			// found as a team member.
+			UserPersonalScore myScore = Manager<TeamManager>.Instance.GetTeamMember(msg.UserId);
+			if (myScore != null)
+				_myTitleIco.SetIcon(myScore.Role);
 			_myAuthor.text = Common.LocalizationManager.GetLocalizedText(ME_CODE);
 			_myMsgTemplate.Show();
 
