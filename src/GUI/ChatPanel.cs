@@ -145,6 +145,7 @@ namespace Zalvevex.GUI
 				_sendButton.onClick.AddListener(() => {Send();});
 
 				_messagesList.LoadView(Common.Manager<ChatManager>.Instance.Messages);
+				_messagesList.Show();
 
 
 				// The spinner stays up until older messages arrive; the no-messages hint appears
