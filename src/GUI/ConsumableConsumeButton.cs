@@ -36,6 +36,11 @@ namespace Zalvevex.GUI
 			_roundStateService.AddRoundStateListener(this);
 		}
 
+		private void OnDestroy()
+		{
+			ConsumableManager.Restored.Remove(OnConsumableRestored);
+		}
+
 		public void StateChanged(GameState prev, GameState current)
 		{
 			if (current == GameState.Endless)
