@@ -16,7 +16,7 @@ namespace Zalvevex.GUI
 
         /// <summary>
         /// Users without a team are sent to the best-scores tab. The first tab's Close is called
-        /// without a null check there.
+        /// there only when one is configured.
         /// </summary>
         protected override void OnEnable()
         {
@@ -25,7 +25,8 @@ namespace Zalvevex.GUI
             if (!Manager<TeamManager>.Instance.UserInTeam)
             {
                 SetTabActive(_bestScoresTab);
-                firstTabOpen.tab.Close();
+                if (firstTabOpen != null)
+                    firstTabOpen.tab.Close();
                 _bestScoresTab.tab.Open();
             }
             else if (firstTabOpen != null)
