@@ -46,6 +46,10 @@ namespace Zalvevex.GUI
 				QuestManager.QuestRemoved += OnQuestAddedOrRemoved;
 			}
 
+		}
+
+		private void OnEnable()
+		{
 			Opened();
 		}
 
