@@ -164,7 +164,9 @@ namespace Zalvevex.GUI {
 			if ( _isSyncing ) {
 				CloudSaveManager.SyncThisDevice( true );
 				PersistentStorage.Save( false );
-				WaitPanel.Instance.Hide();
+				if ( WaitPanel.Instance != null ) {
+					WaitPanel.Instance.Hide();
+				}
 				Refresh();
 			}
 			_isSyncing = false;
