@@ -28,7 +28,7 @@ namespace Zalvevex.GUI
 				var score2 = Convert.ToInt32(_teamsScore[1].text);
 				
 				// Slider runs 0 to 100 as team one's share; e.g. 30 and 70 give 30.
-				_slider.value = (float)score1 / (float)(score1 + score2) * 100;
+				_slider.value = (score1 + score2) != 0 ? (float)score1 / (float)(score1 + score2) * 100 : 50f;
 				
 				this.Show();	
 			}
