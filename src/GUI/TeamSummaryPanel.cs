@@ -57,6 +57,7 @@ namespace Zalvevex.GUI
 
             if (score != null)
             {
+                ShowAll();
                 _teamName.text = score.TeamName;
                 SetStars(score.Stars, score.MaxStars);
                 _rank.text = score.LeagueId.ToString();
