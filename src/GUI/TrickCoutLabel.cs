@@ -13,12 +13,14 @@ namespace Zalvevex.GUI
 	{
 		private TextMeshProUGUI _label;
 		private int ownedTricks;
+		private MetaEntity _listenerEntity;
 
 		[Inject]
 		public void Init(Contexts contexts)
 		{
 			// Registers this label as a listener entity so unlock events reach TrickUnlocked.
-			contexts.meta.CreateEntity().AddUnlockedTrickListener(this);
+			_listenerEntity = contexts.meta.CreateEntity();
+			_listenerEntity.AddUnlockedTrickListener(this);
 		}
 
 		private void Awake()
@@ -51,6 +53,11 @@ namespace Zalvevex.GUI
 		private void OnDestroy()
 		{
 			LocalizationManager.OnLanguageChange -= OnLanguageChange;
+			if (_listenerEntity != null && _listenerEntity.isEnabled)
+			{
+				_listenerEntity.Destroy();
+			}
+			_listenerEntity = null;
 		}
 
 		public void TrickUnlocked(int unlockedTricksCount)
