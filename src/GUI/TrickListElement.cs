@@ -45,6 +45,11 @@ namespace Zalvevex.GUI
 			CreateTween();
 		}
 
+		protected void OnDestroy()
+		{
+			RoundManager.Finished.Remove(OnRoundFinished);
+		}
+
 		private void CreateTween()
 		{
 			_seq = DOTween.Sequence();
