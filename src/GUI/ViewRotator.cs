@@ -53,7 +53,7 @@ namespace Zalvevex.GUI
 		{
 			// Speed is smoothed, keeping 70% of the previous value, and is tracked even while
 			// invisible so it doesn't spike when the view reappears.
-			float speed = (_transform.position.x - _prevPosition) / Time.deltaTime;
+			float speed = Time.deltaTime > 0 ? (_transform.position.x - _prevPosition) / Time.deltaTime : _prevSpeed;
 			speed = Mathf.Lerp(_prevSpeed, speed, 0.3f);
 			_prevSpeed = speed;
 			_prevPosition = _transform.position.x;
@@ -64,7 +64,7 @@ namespace Zalvevex.GUI
 
 			// At rest the angle is the source angle; at _maxSpeed it has moved _deltaAngle toward
 			// the motion, signed by direction. Speeds over _maxSpeed extrapolate past that.
-			Vector3 angle = _rotationAxes * Mathf.Lerp(_scrAngle, _scrAngle - _deltaAngle, Mathf.Abs(speed)/_maxSpeed) * Mathf.Sign(speed);
+			Vector3 angle = _rotationAxes * Mathf.Lerp(_scrAngle, _scrAngle - _deltaAngle * Mathf.Sign(speed), Mathf.Abs(speed)/_maxSpeed);
 			Vector3 euler = _transform.localEulerAngles;
 			// Components off the rotation axes keep the transform's current euler values.
 			angle.x += euler.x * (1.0f - _rotationAxes.x);
