@@ -66,7 +66,7 @@ namespace Zalvevex
         {
             var result = UnbiasedTime.Instance.Now();
             //if max amount was not reached, calculate updated added time
-            if (addedAwards < _config.freeAwardsConfig.maxNumberOfAwards)
+            if (_contexts.meta.freeAwardsCounter.value < _config.freeAwardsConfig.maxNumberOfAwards)
             {
                 var timeWasAddedInMs = _config.freeAwardsConfig.periodRequiredToAddOneAward * 1000f * addedAwards;
                 result = _contexts.meta.freeAwardsAddedTime.value.Add(System.TimeSpan.FromMilliseconds(timeWasAddedInMs));
