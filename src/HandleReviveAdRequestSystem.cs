@@ -54,6 +54,7 @@ namespace Zalvevex
             // Only a completed ad confirms; a skipped or failed ad falls into Reject.
             if (isSuccess)
             {
+                _contexts.meta.flagReviveAdRequest = false;
                 _contexts.meta.ReplaceReviveState(ReviveState.Confirmed);
             }
             else
