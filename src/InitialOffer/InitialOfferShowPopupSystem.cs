@@ -95,7 +95,7 @@ namespace Zalvevex.InitialOffer
         private void OnClick()
         {
             // A failed or skipped ad grants nothing and keeps the reminder state.
-            _adFlowController.RequestRewardedAd("default", succeded =>
+            _adFlowController.RequestRewardedAd("InitialOffer", succeded =>
             {
                 if (succeded)
                 {
