@@ -151,7 +151,7 @@ namespace Zalvevex {
       _agent.Warp(_transform.position);
       _agent.ResetPath();
       _agent.SetDestination(moveTo);
-      while((_transform.position - moveTo).sqrMagnitude > _agent.stoppingDistance * _agent.stoppingDistance) {
+      while(!_service.IsAR && (_transform.position - moveTo).sqrMagnitude > _agent.stoppingDistance * _agent.stoppingDistance) {
         Move(_agent.desiredVelocity);
         yield return null;
       }
