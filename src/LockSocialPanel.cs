@@ -101,6 +101,11 @@ public class LockSocialPanel : MonoBehaviour, INetworkStatusListener, Zalvevex.I
     _levelDescription.text = string.Format(LocalizationManager.GetLocalizedText(LOCK_SOCIAL_PANEL_DESCRIPTION), _config.unlockLevel);    
   }
 
+  private void OnDestroy()
+  {
+    LocalizationManager.OnLanguageChange -= SetupText;
+  }
+
   public void NetworkStatusChanged(NetworkStatus current)
   {    
     ShowLock(_isOpen);
