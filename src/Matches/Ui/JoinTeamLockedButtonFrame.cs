@@ -75,6 +75,11 @@ namespace Zalvevex.Matches.Ui
             _canvasGroup.blocksRaycasts = false;
         }
 
+        private void OnDestroy()
+        {
+            LocalizationManager.OnLanguageChange -= SetupText;
+        }
+
         private void SetupText()
         {
            // The localized text is expected to hold a {0} placeholder, which receives the unlock
