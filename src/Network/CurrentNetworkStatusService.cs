@@ -18,8 +18,9 @@ namespace Zalvevex.Network
 
 		private void ChangeTeamServiceAvailable(bool currentlyCreatingMatches)
 		{
-			// Assumes a current status already exists. If it does not, this access will fail.
-			NetworkStatus status = _contexts.meta.currentNetworkStatus.status;
+			// Starts from the current status if one exists. Otherwise the team server has just
+			// answered, so the internet and the server count as available.
+			NetworkStatus status = HasNetworkStatus() ? _contexts.meta.currentNetworkStatus.status : new NetworkStatus { InternetConnectionAvailable = true, ServerAvailable = true };
 			_contexts.meta.ReplaceCurrentNetworkStatus(new NetworkStatus()
 			{
 				InternetConnectionAvailable = status.InternetConnectionAvailable,
