@@ -16,14 +16,13 @@ namespace Zalvevex.Network
 
 		protected override ICollector<MetaEntity> GetTrigger(IContext<MetaEntity> context)
 		{
-			// Also fires on removal, when reading poorNetwork would fail because the component is
-			// gone.
+			// Also fires on removal; the filter drops that, since poorNetwork is gone then.
 			return context.CreateCollector(MetaMatcher.PoorNetwork.AddedOrRemoved());
 		}
 
 		protected override bool Filter(MetaEntity entity)
 		{
-			return true;
+			return entity.hasPoorNetwork;
 		}
 
 		protected override void Execute(List<MetaEntity> entities)
