@@ -73,7 +73,8 @@ namespace Zalvevex
                 speed = TrickSpeed.Slow
             };
 
-            tricks.Add(GetTrick(def, parameters, def));
+            parameters = GetTrick(def, parameters, def);
+            tricks.Add(parameters);
             for (int i = 1; i < numberTricks; ++i)
             {
                 TrickParameters nextTrick = Evaluate(def, parameters);
