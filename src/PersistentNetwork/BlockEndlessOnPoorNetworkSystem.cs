@@ -35,19 +35,20 @@ namespace Zalvevex.PersistentNetwork
 
         protected override void Execute(List<RequestsEntity> entities)
         {
-            // Only the first collected request is examined. Any others in the same batch pass
-            // through.
-            RequestsEntity entity = entities[0];
-            // Requests made while already in endless mode are let through, so a player inside
-            // endless can still leave.
-            if (
-                entity.hasGameStateChangeRequest &&
-                _contexts.meta.gameState.current == GameState.Endless
-            ) return;
-
-            if (_contexts.meta.hasPoorNetwork && _contexts.meta.poorNetwork.isPoor)
+            // Every collected request in the batch is examined.
+            foreach (RequestsEntity entity in entities)
             {
-                entity.flagDestroy = true;
+                // Requests made while already in endless mode are let through, so a player inside
+                // endless can still leave.
+                if (
+                    entity.hasGameStateChangeRequest &&
+                    _contexts.meta.gameState.current == GameState.Endless
+                ) continue;
+
+                if (_contexts.meta.hasPoorNetwork && _contexts.meta.poorNetwork.isPoor)
+                {
+                    entity.flagDestroy = true;
+                }
             }
         }
     }
