@@ -11,6 +11,6 @@ public class PlatformDependentLabel : MonoBehaviour {
 
 	private void Awake() {
 		_localize = GetComponent<LocalizeLabel>();
-		_localize.SetLocalizedText(androidLabel);
+		_localize.SetLocalizedText(Application.platform == RuntimePlatform.IPhonePlayer ? iosLabel : androidLabel);
 	}
 }
