@@ -11,6 +11,6 @@ public class PlatformDependentSprite : MonoBehaviour {
 
 	private void Awake() {
 		_image = GetComponent<Image>();
-		_image.sprite = androidSprite;
+		_image.sprite = Application.platform == RuntimePlatform.IPhonePlayer ? iosSprite : androidSprite;
 	}
 }
