@@ -23,6 +23,11 @@ public class PointAwardedParticle : MonoBehaviour, IGameRestart
 		PointBuff.PointAwarded -= PointAwarded;
     }
 
+    void OnDestroy()
+    {
+        PointBuff.PointAwarded -= PointAwarded;
+    }
+
     void PointAwarded()
     {
         for (int i = 0; i < _particles.Length; i++)
