@@ -76,9 +76,9 @@ namespace Zalvevex
         }
 
         private void UpdateVersionInfo() {
-            // Starts from an empty fallback, so when the key is absent the result comes from
-            // IsCurrentVersionSupported on that fallback.
-            string lastSupportedVersion = string.Empty;
+            // Starts from the current version as fallback, so when the key is absent the current
+            // version counts as supported.
+            string lastSupportedVersion = Application.version;
             SetString(ref lastSupportedVersion, "checkVersion.lastSupportedVersion.android");
             // Replaced on every remote update, so listeners on VersionInfo react to each new
             // minimum.
