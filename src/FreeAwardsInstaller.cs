@@ -57,5 +57,19 @@ namespace Zalvevex
         {
             _contexts.meta.CreateEntity().AddFreeAwardsListener(listener);
         }
+
+        /// <summary>
+        /// Removes every registration of this listener.
+        /// </summary>
+        public void RemoveFreeAwardsListener(IFreeAwardsListener listener)
+        {
+            foreach (var entity in _contexts.meta.GetGroup(MetaMatcher.FreeAwardsListener).GetEntities())
+            {
+                if (entity.freeAwardsListener.listener == listener)
+                {
+                    entity.Destroy();
+                }
+            }
+        }
     }
 }

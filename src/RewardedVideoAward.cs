@@ -54,6 +54,11 @@ namespace Zalvevex
             InvokeRepeating("UpdateTimeLeft", 1, 1);
         }
 
+        private void OnDestroy()
+        {
+            _freeAwardsService.RemoveFreeAwardsListener(this);
+        }
+
         private void UpdateTimeLeft()
         {
             // The countdown is only refreshed while below the cap; at the cap the label keeps its
