@@ -283,12 +283,13 @@ namespace Zalvevex {
 
     /// <summary>
     /// Wraps the caller's handler so the team is replaced and listeners told after every promote,
-    /// demote or kick; the result is stored even when the request failed.
+    /// demote or kick; the result is stored only when the request succeeded.
     /// </summary>
     private RequestRunner.RequestFinishedHandler<Team> UserSettingsChangedCallback(Action<string, Team> callback) {
       return (error, result) => {
         callback(error, result);
-        UserTeam = result;
+        if (string.IsNullOrEmpty(error))
+          UserTeam = result;
         TeamUpdated();
         _teamService.TeamStateUpdated();
       };
