@@ -61,6 +61,11 @@ namespace Zalvevex
             // sequence.
             StopActualAnimation(false);
 
+            if (clickable != null)
+            {
+                clickable.clicked = null;
+            }
+
             base.StopAnimation(runCallback);
         }
 
