@@ -27,7 +27,7 @@ namespace Zalvevex.UI {
 		private TextMeshProUGUI _buttonText;
 
 		/// <summary>
-		/// Subscribed once in Start and removed only in OnGameRestart, so disabling the object does
+		/// Subscribed once in Start and removed in OnGameRestart or OnDestroy, so disabling the object does
 		/// not stop updates.
 		/// </summary>
 		private void Start() {
@@ -50,12 +50,17 @@ namespace Zalvevex.UI {
 			Manager<TeamManager>.Instance.TeamUpdated -= BeActive;
 		}
 
+		private void OnDestroy() {
+			if (Manager<UserManager>.HasInstance) Manager<UserManager>.Instance.UserUpdated -= BeActive;
+			if (Manager<TeamManager>.HasInstance) Manager<TeamManager>.Instance.TeamUpdated -= BeActive;
+		}
+
 		/// <summary>
-		/// When nobody is logged in this returns before any check, so the button keeps whatever
-		/// state it last had.
+		/// When nobody is logged in and log-in is not required this returns before any check, so the
+		/// button keeps whatever state it last had.
 		/// </summary>
 		private void BeActive() {
-			if(!Manager<UserManager>.Instance.IsLoggedIn) {
+			if(!Manager<UserManager>.Instance.IsLoggedIn && !requirements.Contains(REQUIREMENT.LOG_IN)) {
 				return;
 			}
 			// Only one failing requirement is reported, in the order team-empty, Facebook,
