@@ -23,6 +23,11 @@ public class CoinAwardedParticle : MonoBehaviour, IGameRestart
 		CoinBuff.CoinAwarded -=CoinAwarded;
     }
 
+    void OnDestroy()
+    {
+        CoinBuff.CoinAwarded -= CoinAwarded;
+    }
+
     void CoinAwarded()
     {
         for (int i = 0; i < _particles.Length; i++)

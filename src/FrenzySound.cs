@@ -28,6 +28,11 @@ namespace Zalvevex
              FocusManager.FrenzyLevelIncreased.Remove(PlayHit);
         }
 
+        void OnDestroy()
+        {
+            FocusManager.FrenzyLevelIncreased.Remove(PlayHit);
+        }
+
         #endregion
 
         #region Event Handlers

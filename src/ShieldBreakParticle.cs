@@ -26,6 +26,11 @@ public class ShieldBreakParticle : MonoBehaviour, IGameRestart
 		// Unsubscribes on restart, so the static event does not keep calling a destroyed instance.
 		LifeConsumable.LifeLost -= HandleConsumed;
     }
+
+    void OnDestroy()
+    {
+        LifeConsumable.LifeLost -= HandleConsumed;
+    }
     #endregion
 
     void HandleConsumed(int level)
