@@ -79,6 +79,11 @@ namespace Zalvevex.GUI
 			DoClose();
 		}
 
+		private void OnDestroy()
+		{
+			LocalizationManager.OnLanguageChange -= OnLanguageChanged;
+		}
+
 		private void OnLanguageChanged()
 		{
 			// The Body category shows a fixed "character" title, so the element label is parked

@@ -22,6 +22,11 @@ namespace Zalvevex.GUI
 			LocalizationManager.OnLanguageChange += SetText;
 		}
 
+		private void OnDestroy()
+		{
+			LocalizationManager.OnLanguageChange -= SetText;
+		}
+
 		public override void SetData(QuestImplementation questImpl, Transform parentTransform)
 		{
 			base.SetData(questImpl, parentTransform);
