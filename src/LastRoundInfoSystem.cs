@@ -5,14 +5,13 @@ using System.Collections.Generic;
 namespace Zalvevex {
     public class LastRoundInfoSystem : InjectableFeature {
         public LastRoundInfoSystem(Contexts contexts, GameConfig config) : base("Last Round Info System System") {
-            Add(new MyNamespace.UpdateWasLastRoundOnboardingSystem(contexts));
+            Add(new UpdateWasLastRoundOnboardingSystem(contexts));
         }
     }
 }
 
 
-namespace MyNamespace {
-    using Zalvevex;
+namespace Zalvevex {
     /// <summary>
     /// When a round returns to Idle, records whether the new trick tutorial was present, for the
     /// next round to read.
