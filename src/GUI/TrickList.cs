@@ -34,7 +34,7 @@ namespace Zalvevex.GUI
 			var tricksSorted =
 				from def in Manager<TrickManager>.Instance.TrickDefinitions
 				where def.TrickItem != null
-				select new nl<Trick, int>(def.TrickItem, def.TrickItem.RequiredLevel)
+				select new ItemWithLevel<Trick, int>(def.TrickItem, def.TrickItem.RequiredLevel)
 				into x
 				orderby x.level
 				select x.item;
