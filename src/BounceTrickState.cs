@@ -54,7 +54,7 @@ namespace Zalvevex {
       _animationStartTime = _bounceTime - _definition.BounceTimings[0];
 
       // Indicator window: early limit, ±25 ms perfect zone, then the late timeout.
-      Contexts.sharedInstance.meta.ReplaceCurrentTrickTimings(_bounceTime - BounceTrickState.inputTolerance, _bounceTime - 0.025f, _bounceTime + 0.025f, _bounceTime + BounceTrickState.timeout);
+      Contexts.sharedInstance.meta.ReplaceCurrentTrickTimings(_bounceTime - BounceTrickState.inputTolerance, _bounceTime - RoundManager.perfectTiming, _bounceTime + RoundManager.perfectTiming, _bounceTime + BounceTrickState.timeout);
     }
 
     public override void OnUpdate()

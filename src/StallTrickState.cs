@@ -144,7 +144,7 @@ namespace Zalvevex {
       {
         _buttonDown = true;
         _buttonDownTime = Time.time;
-        Contexts.sharedInstance.meta.ReplaceCurrentTrickTimings(_releaseTime - StallTrickState.tolerance, _releaseTime - 0.025f, _releaseTime + 0.025f, _releaseTime + StallTrickState.tolerance + StallTrickState.toleranceBias);
+        Contexts.sharedInstance.meta.ReplaceCurrentTrickTimings(_releaseTime - StallTrickState.tolerance, _releaseTime - RoundManager.perfectTiming, _releaseTime + RoundManager.perfectTiming, _releaseTime + StallTrickState.tolerance + StallTrickState.toleranceBias);
 
         // Held
         RoundManager.OnStallTrickSnap.Invoke(_parameters.side);
