@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 public class HostSettings
 {
     public string dataFolder = "PersistentData";      // behind PlayerPrefs and the saved games
-    public int serverPort = 5055;                     // the game server stand-in, on 127.0.0.1
+    public int serverPort = GameServer.GameServerStandIn.DefaultPort; // the game server stand-in, on 127.0.0.1
     public string remoteSettingsFile = "remote-settings.json";
     public string localUserId = "local-user";         // the user that sign-in answers for
     public string localUserName = "Local Player";
