@@ -184,7 +184,7 @@ namespace Tests
         [InlineData(false, 5, 9, 1, 1, 5, "local")]
         public void CloudAndLocalValuesMergeByMaximumOrVersion(bool max, int local, int remote, int localVersion, int remoteVersion, int merged, string text)
         {
-            IMerger merger = max ? (IMerger)new MaxMerger() : new DefaultMerger();
+            IMerger merger = max ? new MaxMerger() : new DefaultMerger();
             Assert.Equal(merged, merger.MergeInt(local, remote, localVersion, remoteVersion));
             Assert.Equal(merged, merger.MergeFloat(local, remote, localVersion, remoteVersion));
             Assert.Equal(text, merger.MergeString("local", "remote", localVersion, remoteVersion));

@@ -25,9 +25,8 @@ namespace UnityEngine
             var asset = FromFile(path, systemTypeInstance);
             if (asset != null) return asset;
             if (File.Exists(FileOf(path))) return null;
-            var t = systemTypeInstance;
-            if (t == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(t) || typeof(MonoBehaviour).IsAssignableFrom(t)) return null;
-            return Placeholder(path, t);
+            if (systemTypeInstance == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance) || typeof(MonoBehaviour).IsAssignableFrom(systemTypeInstance)) return null;
+            return Placeholder(path, systemTypeInstance);
         }
 
         public static T[] LoadAll<T>(string path) where T : Object => Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o);

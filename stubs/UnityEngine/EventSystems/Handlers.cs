@@ -30,10 +30,10 @@ namespace UnityEngine.EventSystems
             var handlers = new List<T>();
             foreach (var c in target.GetComponents<Component>())
             {
-                if (!(c is T)) continue;
+                if (!(c is T handler)) continue;
                 var b = c as Behaviour;
                 if (b != null && !b.isActiveAndEnabled) continue;
-                handlers.Add((T)(object)c);
+                handlers.Add(handler);
             }
             foreach (var h in handlers)
             {
