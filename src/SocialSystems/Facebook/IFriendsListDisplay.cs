@@ -8,6 +8,7 @@ namespace Zalvevex.SocialSystems.Facebook
 {
     /// <summary>
     /// Receives the rebuilt friends list each time a request returns to Idle.
+    /// Receives a whole list each call, not the entries that were added or removed.
     /// </summary>
     public interface IFriendsListDisplay
     {
