@@ -43,8 +43,8 @@ namespace Zalvevex
                 var value = entity.experienceChange.value;
                 // Rounded per entity: 175 with 0.1 buff adds 18, giving 193.
                 value += Mathf.RoundToInt(value * buffValue);
-                // The replace re-collects the entity for this system; it then multiplies again, so
-                // buffs stack on each execution.
+                // The replace re-collects the entity for this system, but the entity is destroyed
+                // in the same frame, so the buff is applied once.
                 entity.ReplaceExperienceChange(value);
             }
         }

@@ -63,7 +63,7 @@ namespace Zalvevex.GUI
 			}
 
 			// At rest the angle is the source angle; at _maxSpeed it has moved _deltaAngle toward
-			// the motion, signed by direction. Speeds over _maxSpeed extrapolate past that.
+			// the motion, signed by direction. Speeds over _maxSpeed keep that angle, as Lerp clamps.
 			Vector3 angle = _rotationAxes * Mathf.Lerp(_scrAngle, _scrAngle - _deltaAngle * Mathf.Sign(speed), Mathf.Abs(speed)/_maxSpeed);
 			Vector3 euler = _transform.localEulerAngles;
 			// Components off the rotation axes keep the transform's current euler values.
