@@ -84,6 +84,29 @@ namespace Tests
             Assert.Equal(2, FocusManager.FrenzyMultiplier);
         }
 
+        // A tap inside the late window of a bounce that is not the trick's last counts for that bounce.
+        [Fact]
+        public void ALateTapAfterAnEarlierBounceOfATrickCountsForThatBounce()
+        {
+            Boot();
+            Object.FindObjectOfType<Zenject.SceneContext>().Container.Resolve<TricksService>().UnlockTrick(TrickManager.GetDefinition("DoubleKick").TrickHash);
+            var made = new List<string>();
+            RoundManager.TrickMade.Add(m => made.Add(m.state.Definition.Id));
+            EnterEndlessAndStartRound();
+            for (int i = 0; i < 200 && TrickManager.CurrentState.Definition.Id != "DoubleKick" && Round == RoundState.Running; i++)
+            {
+                PlayTrick();
+            }
+            Assert.True(TrickManager.CurrentState is BounceTrickState && TrickManager.CurrentState.Definition.Id == "DoubleKick", string.Join(",", made) + " " + Round + " " + RoundManager.LastFailReason);
+
+            PlayTrick(2);
+            PlayTrick();
+            Do("wait 10");
+
+            Assert.True(Round == RoundState.Running, RoundManager.LastFailReason.ToString());
+            Assert.Equal("DoubleKick", made.Last());
+        }
+
         // J40: achievements go to the signed-in platform under their platform ids.
         [Fact]
         public void LevelAndFrenzyAchievementsAreReportedToTheSignedInPlatform()
@@ -102,6 +125,13 @@ namespace Tests
 
             Assert.Contains("android.level5", UnityEngine.SocialPlatforms.Local.ReportedProgress.Keys);
             Assert.Contains("android.frenzy2", UnityEngine.SocialPlatforms.Local.ReportedProgress.Keys);
+
+            UnityEngine.SocialPlatforms.Local.ReportedProgress.Clear();
+            Boot(device: new HostSettings.Device { platform = RuntimePlatform.IPhonePlayer });
+            Do("LevelUpTo 5");
+            Do("wait 30");
+            Assert.Contains("ios.level5", UnityEngine.SocialPlatforms.Local.ReportedProgress.Keys);
+            Assert.DoesNotContain("android.level5", UnityEngine.SocialPlatforms.Local.ReportedProgress.Keys);
         }
 
         // Coins: tricks x scPerTrick + score x scPerScore; experience: tricks x expPerEndlessTrick +
