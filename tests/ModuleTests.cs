@@ -66,6 +66,13 @@ namespace Tests
             Assert.True(manager.IsTransitionValid(manager.startState, basicKick));
             // With every other trick locked, the random strategy can only repeat BasicKick.
             Assert.All(RandomStateStrategy.Generate(300), p => Assert.Equal(basicKick.TrickHash, p.trickHash));
+            // A trick that always switches sides: each trick in the sequence is on the other side of the one before.
+            var sideSwitch = typeof(TrickDefinition).GetField("_sideSwitchChance", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            var chance = sideSwitch.GetValue(basicKick);
+            sideSwitch.SetValue(basicKick, 1f);
+            var sides = RandomStateStrategy.Generate(3).Select(p => p.side).ToList();
+            sideSwitch.SetValue(basicKick, chance);
+            Assert.Equal(new[] { TrickSide.Right, TrickSide.Left, TrickSide.Right }, sides);
 
             Resolve<TricksService>().UnlockTrick(neckStall.TrickHash);
             Assert.True(manager.IsTransitionValid(manager.startState, neckStall));
