@@ -231,14 +231,21 @@ namespace Tests
         }
 
         // J53: remote settings (copied into the config) naming a last supported version above this one
-        // stop the boot with the update popup; its button opens the store page and quits.
+        // stop the boot with the update popup; its button opens the store page and quits. Settings with
+        // no version at all leave this version supported: the boot goes through with no popup.
         [Fact]
         public void AnOutdatedVersionStopsTheBootAndItsPopupOpensTheStoreAndQuits()
         {
             var folder = NewFolder();
             var file = Path.Combine(folder, "remote-settings.json");
+            var settings = new HostSettings { dataFolder = folder, remoteSettingsFile = file, maxBootFrames = 600, device = new HostSettings.Device { deviceId = Path.GetFileName(folder) } };
+            File.WriteAllText(file, "{ \"reviveTrickTreshold\": 3 }");
+            GameHost.Boot(settings);
+            Assert.False(Booting);
+            Assert.Empty(NativePopup.Shown);
+
             File.WriteAllText(file, "{ \"checkVersion.lastSupportedVersion.android\": \"9.2.0\", \"reviveTrickTreshold\": 3 }");
-            GameHost.Boot(new HostSettings { dataFolder = folder, remoteSettingsFile = file, maxBootFrames = 600, device = new HostSettings.Device { deviceId = Path.GetFileName(folder) } });
+            GameHost.Boot(settings);
 
             Assert.True(Booting);
             Assert.Equal(3, GameConfig.Instance.reviveConfig.trickTreshold);
