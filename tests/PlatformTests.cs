@@ -287,6 +287,24 @@ namespace Tests
             Assert.True(Manager<UserManager>.Instance.IsLoggedIn);
         }
 
+        // J54: on a poor network the main menu's Play and any round start are dropped, even two requests in one frame.
+        [Fact]
+        public void OnAPoorNetworkRequestsToPlayAreDropped()
+        {
+            Boot();
+            Meta.ReplaceOnboardingState(OnboardingState.Done);
+            ToMainMenu();
+            Meta.ReplacePoorNetwork(true);
+            Do("click PlayButton");
+            Do("wait 30");
+            Assert.Equal(GameState.MainMenu, Meta.gameState.current);
+
+            Contexts.sharedInstance.requests.isRoundStartRequest = true;
+            Contexts.sharedInstance.requests.ReplaceGameStateChangeRequest(GameState.Endless);
+            Do("wait 30");
+            Assert.Equal(GameState.MainMenu, Meta.gameState.current);
+        }
+
         // J55 (and J51's reset): every console command runs with plausible arguments (the match alerts
         // need the player's team); ResetGame's cleared save is what the cloud-sync command's restart loads.
         [Fact]
