@@ -149,7 +149,7 @@ namespace Tests
         }
 
         // J37: a team is found and joined from the Social page (a friend's private one refuses), the join reward comes once;
-        // a leader promotes, demotes and kicks from a member's details, and leaves.
+        // a leader promotes, demotes and kicks from a member's details, and leaves; a refused kick keeps his team.
         [Fact]
         public void ATeamIsJoinedFromTheSearchAPrivateOneRefusesAndALeaderManagesItsMembers()
         {
@@ -211,6 +211,19 @@ namespace Tests
             Do("click ModalButton(Clone)");
             Do("wait 10");
             Assert.Equal(new[] { me }, teams.UserTeam.Scores.Select(m => m.UserId));
+
+            // A kick the server refuses (the member left meanwhile) leaves the leader in his team.
+            CloseModals();
+            Post("TeamService/JoinTeam", new { token = "device-b", teamId = teams.CurrentTeamId });
+            EnterMenuAgain();
+            Do("click Member" + b);
+            Do("wait 10");
+            Post("TeamService/LeaveTeam", new { token = "device-b", teamId = teams.CurrentTeamId });
+            Do("click KickButton");
+            Do("click ModalButton(Clone)");
+            Do("wait 10");
+            Assert.Contains(LocalizationManager.GetLocalizedText("server_error.SERVER_ERROR"), ModalTexts());
+            Assert.Equal(("Kickers", true), (teams.UserTeam?.Name, teams.UserInTeam));
         }
 
         // J37: creating a team: a player who never set a name (the tutorial's way into the menu) is asked for one first;
