@@ -127,6 +127,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ReviveByAdCanBeWatchedForBothRevivesOfARound()
+        {
+            Boot();
+            EnterEndlessAndStartRound();
+            PlayTricks(11);
+            for (int revive = 0; revive < 2; revive++)
+            {
+                Miss();
+                Do("wait 120");
+                Assert.Equal(RoundState.Stopped, Round);
+                var click = Do("click ReviveAdButton");
+                Assert.False(click.StartsWith("no "), click);
+                Do("wait 120");
+                Assert.Equal(ReviveState.Countdown, Meta.reviveState.current);
+                Do("tap left");
+                Assert.Equal(RoundState.Running, Round);
+                PlayTrick();
+            }
+        }
+
+        [Fact]
         public void WithoutEnoughGemsTheReviveOfferLeadsToTheGemShopPopupAndNoRevive()
         {
             Boot();
