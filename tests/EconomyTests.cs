@@ -213,6 +213,10 @@ namespace Tests
             Reenter(5);
             Click("ContinueStreakCloseButton");
             Assert.Equal(1, daily.RewardNum);
+            Reenter(5);
+            Click("DailyRewardsClaimButton");
+            Assert.Equal(2, daily.RewardNum);
+            Assert.Equal(100 + 250 + 100, CurrencyManager.Coins);
         }
 
         // A gift is added every period up to the cap; with none waiting it cannot be clicked, one with a gift opens a pack.
