@@ -346,6 +346,40 @@ namespace Tests
             Assert.False(Shown("ChatAchtung"));
         }
 
+        [Fact]
+        public void MyOwnChatMessagesAreListedAgainAfterLeavingAndRejoiningTheTeam()
+        {
+            OtherPlayer("device-b", "Bee");
+            Post("TeamService/CreateTeam", new { token = "device-b", teamName = "Talkers" });
+            EnterMenu("Kicker One", social: true);
+            for (int join = 0; join < 2; join++)
+            {
+                Do("type FindTeamInput tal");
+                Do("click FindTeamButton");
+                Do("wait 10");
+                Do("click FoundTeam(Clone)");
+                Do("wait 10");
+                CloseModals();
+                CloseAlerts();
+                Do("wait " + (int)(ChatManager.DownloadMessagesInterval * 60 + 30));
+                Do("click ChatTabButton");
+                if (join == 0)
+                {
+                    Do("type ChatInput hello team");
+                    Do("click ChatSendButton");
+                    Do("wait 10");
+                    Do("click TeamTabButton");
+                    Do("click Member" + Manager<UserManager>.Instance.UserId);
+                    Do("wait 10");
+                    Do("click LeaveTeamButton");
+                    Do("wait 10");
+                    Assert.False(Manager<TeamManager>.Instance.UserInTeam);
+                    CloseModals();
+                }
+            }
+            Assert.Equal(new[] { "hello team" }, Rows("ChatMessage(Clone)", "MyMessage/Message"));
+        }
+
         // J39: a teammate's messages before and after my own are each listed once.
         [Fact]
         public void ChatMessagesAroundMyOwnAreListedOnce()
