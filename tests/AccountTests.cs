@@ -17,7 +17,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    // The online jobs (J34-J39) through the host's screens, each test on a fresh game server stand-in;
+    // The online features through the host's screens, each test on a fresh game server stand-in;
     // other players are other devices posting to the server directly.
     [Collection("Engine")]
     public class AccountTests : IDisposable
@@ -33,7 +33,7 @@ namespace Tests
 
         public void Dispose() => GameHost.ShutDown();
 
-        // J34: the first screen asks for a name: too short can't be sent, a taken one is refused with the server's word.
+        // The first screen asks for a name: too short can't be sent, a taken one is refused with the server's word.
         [Fact]
         public void ANameIsValidatedThenSetOnTheServerAndATakenOneIsRefused()
         {
@@ -61,7 +61,7 @@ namespace Tests
                 (Text("UserName"), Text("UserIdLabel"), Text("VersionLabel")));
         }
 
-        // J34 with the server gone: the name isn't set, the entry comes back, and works once the server is back.
+        // With the server gone: the name isn't set, the entry comes back, and works once the server is back.
         [Fact]
         public void WithTheServerDownTheNameFailsAndTheEntryComesBack()
         {
@@ -80,7 +80,7 @@ namespace Tests
             Assert.Equal(("Offline One", GameState.MainMenu), (Manager<UserManager>.Instance.UserName, Meta.gameState.current));
         }
 
-        // J35: the account panel's connect button; the first connect's reward reaches the wallet once.
+        // The account panel's connect button; the first connect's reward reaches the wallet once.
         [Fact]
         public void ConnectingFacebookSendsTheIdAndGivesTheFirstConnectRewardOnce()
         {
@@ -102,7 +102,7 @@ namespace Tests
             Assert.Equal(rewarded, (CurrencyManager.Coins, CurrencyManager.Gems));
         }
 
-        // J36: friends (the Facebook stand-in's friend ids) with their high scores on the Social page and after a round.
+        // Friends (the Facebook stand-in's friend ids) with their high scores on the Social page and after a round.
         [Fact]
         public void FacebookFriendsHighScoresAreListedOnTheSocialPageAndAfterARound()
         {
@@ -126,7 +126,7 @@ namespace Tests
             Assert.StartsWith("no button", Do("click ResultConnectFacebookButton"));
         }
 
-        // J35, J36: the Facebook login is kept on the device: started again, the player is still connected and his friends are listed.
+        // The Facebook login is kept on the device: started again, the player is still connected and his friends are listed.
         [Fact]
         public void AConnectedPlayerIsStillConnectedAtTheNextStart()
         {
@@ -148,7 +148,7 @@ namespace Tests
             Assert.Equal(new[] { "Best", "Kicker One" }, Rows("FriendRow(Clone)", "Name"));
         }
 
-        // J37: a team is found and joined from the Social page (a friend's private one refuses), the join reward comes once;
+        // A team is found and joined from the Social page (a friend's private one refuses), the join reward comes once;
         // a leader promotes, demotes and kicks from a member's details, and leaves; a refused kick keeps his team.
         [Fact]
         public void ATeamIsJoinedFromTheSearchAPrivateOneRefusesAndALeaderManagesItsMembers()
@@ -226,7 +226,7 @@ namespace Tests
             Assert.Equal(("Kickers", true), (teams.UserTeam?.Name, teams.UserInTeam));
         }
 
-        // J37: creating a team: a player who never set a name (the tutorial's way into the menu) is asked for one first;
+        // Creating a team: a player who never set a name (the tutorial's way into the menu) is asked for one first;
         // a taken team name is refused by the server and nothing is paid.
         [Fact]
         public void CreatingATeamAsksForANameFirstAndATakenTeamNameIsRefusedUnpaid()
@@ -260,7 +260,7 @@ namespace Tests
             Assert.Equal((false, coins), (Manager<TeamManager>.Instance.UserInTeam, CurrencyManager.Coins));
         }
 
-        // J37: a player without a name creates a team: the name prompt closes back onto the main menu, not a blank one.
+        // A player without a name creates a team: the name prompt closes back onto the main menu, not a blank one.
         [Fact]
         public void ANamelessPlayerCreatingATeamIsBackOnTheMainMenu()
         {
@@ -282,7 +282,7 @@ namespace Tests
             Assert.Contains("PlayTabButton", Do("screen"));
         }
 
-        // J38: the round's score goes to the team's match on the match frames; at the match's end the match alert shows.
+        // The round's score goes to the team's match on the match frames; at the match's end the match alert shows.
         [Fact]
         public void ARoundsScoreGoesToTheTeamsMatchAndTheMatchEndShowsTheMatchAlert()
         {
@@ -316,7 +316,7 @@ namespace Tests
             Assert.NotNull(Object.FindObjectOfType<MatchAlertAnimation>());
         }
 
-        // J39: the chat tab: an empty message isn't sent, a message is, and a teammate's is read back with the tab's mark.
+        // The chat tab: an empty message isn't sent, a message is, and a teammate's is read back with the tab's mark.
         [Fact]
         public void ChatMessagesAreSentAndTeammatesMessagesReadBack()
         {
@@ -380,7 +380,7 @@ namespace Tests
             Assert.Equal(new[] { "hello team" }, Rows("ChatMessage(Clone)", "MyMessage/Message"));
         }
 
-        // J39: a teammate's messages before and after my own are each listed once.
+        // A teammate's messages before and after my own are each listed once.
         [Fact]
         public void ChatMessagesAroundMyOwnAreListedOnce()
         {

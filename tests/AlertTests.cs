@@ -7,7 +7,7 @@ using static Tests.GameRun;
 
 namespace Tests
 {
-    // The game's alert chain through the host's alert prefabs (J18 level-up, J20 awards).
+    // The game's alert chain through the host's alert prefabs (level-up, awards).
     [Collection("Engine")]
     public class AlertTests : System.IDisposable
     {

@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    // The main menu's economy, shop, monetization and retention jobs through the host's menu panels.
+    // The main menu's economy, shop, monetization and retention features through the host's menu panels.
     [Collection("Engine")]
     public class EconomyTests : IDisposable
     {
@@ -132,7 +132,7 @@ namespace Tests
             Assert.True(Engine.QuitRequested);
         }
 
-        // J04: below its level the Social page lies under its lock (alpha 0, no raycasts): its buttons are neither listed nor clicked.
+        // Below its level the Social page lies under its lock (alpha 0, no raycasts): its buttons are neither listed nor clicked.
         [Fact]
         public void BelowItsLevelTheSocialPagesButtonsCannotBeClicked()
         {

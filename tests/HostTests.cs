@@ -8,7 +8,7 @@ using static Tests.GameRun;
 
 namespace Tests
 {
-    // The start and a round of play, through the host's boot and typed lines (J01-J13, J16-J18).
+    // The start and a round of play, through the host's boot and typed lines.
     [Collection("Engine")]
     public class HostTests : System.IDisposable
     {
@@ -107,7 +107,7 @@ namespace Tests
             Assert.Equal("DoubleKick", made.Last());
         }
 
-        // J40: achievements go to the signed-in platform under their platform ids.
+        // Achievements go to the signed-in platform under their platform ids.
         [Fact]
         public void LevelAndFrenzyAchievementsAreReportedToTheSignedInPlatform()
         {

@@ -7,7 +7,7 @@ using static Tests.GameRun;
 
 namespace Tests
 {
-    // Onboarding and platform jobs as a new user meets them, through the host's boot and typed lines (J43-J58).
+    // Onboarding and platform features as a new user meets them, through the host's boot and typed lines.
     [Collection("Engine")]
     public class OnboardingTests : System.IDisposable
     {
@@ -120,8 +120,8 @@ namespace Tests
             return GameObject.Find("PowerupPointer" + step).GetComponent<CanvasGroup>().alpha;
         }
 
-        // J44 prompt and hand pointer, a level-up moves on; J47 the next run showcases the new (stall) trick;
-        // J45 completing it ends the stall-trick stage; J48 each message sits on the current panel.
+        // The prompt and hand pointer, a level-up moves on; the next run showcases the new (stall) trick;
+        // completing it ends the stall-trick stage; each message sits on the current panel.
         [Fact]
         public void AfterTheTutorialALevelUpLeadsToTheNewTrickShowcaseAndThePowerupStage()
         {
@@ -170,7 +170,7 @@ namespace Tests
             Assert.Same(TrickManager.DefaultStateStrategy, TrickManager.Instance.Strategy);
         }
 
-        // J46: free cash, the pointer at the life button, buying in its popup, using it, a run, then done.
+        // Free cash, the pointer at the life button, buying in its popup, using it, a run, then done.
         [Fact]
         public void ThePowerupTutorialGivesCashPointsAtTheBuyAndUseAndEndsAfterARun()
         {

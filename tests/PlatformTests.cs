@@ -15,7 +15,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    // The platform jobs (J49-J58) as a player meets them, through the host's boot and typed lines;
+    // The platform features as a player meets them, through the host's boot and typed lines;
     // objects the host's scene lacks (named in each test) are made here as the scene would hold them.
     [Collection("Engine")]
     public class PlatformTests : IDisposable
@@ -38,7 +38,7 @@ namespace Tests
         static bool Booting => Object.FindObjectOfType<BootStrapper>() != null;
         static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"))).FullName;
 
-        // A game restart (J02) has run its new boot to the end.
+        // A game restart has run its new boot to the end.
         static void WaitForRestart(Contexts before)
         {
             StepUntil(() => Contexts.sharedInstance != before && !Booting && Meta.hasGameState);
@@ -46,7 +46,7 @@ namespace Tests
             Assert.NotSame(before, Contexts.sharedInstance);
         }
 
-        // J49: AR stays off on a device the code does not support; a reposition request still reaches
+        // AR stays off on a device the code does not support; a reposition request still reaches
         // its listeners (the ball goes back to where the current trick wants it).
         [Fact]
         public void ARStaysOffAndARepositionRequestReachesItsListeners()
@@ -64,7 +64,7 @@ namespace Tests
             Assert.False(Meta.GetGroup(MetaMatcher.RequestARReposition).GetEntities().Any(e => !e.flagDestroy));
         }
 
-        // J50 (and J49's one path with AR off: the arEnabled column): a round end with a level-up.
+        // A round end with a level-up, its arEnabled column showing AR off.
         [Fact]
         public void ARoundEndIsLoggedWithItsValuesAndUploadedOnPause()
         {
@@ -90,7 +90,7 @@ namespace Tests
             Assert.Contains(round, wrapper.UploadedEvents);
         }
 
-        // J50: a returning player whose best is above the server's (a new server) sends it up at login, and his rows report it.
+        // A returning player whose best is above the server's (a new server) sends it up at login, and his rows report it.
         [Fact]
         public void ARoundEndReportsTheBestScoreSentAtLogin()
         {
@@ -132,7 +132,7 @@ namespace Tests
             Assert.StartsWith("game=", Do("click " + LocalizationManager.GetLocalizedText(key)));
         }
 
-        // J51: device A syncs its progress to its saved game, and later play reaches it when the game is paused;
+        // Device A syncs its progress to its saved game, and later play reaches it when the game is paused;
         // device B, a new install on the same account, takes the cloud copy: Facebook logs out, the game restarts with it.
         // Started again, each is still past the tutorial.
         [Fact]
@@ -190,7 +190,7 @@ namespace Tests
             Assert.Equal(text, merger.MergeString("local", "remote", localVersion, remoteVersion));
         }
 
-        // J52: a new player's first start is a first session; the save it made marks the next start as none.
+        // A new player's first start is a first session; the save it made marks the next start as none.
         [Fact]
         public void OnlyTheFirstStartIsAFirstSession()
         {
@@ -202,7 +202,7 @@ namespace Tests
             Assert.False(Meta.isFirstSession);
         }
 
-        // J52: a save older than the migrations' version 1.3.28 (its tricks by item key, level 3 with no
+        // A save older than the migrations' version 1.3.28 (its tricks by item key, level 3 with no
         // experience) is upgraded at boot; a save of that version is left as it is. Both get this version.
         [Theory]
         [InlineData(10327, true)]
@@ -230,7 +230,7 @@ namespace Tests
             Assert.Equal(10400, PersistentStorage.GetInt("tbs.saveVersion.local"));
         }
 
-        // J53: remote settings (copied into the config) naming a last supported version above this one
+        // Remote settings (copied into the config) naming a last supported version above this one
         // stop the boot with the update popup; its button opens the store page and quits. Settings with
         // no version at all leave this version supported: the boot goes through with no popup.
         [Fact]
@@ -256,7 +256,7 @@ namespace Tests
             Assert.True(Engine.QuitRequested);
         }
 
-        // J54: offline (ping unanswered, server down) a restart's boot flags a poor network after a timeout, stops
+        // Offline (ping unanswered, server down) a restart's boot flags a poor network after a timeout, stops
         // after every retry (15 s apart) and offers the retry popup; back online, pressing it restarts the game.
         [Fact]
         public void OfflineTheBootStopsAfterItsRetriesAndTheRetryPopupRestartsTheGame()
@@ -287,7 +287,7 @@ namespace Tests
             Assert.True(Manager<UserManager>.Instance.IsLoggedIn);
         }
 
-        // J54: on a poor network the main menu's Play and any round start are dropped, even two requests in one frame.
+        // On a poor network the main menu's Play and any round start are dropped, even two requests in one frame.
         [Fact]
         public void OnAPoorNetworkRequestsToPlayAreDropped()
         {
@@ -305,7 +305,7 @@ namespace Tests
             Assert.Equal(GameState.MainMenu, Meta.gameState.current);
         }
 
-        // J55 (and J51's reset): every console command runs with plausible arguments (the match alerts
+        // Every console command runs with plausible arguments (the match alerts
         // need the player's team); ResetGame's cleared save is what the cloud-sync command's restart loads.
         [Fact]
         public void EveryConsoleCommandRunsWithoutAnErrorAndAResetSurvivesTheRestart()
@@ -340,7 +340,7 @@ namespace Tests
             Assert.Equal((1, coins), (Meta.playerLevel.value, CurrencyManager.Coins));
         }
 
-        // J56: a location load renders the blurred snapshot from the main menu's camera anchor into the
+        // A location load renders the blurred snapshot from the main menu's camera anchor into the
         // texture that every blurred image shows.
         [Fact]
         public void ALocationLoadRendersTheBlurredBackgroundIntoEveryBlurredImage()
@@ -375,7 +375,7 @@ namespace Tests
             Assert.Same(park, Meta.currentLocation.value);
         }
 
-        // J57: an ad mutes music and effects while it runs without touching their saved switches;
+        // An ad mutes music and effects while it runs without touching their saved switches;
         // switched off, they stay off after a fresh boot.
         [Fact]
         public void AnAdMutesTheSoundOnlyWhileItRunsAndTheSoundSwitchesAreSaved()
@@ -400,7 +400,7 @@ namespace Tests
             Assert.Equal(-80f, sfx());
         }
 
-        // J58: the device of host/settings.json: the quality tier from its CPU (4 cores at 2000 MHz give MED, 8 give
+        // The device of host/settings.json: the quality tier from its CPU (4 cores at 2000 MHz give MED, 8 give
         // HIGH) switches the location's HIGH-tier particles; an iOS screen narrower than 0.47 gets the iPhone X layout.
         [Fact]
         public void TheDeviceSetsTheQualityTierAndTheIPhoneXLayout()

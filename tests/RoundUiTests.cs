@@ -10,7 +10,7 @@ using static Tests.GameRun;
 
 namespace Tests
 {
-    // The round's interface as a player meets it: HUD, powerups, revive and the result screen (J11, J14-J17).
+    // The round's interface as a player meets it: HUD, powerups, revive and the result screen.
     [Collection("Engine")]
     public class RoundUiTests : System.IDisposable
     {
@@ -48,7 +48,7 @@ namespace Tests
             Assert.IsType<GamePlayPanel>(PanelManager.Current.CurrentPanel);
         }
 
-        // J09, J57: the frenzy badge fades in with the frenzy, and its level-up sound plays (a second of silence here).
+        // The frenzy badge fades in with the frenzy, and its level-up sound plays (a second of silence here).
         [Fact]
         public void AFrenzyShowsItsBadgeAndPlaysItsSound()
         {

@@ -37,7 +37,7 @@ namespace Tests
             Assert.Equal("MainPanel", PanelManager.Current.CurrentPanel.name);
         }
 
-        // J04, J48: the talking head hides the menu's tabs; the back key closes the open popup through its
+        // The talking head hides the menu's tabs; the back key closes the open popup through its
         // back button, which also sends the talking head away, and the tabs come back.
         [Fact]
         public void TheBackKeyClosesThePopupAndTheTalkingHeadThatHidTheTabs()
@@ -55,7 +55,7 @@ namespace Tests
             Assert.Equal(1f, Alpha("Tabs"));
         }
 
-        // J57: a click on a button plays its sound through UISound.
+        // A click on a button plays its sound through UISound.
         [Fact]
         public void AClickPlaysTheButtonsSoundThroughUISound()
         {
@@ -64,7 +64,7 @@ namespace Tests
             Assert.Equal("Sounds/Click", UISound.Player.Audio.clip.name);
         }
 
-        // J04, J55: a click handler that throws (the alert after a level-up's is a new trick that doesn't exist) is
+        // A click handler that throws (the alert after a level-up's is a new trick that doesn't exist) is
         // logged as Unity logs it, and the game goes on.
         [Fact]
         public void AClickHandlersExceptionIsLoggedAndTheGameGoesOn()
@@ -80,7 +80,7 @@ namespace Tests
             Assert.StartsWith("game=MainMenu", Do("wait 10"));
         }
 
-        // J51: the settings panel's reset clears the saved progress: the next start is a new player's.
+        // The settings panel's reset clears the saved progress: the next start is a new player's.
         [Fact]
         public void TheSettingsResetClearsTheSavedGame()
         {
@@ -95,7 +95,7 @@ namespace Tests
             Assert.Equal((1, GameState.CharacterSelection), (Meta.playerLevel.value, Meta.gameState.current));
         }
 
-        // J54: with the server gone, the Social page's team view and the result's friends list hide and the result screen names the server error.
+        // With the server gone, the Social page's team view and the result's friends list hide and the result screen names the server error.
         [Fact]
         public void WithTheServerDownTheTeamViewHidesAndTheResultShowsTheServerError()
         {
@@ -113,7 +113,7 @@ namespace Tests
             Assert.True(indicator.transform.Find("ServerErrorLabel").gameObject.activeSelf);
         }
 
-        // J54: a player whose start finds no server (never logged in) still reaches the main menu and plays a round.
+        // A player whose start finds no server (never logged in) still reaches the main menu and plays a round.
         [Fact]
         public void WithoutTheServerAtTheStartTheMenuAndARoundStillWork()
         {
@@ -125,7 +125,7 @@ namespace Tests
             EnterEndlessAndStartRound();
         }
 
-        // J57: the music plays its clip in a loop; the low-pass starts open, closes in a round and opens again in the menu.
+        // The music plays its clip in a loop; the low-pass starts open, closes in a round and opens again in the menu.
         [Fact]
         public void TheMusicLoopsAndItsLowPassFollowsTheRound()
         {
@@ -145,7 +145,7 @@ namespace Tests
             Assert.Equal(22000f, lowPass());
         }
 
-        // J11: the kicker's animator states run their scripts: off centre before a round, he walks back (input off,
+        // The kicker's animator states run their scripts: off centre before a round, he walks back (input off,
         // looking at the ground) and then looks at the ball again with input on.
         [Fact]
         public void TheKickerWalksBackToTheCentreAndLooksAtTheBallAgain()
@@ -167,7 +167,7 @@ namespace Tests
             Assert.Same(BallController.Instance.LookTarget, kicker.CurrentIKProvider.GetLookTarget());
         }
 
-        // J29, texts: the gem shop shows the store's prices from the settings file; quests and worlds read as text, not keys.
+        // Texts: the gem shop shows the store's prices from the settings file; quests and worlds read as text, not keys.
         [Fact]
         public void TheShopShowsStorePricesAndTheMenuShowsTextsNotKeys()
         {
