@@ -19,8 +19,17 @@ namespace Zalvevex
 		private void Awake()
 		{
 			_item = ConsumableManager.GetItemById(_consumableId);
-			// This lambda is never removed, so each instance keeps a handler on the static event.
-			LifeConsumable.LifeLost += obj => UISound.Player.PlayClip(_clip, _volume, true);
+			LifeConsumable.LifeLost += HandleLifeLost;
+		}
+
+		private void OnDestroy()
+		{
+			LifeConsumable.LifeLost -= HandleLifeLost;
+		}
+
+		private void HandleLifeLost(int level)
+		{
+			UISound.Player.PlayClip(_clip, _volume, true);
 		}
 
 		private void OnEnable()

@@ -68,7 +68,14 @@ namespace Tests
         [Fact]
         public void AnOwnedLifeSpentBeforeTheRunAbsorbsAMissAndNoneOwnedOffersToBuyOne()
         {
+            // The game restarts after a cloud save sync; the first scene's life indicator must not play the
+            // life-lost sound too.
             Boot();
+            ToMainMenu();
+            Do("click PlayButton");
+            var before = Contexts.sharedInstance;
+            Do("SimulateCloudSaveSyncCompleted");
+            StepUntil(() => Contexts.sharedInstance != before && Object.FindObjectOfType<BootStrapper>() == null && Meta.hasGameState);
             ToMainMenu();
             Do("click PlayButton");
             Do("wait 60");
@@ -89,6 +96,7 @@ namespace Tests
 
             Assert.Equal(RoundState.Running, Round);
             Assert.Equal(0, ConsumableManager.GetItemById("life").Level);
+            Assert.Single(UISound.Player.Audio.OneShots, s => s.Key.name == "Sounds/LifeLost");
         }
 
         [Fact]
