@@ -26,6 +26,7 @@ namespace Zalvevex {
         {
             RoundManager.Started.Remove(HandleRoundStarted);
             RoundManager.Finished.Remove(HandleRoundFinished);
+            FocusManager.RemoveFrenzyTimeCallback(FrenzyTimeCallback);
         }
 
         private void HandleRoundFinished()
