@@ -21,9 +21,17 @@ namespace Zalvevex{
 			Disabled = new BetterEvent(10);
 		}
 
+		private GameStateService _gameStateService;
+
 		[Inject]
 		private void Init(GameStateService gameStateService){
+			_gameStateService = gameStateService;
 			gameStateService.AddGameStateListener(this);
+		}
+
+		private void OnDestroy()
+		{
+			_gameStateService.RemoveGameStateListener(this);
 		}
 
 		public void StateChanged(GameState prev, GameState next){
