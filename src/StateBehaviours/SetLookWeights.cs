@@ -71,18 +71,17 @@ namespace Zalvevex.StateBehaviours
                     out _parentWeights[0], out _parentWeights[1], out _parentWeights[2], out _parentWeights[3], out _parentWeights[4]);    
             }
 
-            // The target weights are applied right away, even when animating.
-            Manager<KickerController>.Instance.CurrentIKProvider.SetLookWeights(
-                    globalWeight, bodyWeight, headWeight, eyesWeight, clampWeight);
-
             if (animate)
             {
-                // The start values for the easing are read after the new weights were set, so
-                // source and target are equal here.
+                // The start values for the easing are read before the new weights are set.
                 Manager<KickerController>.Instance.CurrentIKProvider.GetLookWeights(
                     out _srcWeights[0], out _srcWeights[1], out _srcWeights[2], out _srcWeights[3], out _srcWeights[4]);
                 _startTime = Time.time;
             }
+
+            // The target weights are applied right away, even when animating.
+            Manager<KickerController>.Instance.CurrentIKProvider.SetLookWeights(
+                    globalWeight, bodyWeight, headWeight, eyesWeight, clampWeight);
         }
 
         //set weights back
