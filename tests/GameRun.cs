@@ -106,6 +106,16 @@ namespace Tests
             }
         }
 
+        public static bool Booting => UnityEngine.Object.FindObjectOfType<BootStrapper>() != null;
+
+        // A game restart has run its new boot to the end.
+        public static void WaitForRestart(Contexts before)
+        {
+            StepUntil(() => Contexts.sharedInstance != before && !Booting && Meta.hasGameState);
+            Do("wait 10");
+            Xunit.Assert.NotSame(before, Contexts.sharedInstance);
+        }
+
         // Taps through the alert splashes on screen, as the player does, until none is left.
         public static void CloseAlerts()
         {

@@ -35,16 +35,7 @@ namespace Tests
         }
 
         static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
-        static bool Booting => Object.FindObjectOfType<BootStrapper>() != null;
         static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"))).FullName;
-
-        // A game restart has run its new boot to the end.
-        static void WaitForRestart(Contexts before)
-        {
-            StepUntil(() => Contexts.sharedInstance != before && !Booting && Meta.hasGameState);
-            Do("wait 10");
-            Assert.NotSame(before, Contexts.sharedInstance);
-        }
 
         // AR stays off on a device the code does not support; a reposition request still reaches
         // its listeners (the ball goes back to where the current trick wants it).

@@ -75,7 +75,7 @@ namespace Tests
             Do("click PlayButton");
             var before = Contexts.sharedInstance;
             Do("SimulateCloudSaveSyncCompleted");
-            StepUntil(() => Contexts.sharedInstance != before && Object.FindObjectOfType<BootStrapper>() == null && Meta.hasGameState);
+            WaitForRestart(before);
             ToMainMenu();
             Do("click PlayButton");
             Do("wait 60");
